@@ -1,0 +1,6 @@
+public enum SHOWPLAY_STATE
+{
+	Stand,
+	Start,
+	End
+}

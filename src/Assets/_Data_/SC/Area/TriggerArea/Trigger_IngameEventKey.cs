@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class Trigger_IngameEventKey : TriggerBase {
+
+	public EnumList.UNITTYPE Type;
+
+	public IngameEventList info_Evenet;
+
+	private bool bActive = true;
+
+	void Start()
+	{
+		bActive = true;
+		Area_Init ();
+	}
+
+	void FixedUpdate()
+	{
+		if(!bActive)
+		{
+			return;
+		}
+
+		switch (Type) 
+		{
+			case EnumList.UNITTYPE.Player:
+
+			if(GetAreaEnter(Manager.Instance.GetPlayerPos_Vector2()))
+			{
+				bActive = false;
+				Manager.Instance.OnIngameEvent(gameObject, info_Evenet, 0);
+			}
+			break;
+
+			case EnumList.UNITTYPE.Npc:
+
+			if(GetAreaEnter(Manager.Instance.GetNpcPos_Vector2(EnumList.NPCTYPE.Human, 0)))
+			{
+				bActive = false;
+				Manager.Instance.OnIngameEvent(gameObject, info_Evenet, 0);
+			}
+			break;
+		}
+
+
+	}
+}
