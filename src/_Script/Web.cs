@@ -23,7 +23,7 @@ public class Web : MonoBehaviour
     }
 
     static string APIKey;
-    string ServerPhp = "https://welvovia.example/ZStory/Php/Server.php";
+    string ServerPhp = System.Environment.GetEnvironmentVariable("DEADRAIN_RECEIPT_URL") ?? "https://welvovia.example/ZStory/Php/Server.php";
 
     void Start()
     {

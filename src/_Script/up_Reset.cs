@@ -196,7 +196,7 @@ public class up_Reset : MonoBehaviour
         for(int i = 0; i < Label_UseStarList.Length; i++)
         {
             int count = 0;
-            for(int j = 0; j < Info.GetInvenItemCount(i); j++)
+            for(int j = 0; j < Info.GetInvenItemCount(i + 1); j++)
             {
                 count += Manager.Instance.GetUseStarCount(Manager.Instance.GetPlayerNum(), i + 1, j);
             }

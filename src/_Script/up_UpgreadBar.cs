@@ -251,7 +251,7 @@ public class up_UpgreadBar : MonoBehaviour
         sc_up_Manager.ShowItmeUpgreadBar(InvenType, ItemNum);
         sc_up_Manager.SetItemUseStar(ChrNum, InvenType, ItemNum);
 
-        switch (UpgreadTypeNum)
+        switch (InvenType)
         {
             case 0:
                 sc_up_Manager.sc_Up_Dummy.SetPlayerItem(0, ItemNum);

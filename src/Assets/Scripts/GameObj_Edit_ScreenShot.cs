@@ -17,6 +17,7 @@ public class Edit_ScreenShot : MonoBehaviour
 
 	private void Update()
 	{
+		this.Run_EditMode_ScreenShot();
 	}
 
 	private void Run_EditMode_ScreenShot()

@@ -45,7 +45,7 @@ public class Trigger_Wall : MonoBehaviour {
                     if (!bShowSpeech)
                     {
                         Manager.Instance.ShowIconSpeechBubble(SpeechBubble_Type, Talk_Type,
-                           Manager.Instance.GetPlayerBlockNum(), Manager.Instance.sc_Player.transform,
+                           Manager.Instance.GetPlayerFloorNum(), Manager.Instance.sc_Player.transform,
                           Manager.Instance.sc_Player.Size.y
                           );
 

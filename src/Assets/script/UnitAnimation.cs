@@ -87,7 +87,7 @@ public class UnitAnimation : MonoBehaviour {
         Play(_name, IdleType, _layer ,_CrossFade);
     }
 
-    public void Play(EnumList.ANIMATIONLIST _ani, int _layer, float _CrossFade)
+    public void Play(EnumList.ANIMATIONLIST _ani, int _layer = 0, float _CrossFade = 0.1f)
     {
         string ani_name = _ani.ToString();
         string ani_nextName = IdleType;

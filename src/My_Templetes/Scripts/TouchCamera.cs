@@ -146,7 +146,7 @@ public class TouchCamera : MonoBehaviour
 
                         Vector3 newPos = Tm.position;
 
-                        var dir = this.Tm.TransformDirection(((oldTouchPositions[0] - pos) * this.sc_Camera.orthographicSize / sc_Camera.pixelHeight)) * Speed;
+                        var dir = this.Tm.TransformDirection((Vector3)((oldTouchPositions[0] - pos) * this.sc_Camera.orthographicSize / sc_Camera.pixelHeight)) * Speed;
                         dir.z = dir.y;
                         dir.y = 0.0f;
 

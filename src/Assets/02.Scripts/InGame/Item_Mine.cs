@@ -59,6 +59,7 @@ public class Item_Mine : TriggerBase
         run_BoomCheck();
 
         run_ui_ShowMineCount();
+        run_Life_Update();
     }
 
     void run_Life_Update()

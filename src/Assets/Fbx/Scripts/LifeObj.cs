@@ -184,7 +184,7 @@ public class LifeObj : MonoBehaviour {
         sc_Animation.Play("open01");
         GameObject go = PoolManager.Instance.Show_ObjectPool_Go(fx_Open_name, Tm.position);
         go.SetActive(true);
-        Manager.Instance.IconHide(IconType, IconNum);
+        IconHide();
         OnEvent();
 		OnBlockCombine();
 		co_CollBoxActive = IE_CollBoxActive( false, 0.1f);//콜라이더 체크 두번해야...왜그런지 모름

@@ -185,6 +185,7 @@ public class ZS_EventBoom : MonoBehaviour {
 		run_CameraShake();
 		run_SoundPlay();
 		if(State == EnumList.EVENTSTATE.Ready){
+			OnShowReadyFx();
 			if(run_CollCheck() == true){
 				ReadTime = 0;
 				State = EnumList.EVENTSTATE.Play;

@@ -100,6 +100,7 @@ public class IconList : MonoBehaviour {
 			if(!FollowText_FinishIconList[n].gameObject.activeSelf) {
 				FollowText_FinishIconList[n].gameObject.SetActive(true);
 				FollowText_FinishIconList[n].SetTarget(_tm, _y);
+				break;
 			}
 		}
 	}
@@ -133,6 +134,7 @@ public class IconList : MonoBehaviour {
 			if(!FollowText_FinishHintIconList[n].gameObject.activeSelf) {
 				FollowText_FinishHintIconList[n].gameObject.SetActive(true);
 				FollowText_FinishHintIconList[n].SetTarget(_tm, _y);
+				break;
 			}
 		}
 	}

@@ -20,6 +20,7 @@ public class Snap : MonoBehaviour  {
 			enabled = false;
 			return;
 		}
+		Editor_Snap();
 	}
 	
 }

@@ -256,7 +256,7 @@ public class StageComplete : MonoBehaviour {
 			break;
 
 		case 1:
-			if (CashCount < 5)
+			if (CashCount < 10)
 				return;
 			Manager.Instance.SetBaseInfo ( EnumList.BASEINFOTYPE.CashCount, -10, true );	// 캐시 차감
 			CashCount_Update ();

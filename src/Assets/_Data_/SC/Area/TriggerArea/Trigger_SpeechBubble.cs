@@ -15,7 +15,7 @@ public class Trigger_SpeechBubble : MonoBehaviour {
 		{
 			if(GetAreaEnter(Manager.Instance.GetPlayerPos_Vector2()))
 			{
-				Manager.Instance.ShowIconSpeechBubble(SpeechBubble_Type, Talk_Type, Manager.Instance.GetPlayerBlockNum(), Manager.Instance.sc_Player.transform, Manager.Instance.sc_Player.Size.y);
+				Manager.Instance.ShowIconSpeechBubble(SpeechBubble_Type, Talk_Type, Manager.Instance.GetPlayerFloorNum(), Manager.Instance.sc_Player.transform, Manager.Instance.sc_Player.Size.y);
 				Manager.Instance.sc_Player.OnSpeech();
 				gameObject.SetActive(false);
 			}

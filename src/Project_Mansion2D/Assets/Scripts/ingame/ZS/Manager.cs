@@ -844,6 +844,7 @@ public class Manager : MonoBehaviour {
 
 	public void btn_GameReset()
 	{
+		StartCoroutine (IE_GameReset (0f));
 	}
 
 	protected IEnumerator IE_GameReset(float _delay)

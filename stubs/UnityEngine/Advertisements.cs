@@ -1,0 +1,55 @@
+// Unity engine stand-in: Unity Ads (UnityEngine.Advertisements), ready once initialized; a shown ad plays one frame and reports Finished.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+	public enum ShowResult { Failed, Skipped, Finished }
+
+	public class ShowOptions
+	{
+		public Action<ShowResult> resultCallback { get; set; }
+	}
+
+	public static class Advertisement
+	{
+		public static bool isInitialized { get; private set; }
+
+		static Advertisement()
+		{
+			UnityHost.OnReset += () => isInitialized = false;
+		}
+
+		public static void Initialize(string gameId)
+		{
+			isInitialized = true;
+		}
+
+		public static bool IsReady(string placementId)
+		{
+			return isInitialized;
+		}
+
+		public static void Show(string placementId, ShowOptions options)
+		{
+			var go = new GameObject("UnityAdsPlayer");
+			Object.DontDestroyOnLoad(go);
+			var ad = go.AddComponent<AdPlayer>();
+			ad.result = isInitialized ? ShowResult.Finished : ShowResult.Failed;
+			ad.callback = options != null ? options.resultCallback : null;
+		}
+	}
+
+	// the ad "plays" until the next frame, then answers as the SDK does, after Show has returned
+	internal sealed class AdPlayer : MonoBehaviour
+	{
+		internal ShowResult result;
+		internal Action<ShowResult> callback;
+
+		void Update()
+		{
+			Object.Destroy(gameObject);
+			if (callback != null)
+				callback(result);
+		}
+	}
+}

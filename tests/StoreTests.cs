@@ -1,0 +1,242 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// Jobs 3 (store through InAppPurchaser and the billing stand-in), 4 (review prompt, rewarded ad) and 19 (receipt check).
+public class StoreTests : EngineTest
+{
+	public StoreTests()
+	{
+		// FileSaveLoad fixes its folder once per process; follow this test's data folder
+		FileSaveLoad.SavePath = Application.persistentDataPath + "/ZStory/";
+		BillingService.Reset();
+		Scenes.Register();
+	}
+
+	static Menu StartMenu()
+	{
+		UnityHost.LoadScene("0_Loading");
+		UnityHost.RunSeconds(1f);
+		Assert.Equal("1_Menu", UnityHost.ActiveScene);
+		return Object.FindObjectOfType<Menu>();
+	}
+
+	static int Base(EnumList.BASEINFOTYPE _type) { return Manager.Instance.GetBaseInfo(_type); }
+
+	static void SetBase(EnumList.BASEINFOTYPE _type, int _value)
+	{
+		Manager.Instance.SetBaseInfo(_type, _value);
+		Manager.Instance.Save_BaseInfo();
+	}
+
+	// what the save file holds
+	static int Saved(EnumList.BASEINFOTYPE _type)
+	{
+		return Info.GetStringToArray(FileSaveLoad.Load_ChrBaseInfo())[(int)_type];
+	}
+
+	// a store button is named "...@<product number>"
+	static void Buy(Store_Main _store, int _n)
+	{
+		_store.btn_Buy(new GameObject("btn_Buy@" + _n));
+		UnityHost.Frame();
+	}
+
+	[Fact]
+	public void Store_UnpaidPurchase_LeavesMoneyAndCash_HidesTheLoading()
+	{
+		Menu menu = StartMenu();
+		SetBase(EnumList.BASEINFOTYPE.Money_0, 1500);
+		SetBase(EnumList.BASEINFOTYPE.CashCount, 7);
+		menu.btn_StoreOpen();
+		Store_Main store = menu.sc_Store_Main;
+
+		for (int n = 0; n < 5; n++)
+		{
+			Buy(store, n);
+			Assert.False(store.go_Loading.activeSelf);
+		}
+
+		Assert.Equal(1500, Saved(EnumList.BASEINFOTYPE.Money_0));
+		Assert.Equal(7, Saved(EnumList.BASEINFOTYPE.CashCount));
+		Assert.Equal(0, Saved(EnumList.BASEINFOTYPE.AllStageLv));
+		Assert.Equal("1,500", store.Label_Money.text);
+		Assert.Equal("7", store.Label_Cash.text);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void Store_PaidPurchases_GiveWhatTheProductNames_Saved()
+	{
+		Menu menu = StartMenu();
+		SetBase(EnumList.BASEINFOTYPE.Money_0, 1500);
+		menu.btn_StoreOpen();
+		Store_Main store = menu.sc_Store_Main;
+		Assert.True(store.go_BuyList[0].activeSelf);
+		BillingService.AnswerPaid = true;
+
+		Buy(store, 0);
+		Buy(store, 3);
+		Buy(store, 4);
+
+		Assert.False(store.go_Loading.activeSelf);
+		Assert.Equal(11500, Saved(EnumList.BASEINFOTYPE.Money_0));
+		Assert.Equal(60, Saved(EnumList.BASEINFOTYPE.CashCount));
+		Assert.Equal(1, Saved(EnumList.BASEINFOTYPE.AllStageLv));
+		Assert.Equal("11,500", store.Label_Money.text);
+		Assert.False(store.go_BuyList[0].activeSelf);   // the unlock is sold once
+		Assert.True(store.go_BuyList[1].activeSelf);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void Store_Restore_GivesBackTheOwnedUnlockOnly()
+	{
+		Menu menu = StartMenu();
+		Store_Main store = menu.sc_Store_Main;
+		menu.btn_StoreOpen();
+		store.btn_RestorePurchase();
+		Assert.Equal(0, Saved(EnumList.BASEINFOTYPE.AllStageLv));   // nothing bought, nothing restored
+
+		BillingService.AnswerPaid = true;
+		menu.btn_StoreOpen();
+		Buy(store, 4);
+		Buy(store, 2);
+		// a new install: the saves are gone, the store account remains
+		SetBase(EnumList.BASEINFOTYPE.AllStageLv, 0);
+		SetBase(EnumList.BASEINFOTYPE.CashCount, 0);
+
+		menu.btn_StoreOpen();
+		store.btn_RestorePurchase();
+
+		Assert.Equal(1, Saved(EnumList.BASEINFOTYPE.AllStageLv));
+		Assert.Equal(0, Saved(EnumList.BASEINFOTYPE.CashCount));   // cash is used up, not restored
+		Assert.False(store.gameObject.activeSelf);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void ReviewPrompt_AfterTheEleventhMenuVisit_OpensTheStoreOnce()
+	{
+		StartMenu();
+		SetBase(EnumList.BASEINFOTYPE.Max_0_Stage, 7);
+		csKey.SetInt("REVIEWNUM", 10);
+		UnityHost.LoadScene("1_Menu");
+		UnityHost.Frame();
+		Assert.False(Object.FindObjectOfType<Menu>().sc_Menu_Review.gameObject.activeSelf);
+
+		UnityHost.LoadScene("1_Menu");
+		UnityHost.Frame();
+		Menu_Review review = Object.FindObjectOfType<Menu>().sc_Menu_Review;
+		Assert.True(review.gameObject.activeSelf);
+		review.btn_Review();
+
+		Assert.Equal(new[] { "market://details?id=com.VelveTec.DeadRain" }, Application.OpenedURLs);
+		Assert.False(review.gameObject.activeSelf);
+		Assert.True(review.go_EffectCamera.activeSelf);
+		UnityHost.LoadScene("1_Menu");
+		UnityHost.Frame();
+		Assert.False(Object.FindObjectOfType<Menu>().sc_Menu_Review.gameObject.activeSelf);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	// the first stage played to its end with 100 money picked up; the video ad unlocked by 7 minutes of play
+	static StageComplete CompleteStage(int _cash)
+	{
+		Menu menu = StartMenu();
+		UnityAdsHelper ads = UnityAdsHelper.Instance;   // the ad helper of the scene, initialized at its Start
+		SetBase(EnumList.BASEINFOTYPE.Money_0, 100);
+		SetBase(EnumList.BASEINFOTYPE.CashCount, _cash);
+		csKey.AddVideoTime(Info.AD_VideoTime_MoneyMul + 1);
+		menu.btn_SceneClose();
+		GameObject.Find("ngui_StageNum_0").GetComponent<ui_StageBtn>().OnClick();
+		menu.btn_Start();
+		UnityHost.RunSeconds(1f);
+		Manager.Instance.AddObtainMoney(EnumList.BASEINFOTYPE.Money_0, 100);
+		UnityHost.KeyDown(KeyCode.D);
+		for (int i = 0; i < 60 * 30 && Manager.Instance.GetMode() == EnumList.MENU.GamePlay; i++)
+			UnityHost.Frame();
+		UnityHost.KeyUp(KeyCode.D);
+		Assert.Equal(EnumList.MENU.StageComplete, Manager.Instance.GetMode());
+		UnityHost.RunSeconds(3f);
+		return Manager.Instance.sc_StageComplete;
+	}
+
+	[Fact]
+	public void RewardedAd_MoneyMultiplierPaysOutAfterTheAd()
+	{
+		StageComplete sc = CompleteStage(0);
+		int money = Base(EnumList.BASEINFOTYPE.Money_0);
+		Assert.False(sc.go_VideoLock.activeSelf);
+
+		sc.btn_MoneyMul(new GameObject("btn_MoneyMul@0"));
+		Assert.Equal(money, Base(EnumList.BASEINFOTYPE.Money_0));   // the ad is playing
+		UnityHost.Frame();
+		Assert.Equal(money + 400, Saved(EnumList.BASEINFOTYPE.Money_0));
+
+		UnityHost.RunSeconds(1.5f);
+		Assert.Equal("500", sc.Label_GetMoney.text);
+		Assert.True(sc.go_btn_GoMenu.activeSelf);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Theory]
+	[InlineData(7, 7, 0)]
+	[InlineData(12, 2, 400)]
+	public void CashMultiplier_TakesTenCash_NeverBelowZero(int _cash, int _cashAfter, int _paid)
+	{
+		StageComplete sc = CompleteStage(_cash);
+		int money = Base(EnumList.BASEINFOTYPE.Money_0);
+
+		sc.btn_MoneyMul(new GameObject("btn_MoneyMul@1"));
+
+		Assert.Equal(_cashAfter, Base(EnumList.BASEINFOTYPE.CashCount));
+		Assert.Equal(money + _paid, Saved(EnumList.BASEINFOTYPE.Money_0));
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	// Web posts its receipt at Start; the stand-in server answers; Web logs the verdict
+	static string ReceiptLog(bool _verified)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		using (ReceiptServer server = new ReceiptServer(0))
+		{
+			server.Verified = _verified;
+			Environment.SetEnvironmentVariable("DEADRAIN_RECEIPT_URL", server.Url);
+			try
+			{
+				Console.SetOut(log);
+				Assert.NotNull(Web.Instance);
+				Stopwatch wall = Stopwatch.StartNew();
+				while (!log.ToString().Contains("Receipt") && wall.Elapsed.TotalSeconds < 10)
+				{
+					UnityHost.Frame();
+					System.Threading.Thread.Sleep(5);
+				}
+			}
+			finally
+			{
+				Console.SetOut(console);
+				Environment.SetEnvironmentVariable("DEADRAIN_RECEIPT_URL", null);
+			}
+		}
+		return log.ToString();
+	}
+
+	[Fact]
+	public void ReceiptCheck_StandInServerSaysNotVerified()
+	{
+		Assert.Contains("Receipt : X", ReceiptLog(false));
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void ReceiptCheck_VerifiedWhenTheTestSetsTheServer()
+	{
+		Assert.Contains("Receipt : O", ReceiptLog(true));
+	}
+}
