@@ -9,6 +9,7 @@ using Object = UnityEngine.Object;
 public static class Program
 {
 	static readonly Dictionary<string, string> Shown = new Dictionary<string, string>();
+	static string ShownScene;
 
 	public static void Main()
 	{
@@ -27,12 +28,7 @@ public static class Program
 		menu.btn_Start();
 		Show("start it", 2f);
 
-		// run right, shooting (S) and hammering (E) on the way, until the stage ends or the player dies
-		for (int i = 0; i < 40 && Manager.Instance.GetMode() == EnumList.MENU.GamePlay; i++)
-		{
-			Hold(KeyCode.D, 0.5f);
-			Hold(i % 4 == 3 ? KeyCode.E : KeyCode.S, 0.3f);
-		}
+		Fight(Console.WriteLine);
 		Show(Manager.Instance.GetMode() == EnumList.MENU.StageComplete ? "stage end reached" : "play", 5f);
 
 		if (Manager.Instance.GetMode() == EnumList.MENU.StageComplete)
@@ -44,6 +40,29 @@ public static class Program
 		menu = Object.FindObjectOfType<Menu>();
 		menu.btn_Upgread();
 		Show("open the upgrade scene", 1f);
+	}
+
+	// the player's way through a stage: run right (D); a zombie near: face it and shoot (S), every third attack the
+	// hammer (E); until the stage ends or the player dies
+	public static void Fight(Action<string> _log)
+	{
+		UnitPlayer player = Manager.Instance.sc_Player;
+		for (int i = 0; i < 120 && Manager.Instance.GetMode() == EnumList.MENU.GamePlay; i++)
+		{
+			float x = player.Tm.position.x;
+			UnitZombie zombie = Manager.Instance.ZombieList.FirstOrDefault(z => z.gameObject.activeSelf && z.CurrentHp > 0 && Mathf.Abs(z.Tm.position.x - x) < 4f);
+			if (zombie == null)
+			{
+				Hold(KeyCode.D, 0.5f);
+				continue;
+			}
+			EnumList.DIR dir = zombie.Tm.position.x < x ? EnumList.DIR.Left : EnumList.DIR.Right;
+			if (player.Dir != dir)
+				Hold(dir == EnumList.DIR.Left ? KeyCode.A : KeyCode.D, 0.02f);
+			Hold(i % 3 == 2 ? KeyCode.E : KeyCode.S, 0.4f);
+			_log("   " + (i % 3 == 2 ? "hammer" : "shoot ") + " " + dir + ": player x " + player.Tm.position.x.ToString("0.0")
+				+ " hp " + player.CurrentHp + ", zombie x " + zombie.Tm.position.x.ToString("0.0") + " hp " + zombie.CurrentHp);
+		}
 	}
 
 	static ui_StageBtn StageButton(int _stage)
@@ -59,18 +78,26 @@ public static class Program
 		UnityHost.Frame();
 	}
 
-	// runs _seconds of frames, then prints the scene, the open panels and the labels whose text changed
+	// runs _seconds of frames, then prints the scene, the open panels and the labels (in the same scene: those that changed)
 	static void Show(string _what, float _seconds)
 	{
 		UnityHost.RunSeconds(_seconds);
+		if (ShownScene != UnityHost.ActiveScene)
+			Shown.Clear();
+		ShownScene = UnityHost.ActiveScene;
 		Console.WriteLine("== " + _what + " [" + UnityHost.ActiveScene + ", " + Manager.Instance.GetMode() + "]");
 		IEnumerable<string> open = Object.FindObjectsOfType<UIPanel>().Where(p => p.gameObject.activeInHierarchy).Select(p => p.name);
 		Console.WriteLine("   open: " + string.Join(", ", open));
+		List<ui_StageBtn> stages = Object.FindObjectsOfType<ui_StageBtn>().Where(b => b.name.StartsWith("ngui_StageNum_")).ToList();
+		if (stages.Count > 0)
+			Console.WriteLine("   map: stages open " + string.Join(" ", stages.Where(b => !b.go_Lock.activeSelf)
+				.Select(b => b.Label_Num.text + (b.go_Select.activeSelf ? "(selected)" : ""))) + ", " + stages.Count(b => b.go_Lock.activeSelf) + " locked");
 		List<string> labels = new List<string>();
 		foreach (UILabel label in Object.FindObjectsOfType<UILabel>())
 		{
 			string text;
-			if (!label.gameObject.activeInHierarchy || string.IsNullOrEmpty(label.text) || (Shown.TryGetValue(label.name, out text) && text == label.text))
+			if (!label.gameObject.activeInHierarchy || string.IsNullOrEmpty(label.text) || label.GetComponentInParent<ui_StageBtn>() != null
+				|| (Shown.TryGetValue(label.name, out text) && text == label.text))
 				continue;
 			Shown[label.name] = label.text;
 			labels.Add(label.name + "=" + label.text);

@@ -32,7 +32,11 @@ public static class Scenes
 		Transform root = Root("0_Root");
 		Manager m = Add<Manager>("0_Manager", root);
 		m.sc_InGameInfo = Add<InGameInfo>("InGameInfo", root);
-		Add<Sound>("5_Sound", root);
+		Sound sound = Add<Sound>("5_Sound", root);
+		sound.AudioClip = Clips("Sound/fx", 50);      // one a Sound.SOUNDMENU number
+		sound.KeyClip = Clips("Sound/key", 4);
+		sound.BGMClip = Clips("Sound/bgm", 4);        // one a Sound.BGMLIST
+		sound.WeaponClip = Clips("Sound/weapon", 7);
 
 		m.sc_Camera = Add<ZS_Camera>("ZS_Camera", root);
 		m.sc_Camera.tm_ShakeCamera = Make("tm_ShakeCamera", m.sc_Camera.transform).transform;
@@ -47,6 +51,8 @@ public static class Scenes
 		m.sc_Camera.Link = player.transform;
 
 		m.sc_PoolManager = Pool(root);
+		HpList hp = Add<HpList>("1_HpBarList", root);
+		hp.go_SpawnHpbar = new[] { HpBar("ui_HpBar", hp.transform), HpBar("ui_NpcHpBar", hp.transform) };
 
 		// the play UI: HUD, icons, on-screen controls (go_Ui[0]), stage end screens
 		m.go_UiRoot_Play = Panel("ui_Play", root);
@@ -115,7 +121,10 @@ public static class Scenes
 		menu.tm_ct_Ui = Make("tm_ct_Ui", root).transform;
 		Wire(menu, 1, "go_btn_Cutscene", 3, "go_TutoList", 6, "BlurList", 2);
 		foreach (GameObject go in menu.go_TutoList)
+		{
 			go.AddComponent<UIPanel>();
+			go.SetActive(false);
+		}
 		Wake(root);
 	}
 
@@ -152,6 +161,12 @@ public static class Scenes
 		up.sc_UpgreadBar_Hammer = bars[3];
 		up.sc_UpgreadBar_Item = bars[4];
 
+		up.tm_UpgreadTypeBtnList = new Transform[Info.EquipCount];
+		for (int i = 0; i < Info.EquipCount; i++)
+		{
+			up.tm_UpgreadTypeBtnList[i] = Add<UISprite>("btn_UpgreadType@" + i, ui).transform;
+			Box("btn", up.tm_UpgreadTypeBtnList[i], Vector3.zero, Vector3.one, "UI").AddComponent<UIButton>();
+		}
 		up.sc_IconList = Icons(ui);
 		up.sc_up_Reset = Wire(Panel("up_Reset", ui, false).AddComponent<up_Reset>(), Info.InvenTypeCount);
 		up.sc_up_DamagePlotter = Wire(Add<up_DamagePlotter>("up_DamagePlotter", ui), 3);
@@ -164,16 +179,23 @@ public static class Scenes
 		Wake(root);
 	}
 
-	// scene Stage_<n>: three floors 1.5 units apart, the player's start, zombies, a speech bubble trigger, the stage end
+	// scene Stage_<n>: three floors 1.5 units apart, the player's start, the three stars, zombies, the stage end
 	public static void Stage(int _n)
 	{
 		Transform root = Root("Stage_" + _n);
 		for (int f = 0; f < 3; f++)
 			Box("Floor" + f, root, new Vector3(StageLength * 0.5f, f * Info.FloorHeight - 0.1f, 0f), new Vector3(StageLength + 10f, 0.2f, 2f), "BG");
 		Add<PlayerStartPoint>("PlayerStartPoint", root).transform.position = new Vector3(2f, 0f, 0f);
+		for (int i = 0; i < 3; i++)
+		{
+			Star star = Wire(Add<Star>("Star" + i, root), 2);
+			star.transform.position = new Vector3(6f + i * 9f, 0f, 0f);
+			star.tm_Center.localPosition = new Vector3(0f, 0.5f, 0f);
+			star.StarNum = i;
+		}
 		for (int i = 0; i < 1 + _n % 3; i++)
-			Zombie(root, new Vector3(10f + i * 5f, 0f, 0f));
-		Box("StageEnd", root, new Vector3(StageLength, 0.75f, 0f), new Vector3(2f, 1.5f, 2f), "Ignore Raycast").AddComponent<StageEnd>();
+			Zombie<UnitZombie>("Zombie_001", root, new Vector3(10f + i * 5f, 0f, 0f));
+		Box("StageEnd", root, new Vector3(StageLength, 0.5f, 0f), new Vector3(2f, 2f, 2f), "Ignore Raycast").AddComponent<StageEnd>();
 		Wake(root);
 	}
 
@@ -186,18 +208,51 @@ public static class Scenes
 		foreach (string name in new[] { "tm_GunAttach", "tm_HammerAttach", "Bip001 R Hand" })
 			Make(name, go.transform);
 		go.AddComponent<ItemAttach>().Type = typeof(T) == typeof(UnitPlayer) ? ItemAttach.TYPE.Chr : ItemAttach.TYPE.Dummy;
-		return Wire(go.AddComponent<T>(), 2);
+		T chr = go.AddComponent<T>();
+		chr.sc_UnitAnimation = Model(go.transform);
+		return Wire(chr, 2);
 	}
 
-	public static UnitZombie Zombie(Transform _parent, Vector3 _pos)
+	public static T Zombie<T>(string _name, Transform _parent, Vector3 _pos) where T : UnitZombie
 	{
-		GameObject go = Make("Zombie_001", _parent);
+		GameObject go = Make(_name, _parent);
 		go.transform.position = _pos;
 		go.layer = LayerMask.NameToLayer("Zombie");
-		UnitZombie zombie = go.AddComponent<UnitZombie>();
-		zombie.tm_AttackPoint = Box("tm_AttackPoint", go.transform, new Vector3(_pos.x + 0.5f, _pos.y + 0.5f, 0f), new Vector3(0.6f, 0.6f, 1f), "Ignore Raycast").transform;
-		Wire(zombie, 2);
-		return zombie;
+		Make("tm_StumPos", go.transform).transform.localPosition = new Vector3(0f, 1f, 0f);
+		T zombie = go.AddComponent<T>();
+		zombie.sc_UnitAnimation = Model(go.transform);
+		zombie.tm_AttackPoint = Box("tm_AttackPoint", go.transform, _pos + new Vector3(0.5f, 0.5f, 0f), new Vector3(0.6f, 0.6f, 1f), "Ignore Raycast").transform;
+		return Wire(zombie, 2);
+	}
+
+	// the unit's model: an Animator and the clips UnitAnimation plays by name (layer 1: the upper body's attacks)
+	static readonly string[] ClipNames = { "idle0", "run0", "damage0", "attack01", "spawn01", "baseAni", "death01", "event0",
+		"climb_start01", "climb_up01", "climb_ing01", "hammer01", "hammer02", "hammer03", "hammer01_idle", "idle_hammer01",
+		"idle_attack01", "finish01_start", "finish01_ing" };
+	static readonly string[] LoopNames = { "idle0", "run0", "climb_ing01", "hammer01_idle", "finish01_ing" };
+
+	static UnitAnimation Model(Transform _unit)
+	{
+		UnitAnimation ani = Add<UnitAnimation>("model", _unit);
+		ani.sc_Ani = ani.gameObject.AddComponent<Animator>();
+		foreach (string name in ClipNames)
+		{
+			ani.AnimationList.Add(Clip(name));
+			ani.AnimationLoop.Add(Array.IndexOf(LoopNames, name) >= 0);
+		}
+		foreach (string name in new[] { "attack01", "attackback01" })
+		{
+			ani.AnimationLayerList.Add(Clip(name));
+			ani.AnimationLayerLoop.Add(false);
+		}
+		return ani;
+	}
+
+	static AnimationClip Clip(string _name)
+	{
+		AnimationClip clip = Resources.Load<AnimationClip>("Ani/" + _name);
+		clip.length = 0.5f;
+		return clip;
 	}
 
 	// the object pool: its prefabs are kept inactive under it, as inspector references to prefab assets
@@ -209,11 +264,14 @@ public static class Scenes
 		GameObject money = Make("money0", prefabs);
 		money.AddComponent<Money>();
 		GameObject dummyChr = Chr<DummyPlayer>("Dummy_Chr01", prefabs).gameObject;
-		GameObject dummyZombie = Make("Dummy_Zombie", prefabs);
-		dummyZombie.AddComponent<DummyZombie>();
+		GameObject dummyZombie = Zombie<DummyZombie>("Dummy_Zombie", prefabs, Vector3.zero).gameObject;
 		pool.go_SpawnStar = Make("Star", prefabs);
 		pool.go_SpawnStar.AddComponent<Star>();
-		pool.go_PoolList = new[] { money, dummyChr, dummyZombie };
+		GameObject boom = Make("Item_Boom", prefabs);
+		boom.AddComponent<Item_Boom>().fx_Boom = "fx_Boom";
+		GameObject mine = Make("Item_Mine", prefabs);
+		Wire(mine.AddComponent<Item_Mine>()).Fx_Boom = "fx_Boom";
+		pool.go_PoolList = new[] { money, dummyChr, dummyZombie, boom, mine };
 		pool.PoolCount = 5;
 		return pool;
 	}
@@ -225,7 +283,9 @@ public static class Scenes
 		Transform prefabs = Make("Prefabs", icons.transform, false).transform;
 		icons.go_ui_Money = Follow("go_ui_Money", prefabs, typeof(MoveMoney));
 		icons.go_ui_Cash = Follow("go_ui_Cash", prefabs, typeof(MoveMoney));
+		icons.go_ui_Cash.GetComponentInChildren<MoveMoney>(true).Type = MoveMoney.TYPE.Cash;
 		icons.go_ui_Bullet = Follow("go_ui_Bullet", prefabs, typeof(MoveMoney));
+		icons.go_ui_Bullet.GetComponentInChildren<MoveMoney>(true).Type = MoveMoney.TYPE.Bullet;
 		icons.go_ui_Damage = Follow("go_ui_Damage", prefabs, typeof(UILabel));
 		icons.go_ui_MineCount = Follow("go_ui_MineCount", prefabs, null);
 		icons.go_ui_MineCount.AddComponent<UILabel>();
@@ -235,6 +295,15 @@ public static class Scenes
 		foreach (FollowText ft in icons.FollowText_GunLoad)
 			Wire(ft.gameObject.AddComponent<Icon_GunLoad>());
 		return icons;
+	}
+
+	static GameObject HpBar(string _name, Transform _parent)
+	{
+		GameObject go = Prefab(_name, _parent);
+		go.AddComponent<TweenScale>();
+		go.AddComponent<ui_HpBar>().sc_Hide = go.AddComponent<Hide>();
+		Wire(go.GetComponent<ui_HpBar>());
+		return go;
 	}
 
 	// go_Ui[0]: the on-screen buttons and stick, and TestVideoGamePlay driving them from the keyboard
@@ -324,6 +393,14 @@ public static class Scenes
 		return cam;
 	}
 
+	static AudioClip[] Clips(string _path, int _n)
+	{
+		AudioClip[] clips = new AudioClip[_n];
+		for (int i = 0; i < _n; i++)
+			clips[i] = Resources.Load<AudioClip>(_path + i);
+		return clips;
+	}
+
 	static GameObject Box(string _name, Transform _parent, Vector3 _pos, Vector3 _size, string _layer)
 	{
 		GameObject go = Make(_name, _parent);
@@ -350,6 +427,7 @@ public static class Scenes
 	}
 
 	static readonly Assembly Game = typeof(Manager).Assembly;
+	static readonly Vector2 CoinFlight = new Vector2(0.6f, 0.9f);     // MoveMoney: seconds a flying coin takes
 	// small game widgets with no links to managers, made blank like the engine's and NGUI's parts
 	static readonly HashSet<Type> Widgets = new HashSet<Type> { typeof(FollowText), typeof(MoveMoney), typeof(MoveStar),
 		typeof(SpeechBubble), typeof(Icon_ItemKey), typeof(ui_IngameTimer), typeof(ui_IngameBulletCount), typeof(MoveMoneyCtl),
@@ -359,6 +437,9 @@ public static class Scenes
 	// field (a FollowText field gets the object's own FollowText); arrays get _n elements, or the size given by name
 	public static T Wire<T>(T _c, int _n = 4, params object[] _sizes) where T : Component
 	{
+		MoveMoney coin = _c as MoveMoney;
+		if (coin != null)
+			coin.MoveSpeedRange = CoinFlight;
 		foreach (FieldInfo f in _c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
 			Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
@@ -404,6 +485,7 @@ public static class Scenes
 		Component c = go.AddComponent(_t);
 		if (Widgets.Contains(_t))
 			Wire(c);
+		go.SetActive(_t != typeof(MoveMoney));    // flying coins wake when shown
 		return c;
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -55,7 +54,7 @@ public class MenuTests : EngineTest
 		{
 			if (f.GetValue(_c) != null || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null))
 				continue;
-			if (f.FieldType.IsArray)
+			if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1)
 				f.SetValue(_c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
 			else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
 				f.SetValue(_c, Activator.CreateInstance(f.FieldType));
@@ -94,6 +93,19 @@ public class MenuTests : EngineTest
 	// objects copied by Instantiate: kept under an inactive holder, like prefabs outside the scene
 	static GameObject Prefab(string _name, Transform _holder) { return Go(_name, _holder); }
 
+	static IconList Icons(Transform _parent, Transform _holder)
+	{
+		var icons = Add<IconList>("IconList", _parent);
+		icons.go_ui_Money = Prefab("ui_Money", _holder);
+		Add<FollowText>(icons.go_ui_Money);
+		Add<MoveMoney>("MoveMoney", icons.go_ui_Money.transform);
+		icons.go_ui_Damage = Prefab("ui_Damage", _holder);
+		Add<FollowText>(icons.go_ui_Damage);
+		Add<UILabel>("Label", icons.go_ui_Damage.transform);
+		icons.FollowText_BulletZero = Add<FollowText>("BulletZero", icons.transform);
+		return icons;
+	}
+
 	// ---- the Manager (made in 0_Loading, kept across scenes) ----
 	Manager BuildManager()
 	{
@@ -118,13 +130,7 @@ public class MenuTests : EngineTest
 		ui.go_BtnItem = Go("btn_Item", ui.transform);
 		mgr.sc_Ui_InGameInfo = ui;
 
-		var icons = Add<IconList>("IconList", t);
-		icons.go_ui_Money = Prefab("ui_Money", holder.transform);
-		Add<FollowText>(icons.go_ui_Money);
-		Add<MoveMoney>("MoveMoney", icons.go_ui_Money.transform);
-		icons.go_ui_Damage = Prefab("ui_Damage", holder.transform);
-		Add<FollowText>(icons.go_ui_Damage);
-		Add<UILabel>("Label", icons.go_ui_Damage.transform);
+		var icons = Icons(t, holder.transform);
 		mgr.sc_IconList = icons;
 
 		var attach = Add<ItemAttach>("ItemAttach", t);
@@ -132,7 +138,7 @@ public class MenuTests : EngineTest
 		mgr.sc_PoolManager = Add<PoolManager>("PoolManager", t);
 
 		var chrList = Add<ChrList>("ChrList", t);
-		var player = Add<UnitPlayer>("Chr01", chrList.transform);
+		var player = Unit<UnitPlayer>(Go("Chr01", chrList.transform));
 		player.go_fx_Move = Go("fx_Move", player.transform);
 		chrList.sc_UnitPlayerList = new[] { player };
 		mgr.sc_ChrList = chrList;
@@ -142,10 +148,6 @@ public class MenuTests : EngineTest
 		sound.AudioClip = new AudioClip[50];
 
 		root.SetActive(true);
-		// what 0_Loading loads before the Manager's first frame
-		mgr.Load_BaseInfo();
-		mgr.Load_Inventory();
-		mgr.Load_StageStar();
 		return mgr;
 	}
 
@@ -259,15 +261,19 @@ public class MenuTests : EngineTest
 		return mesh;
 	}
 
-	void OpenMenu()
+	// 0_Loading (Manager and the loading script) goes on to 1_Menu
+	void OpenMenu(bool _firstRun = false)
 	{
-		WriteSaves();
-		BuildManager();
+		FileSaveLoad.SavePath = DataPath + "/ZStory/";
+		if (!_firstRun)
+			WriteSaves();
+		UnityHost.RegisterScene("0_Loading", () => { BuildManager(); Add<Loading>("Loading", null); });
 		UnityHost.RegisterScene("1_Menu", BuildMenu);
 		for (int i = 0; i < StageCount; i++)
 			UnityHost.RegisterScene("Stage_" + i, () => Go("PlayerStartPoint", null));
-		UnityHost.LoadScene("1_Menu");
-		UnityHost.RunFrames(2);
+		UnityHost.LoadScene("0_Loading");
+		UnityHost.RunFrames(3);
+		Assert.Equal("1_Menu", UnityHost.ActiveScene);
 	}
 
 	int SavedBase(EnumList.BASEINFOTYPE _type) { return int.Parse(FileSaveLoad.Load_ChrBaseInfo().Split('/')[(int)_type]); }
@@ -407,8 +413,7 @@ public class MenuTests : EngineTest
 	[Fact]
 	public void FirstRun_ShowsTheOpeningCutscene_ThenTheStageTutorial()
 	{
-		Array.Clear(TutoInfo, 0, TutoInfo.Length);
-		OpenMenu();
+		OpenMenu(true);
 
 		Assert.True(M.sc_ct_CutsceneList.go_CutsceneList[0].activeSelf);
 		Assert.False(M.sc_ui_MapInfo.gameObject.activeSelf);
@@ -553,13 +558,7 @@ public class MenuTests : EngineTest
 		u.sc_UpgreadBar_Item = Bars(u, u.go_UpgreadBarList[4]);
 		u.img_ItemColor = Adds<UISprite>("ItemColor", Info.EquipCount, t);
 
-		var icons = Add<IconList>("IconList", t);
-		icons.go_ui_Money = Prefab("ui_Money", holder.transform);
-		Add<FollowText>(icons.go_ui_Money);
-		Add<MoveMoney>("MoveMoney", icons.go_ui_Money.transform);
-		icons.go_ui_Damage = Prefab("ui_Damage", holder.transform);
-		Add<FollowText>(icons.go_ui_Damage);
-		Add<UILabel>("Label", icons.go_ui_Damage.transform);
+		var icons = Icons(t, holder.transform);
 		u.sc_IconList = icons;
 
 		u.tm_Star = Go("Star", t).transform;
@@ -587,6 +586,8 @@ public class MenuTests : EngineTest
 		u.sc_up_Reset = reset;
 
 		u.sc_up_DamagePlotter = Add<up_DamagePlotter>("up_DamagePlotter", t);
+		u.sc_up_DamagePlotter.sc_followText_Time = Add<FollowText>("Time", u.sc_up_DamagePlotter.transform);
+		u.sc_up_DamagePlotter.Label_Time = Add<UILabel>("Label_Time", u.sc_up_DamagePlotter.transform);
 
 		var dummy = Add<up_Dummy>("up_Dummy", t);
 		dummy.sc_Up_Manager = u;
@@ -597,13 +598,22 @@ public class MenuTests : EngineTest
 		var player = Go("Dummy_Chr01", dummy.transform);
 		dummy.sc_ItemAttach = Add<ItemAttach>(player);
 		dummy.sc_ItemAttach.Type = ItemAttach.TYPE.Dummy;
-		dummy.sc_DummyPlayer = Add<DummyPlayer>(player);
+		dummy.sc_DummyPlayer = Unit<DummyPlayer>(player);
 		dummy.go_DummyZombie = Gos("Dummy_Zombie", 5, dummy.transform);
-		dummy.sc_DummyZombie = dummy.go_DummyZombie.Select(g => Add<DummyZombie>(g)).ToArray();
+		dummy.sc_DummyZombie = dummy.go_DummyZombie.Select(g => Unit<DummyZombie>(g)).ToArray();
 		u.sc_Up_Dummy = dummy;
 
 		U = u;
 		root.SetActive(true);
+	}
+
+	// a unit with its animated model
+	static T Unit<T>(GameObject _go) where T : UnitBase
+	{
+		var unit = Add<T>(_go);
+		unit.sc_UnitAnimation = Add<UnitAnimation>("Model", _go.transform);
+		unit.sc_UnitAnimation.sc_Ani = Add<Animator>(unit.sc_UnitAnimation.gameObject);
+		return unit;
 	}
 
 	static up_UpgreadBar[] Bars(up_Manager _u, GameObject _parent)
@@ -669,6 +679,22 @@ public class MenuTests : EngineTest
 		Assert.Equal(10, GetBase(EnumList.BASEINFOTYPE.CashCount));
 		Assert.Equal("0/0/0/0/0", FileSaveLoad.Load_Inventory(0, 2, 0));
 		Assert.Equal("9 / 9", U.Label_StarCount.text);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ArmourUpgread_ReachesTheDummysArmour()
+	{
+		MapProgress(3, 0, 0, 0);
+		Stars[0, 0] = 7;
+		OpenUpgread();
+		var dummy = U.sc_Up_Dummy.sc_DummyPlayer;
+		U.btn_UpgreadType_Gun0(Named("btn@2"));
+		Assert.Equal(Stat.GetArmorHp(0, 0), dummy.Hp);
+
+		U.sc_UpgreadBar_Armor[0].btn_Up();
+
+		Assert.Equal(Stat.GetArmorHp(0, 1), dummy.Hp);
 		NoExceptions();
 	}
 

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using AssemblyCSharp;
 using Xunit;
@@ -13,199 +12,87 @@ public class StageTests : EngineTest
 
 	// ---- the world -------------------------------------------------------------------------
 
-	// Plain widgets the inspector wires (GameObject, Transform, UILabel, UISprite, UIButton, TweenScale, arrays of 5):
-	// each unset one gets a fresh child; an unset FollowText is the object's own.
-	static T Wire<T>(T c) where T : Component
-	{
-		Type[] plain = { typeof(GameObject), typeof(Transform), typeof(UILabel), typeof(UISprite), typeof(UIButton), typeof(TweenScale) };
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			if (f.GetValue(c) != null) continue;
-			Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-			if (t == typeof(FollowText) && !f.FieldType.IsArray)
-				f.SetValue(c, c.GetComponent<FollowText>() ?? c.gameObject.AddComponent<FollowText>());
-			if (Array.IndexOf(plain, t) < 0) continue;
-			if (!f.FieldType.IsArray) { f.SetValue(c, Make(t, c.transform, f.Name)); continue; }
-			Array a = Array.CreateInstance(t, 5);
-			for (int i = 0; i < 5; i++) a.SetValue(Make(t, c.transform, f.Name + i), i);
-			f.SetValue(c, a);
-		}
-		return c;
-	}
-
-	static object Make(Type t, Transform parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		if (t == typeof(GameObject)) return go;
-		if (t == typeof(Transform)) return go.transform;
-		return go.AddComponent(t);
-	}
-
-	static T Add<T>(Transform parent, string name, bool active = true) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(active);
-		go.transform.parent = parent;
-		return go.AddComponent<T>();
-	}
-
-	// an inactive prefab (kept out of play) carrying the components a pool or icon list copies
-	static GameObject Prefab(string name, params Type[] comps)
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		foreach (Type t in comps) Wire((Component)go.AddComponent(t));
-		return go;
-	}
-
-	// icon prefab: FollowText with a child that flies (MoveMoney) or shows text (UILabel)
-	static GameObject IconPrefab(string name, Type child)
-	{
-		GameObject go = Prefab(name, typeof(FollowText));
-		GameObject c = new GameObject("child");
-		c.transform.parent = go.transform;
-		Component m = c.AddComponent(child);
-		if (m is MoveMoney) ((MoveMoney)m).MoveSpeedRange = new Vector2(0.2f, 0.2f);
-		return go;
-	}
-
-	// What scene 0_Loading holds for the whole game: the Manager and its inspector references, the player, the HUD.
-	void BuildGame()
-	{
-		root = new GameObject("0_Manager");
-		Transform r = root.transform;
-		root.AddComponent<InGameInfo>();
-
-		Camera gameCam = Add<Camera>(r, "GameCamera");
-		Camera uiCam = Add<Camera>(r, "UiCamera");
-		uiCam.transform.position = new Vector3(100, 0, 0);
-
-		player = Add<UnitPlayer>(r, "Chr01");
-		Wire(player);
-
-		PoolManager pool = Add<PoolManager>(r, "PoolManager");
-		pool.go_PoolList = new GameObject[] { Prefab("money0", typeof(Money)), Prefab("fx_money_Hit02") };
-		pool.PoolCount = 3;
-		pool.go_SpawnStar = Prefab("Star", typeof(Star));
-		pool.tm_Unit = Add<Transform>(r, "Unit");
-
-		ZS_Camera cam = Add<ZS_Camera>(r, "CameraRoot");
-		cam.Link = player.transform;
-		cam.tm_ShakeCamera = gameCam.transform;
-		gameCam.transform.parent = cam.transform;
-		cam.AttachCurve = AnimationCurve.Linear(0, 0, 1, 1);
-
-		IconList icons = Wire(Add<IconList>(r, "IconList"));
-		icons.go_ui_Money = IconPrefab("ui_Money", typeof(MoveMoney));
-		icons.go_ui_Cash = IconPrefab("ui_Cash", typeof(MoveMoney));
-		icons.go_ui_Bullet = IconPrefab("ui_Bullet", typeof(MoveMoney));
-		icons.go_ui_Damage = IconPrefab("ui_Damage", typeof(UILabel));
-		icons.go_ui_FinishIcon = IconPrefab("ui_Finish", typeof(UILabel));
-		icons.go_ui_FinishHintIcon = IconPrefab("ui_FinishHint", typeof(UILabel));
-		icons.go_ui_MineCount = Prefab("ui_MineCount", typeof(FollowText), typeof(UILabel));
-		icons.FollowText_GunLoad = new FollowText[0];
-		icons.FollowText_BulletZero = Add<FollowText>(icons.transform, "BulletZero", false);
-		icons.sc_SpeechBubble_Think = new[] { Bubble(icons.transform) };
-		icons.sc_SpeechBubble_Talk = new[] { Bubble(icons.transform) };
-		icons.sc_SpeechBubble_Angry = new[] { Bubble(icons.transform) };
-		icons.sc_Icon_ItemKey = Wire(Add<Icon_ItemKey>(icons.transform, "ItemKey", false));
-		icons.sc_MoveMoney = Add<MoveMoneyCtl>(icons.transform, "MoveMoney");
-		icons.sc_MoveMoney.sc_ui_MoveMoneyList = new MoveMoney[0];
-		icons.sc_BulletCount = Wire(Add<ui_IngameBulletCount>(icons.transform, "BulletCount", false));
-		icons.sc_ui_IngameTimer = Wire(Add<ui_IngameTimer>(icons.transform, "Timer", false));
-
-		ChrList chrs = Add<ChrList>(r, "ChrList");
-		chrs.sc_UnitPlayerList = new[] { player };
-
-		GameObject uiPlay = new GameObject("UiRoot_Play");
-		uiPlay.transform.parent = r;
-		ui_InGameInfo hud = Wire(Add<ui_InGameInfo>(uiPlay.transform, "InGameInfo"));
-		hud.sc_ft_FadeOut = Add<FollowText>(hud.transform, "FadeOut");
-
-		mgr = root.AddComponent<Manager>();
-		mgr.go_Camera = new[] { gameCam, uiCam };
-		mgr.go_EffectCamera = new GameObject[0];
-		mgr.sc_Player = player;
-		mgr.sc_PoolManager = pool;
-		mgr.sc_Camera = cam;
-		mgr.sc_IconList = icons;
-		mgr.tm_MoneyPos = Add<Transform>(r, "MoneyPos");
-		mgr.go_UiRoot_Play = uiPlay;
-		mgr.go_Ui = new[] { hud.gameObject };
-		mgr.sc_ChrList = chrs;
-		mgr.sc_Ui_InGameInfo = hud;
-		mgr.sc_InGameInfo = root.GetComponent<InGameInfo>();
-		mgr.sc_StageComplete = Wire(Add<StageComplete>(r, "StageComplete", false));
-		mgr.sc_YouDie = Wire(Add<YouDie>(r, "YouDie", false));
-		mgr.sc_ItemAttach = new[] { player.gameObject.AddComponent<ItemAttach>() };
-		InGamePause pause = Add<InGamePause>(r, "Pause", false);
-		pause.sc_Blur = pause.gameObject.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
-		mgr.sc_InGamePause = Wire(pause);
-		mgr.Label_TestPlayTime = Add<UILabel>(r, "TestPlayTime");
-
-		// scene 0_Loading's script: first-run saves, then 1_Menu once the pool is made
-		root.AddComponent<Loading>();
-	}
-
-	static SpeechBubble Bubble(Transform parent)
-	{
-		SpeechBubble b = Wire(Add<SpeechBubble>(parent, "Bubble", false));
-		return b;
-	}
-
-	// the game from its start to the menu (1_Menu's Menu.Start calls Manager.Menu_Init)
+	// the game from scene 0_Loading to the menu (example/Scenes; the menu scene here only runs Manager.Menu_Init)
 	void StartGame()
 	{
+		Scenes.Register();
 		UnityHost.RegisterScene("1_Menu", () => Manager.Instance.Menu_Init());
-		BuildGame();
-		UnityHost.Frame();
+		UnityHost.LoadScene("0_Loading");
+		UnityHost.RunSeconds(0.5f);
+		NoErrors();
 		Assert.Equal("1_Menu", UnityHost.ActiveScene);
-	}
-
-	static BoxCollider Floor(float x, float y, float width)
-	{
-		GameObject go = new GameObject("BG_Floor");
-		go.layer = LayerMask.NameToLayer("BG");
-		go.tag = "BG_COLL";
-		go.transform.position = new Vector3(x, y - 0.5f, 0);
-		BoxCollider b = go.AddComponent<BoxCollider>();
-		b.size = new Vector3(width, 1, 1);
-		return b;
-	}
-
-	// a component on an inactive object: set it up in _setup, then it is enabled (OnEnable sees the set fields)
-	static T Place<T>(Vector3 pos, Action<T> _setup = null, Vector3? area = null) where T : Component
-	{
-		GameObject go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		go.transform.position = pos;
-		if (area.HasValue)
-			go.AddComponent<BoxCollider>().size = area.Value;
-		T c = go.AddComponent<T>();
-		if (_setup != null) _setup(c);
-		go.SetActive(true);
-		return c;
-	}
-
-	// Stage_0: a floor and the start point; _more adds the stage's objects
-	void EnterStage(Vector3 start, Action _more = null)
-	{
-		UnityHost.RegisterScene("Stage_0", () =>
+		mgr = Manager.Instance;
+		player = mgr.sc_Player;
+		// the stage-name fade and the "no bullets" text are objects of their own (example/Scenes wires the owner's own
+		// FollowText to them, so hiding them hides the whole HUD or icon list)
+		ui_InGameInfo hud = mgr.sc_Ui_InGameInfo;
+		if (hud.sc_ft_FadeOut.gameObject == hud.gameObject)
+			hud.sc_ft_FadeOut = Scenes.Add<FollowText>("ft_FadeOut", hud.transform, false);
+		IconList icons = mgr.sc_IconList;
+		if (icons.FollowText_BulletZero.gameObject == icons.gameObject)
 		{
-			Floor(10, 0, 40);
-			Place<PlayerStartPoint>(start);
-			if (_more != null) _more();
-		});
+			icons.FollowText_BulletZero = Scenes.Add<FollowText>("ft_BulletZero", icons.transform, false);
+			icons.gameObject.SetActive(true);
+		}
+	}
+
+	// what the engine caught in the game's messages and coroutines
+	static void NoErrors()
+	{
+		Assert.True(UnityHost.Exceptions.Count == 0, string.Join("\n", UnityHost.Exceptions));
+	}
+
+	// Stage_0 as the menu starts it; _build makes a stage of its own: a floor, the start point and _build's objects
+	void EnterStage(Vector3 _start, Action<Transform> _build = null)
+	{
+		if (_build != null)
+			UnityHost.RegisterScene("Stage_0", () =>
+			{
+				Transform root = Scenes.Make("Stage_0", null, false).transform;
+				Floor(root, 0f);
+				Place<PlayerStartPoint>(root, _start);
+				_build(root);
+				root.gameObject.SetActive(true);
+			});
 		mgr.SetCurrentStageNum(0);
 		mgr.Save_BaseInfo();
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Stage_0");
 		UnityHost.RunSeconds(0.3f);
+		NoErrors();
 	}
 
-	void MovePlayer(float x)
+	// a floor of the "BG" layer whose top is at _y
+	static void Floor(Transform _root, float _y)
 	{
-		player.SetUnitPos(new Vector3(x, 0, 0));
+		GameObject go = Scenes.Make("Floor", _root);
+		go.layer = LayerMask.NameToLayer("BG");
+		go.tag = "BG_COLL";
+		go.transform.position = new Vector3(20f, _y - 0.1f, 0f);
+		go.AddComponent<BoxCollider>().size = new Vector3(50f, 0.2f, 2f);
+	}
+
+	// a component set up by _setup (and an area BoxCollider) before it wakes
+	static T Place<T>(Transform _parent, Vector3 _pos, Action<T> _setup = null, Vector3? _area = null) where T : Component
+	{
+		GameObject go = Scenes.Make(typeof(T).Name, _parent, false);
+		go.transform.position = _pos;
+		if (_area.HasValue)
+			go.AddComponent<BoxCollider>().size = _area.Value;
+		T c = go.AddComponent<T>();
+		if (_setup != null)
+			_setup(c);
+		go.SetActive(true);
+		return c;
+	}
+
+	static GameObject Prefab(string _name)
+	{
+		return Scenes.Make(_name, Scenes.Make("Prefabs", null, false).transform);
+	}
+
+	void MovePlayer(float _x, float _y = 0f)
+	{
+		player.SetUnitPos(new Vector3(_x, _y, 0f));
 	}
 
 	// ---- job 7: stage start ----------------------------------------------------------------
@@ -249,12 +136,12 @@ public class StageTests : EngineTest
 		Trigger_SpeechBubble bubble = null;
 		Trigger_IngameEventKey key = null;
 		Trigger_CashBox hidden = null;
-		EnterStage(new Vector3(1, 0, 0), () =>
+		EnterStage(new Vector3(1, 0, 0), r =>
 		{
-			bubble = Place<Trigger_SpeechBubble>(new Vector3(4, 0.5f, 0), b => b.Talk_Type = EnumList.TALK.Smile, new Vector3(1, 2, 1));
-			key = Place<Trigger_IngameEventKey>(new Vector3(7, 0.5f, 0), k => { k.Coll_TriggerArea = k.GetComponent<BoxCollider>(); k.info_Evenet = keyEvent; }, new Vector3(1, 2, 1));
-			hidden = Place<Trigger_CashBox>(new Vector3(8, 0, 0));
-			Place<StageEnd>(new Vector3(12, 0.5f, 0), null, new Vector3(1, 2, 1));
+			bubble = Place<Trigger_SpeechBubble>(r, new Vector3(4, 0.5f, 0), b => b.Talk_Type = EnumList.TALK.Smile, new Vector3(1, 2, 1));
+			key = Place<Trigger_IngameEventKey>(r, new Vector3(7, 0.5f, 0), k => { k.Coll_TriggerArea = k.GetComponent<BoxCollider>(); k.info_Evenet = keyEvent; }, new Vector3(1, 2, 1));
+			hidden = Place<Trigger_CashBox>(r, new Vector3(8, 0, 0));
+			Place<StageEnd>(r, new Vector3(12, 0.5f, 0), null, new Vector3(1, 2, 1));
 		});
 		Assert.False(hidden.gameObject.activeSelf);
 
@@ -279,56 +166,97 @@ public class StageTests : EngineTest
 	}
 
 	[Fact]
-	public void LifeObj_OpenedWhileNoIconShown_OpensAndRunsItsEvent()
+	public void LifeObj_Opened_HidesItsIconIfShown_AndPaysTheCashBox()
 	{
 		StartGame();
 		IngameEventList cash = ScriptableObject.CreateInstance<IngameEventList>();
 		cash.EventList = new[] { EnumList.EVENTLIST.CashBox };
 		cash.HitTime = new[] { 0f };
-		LifeObj box = null;
-		EnterStage(new Vector3(1, 0, 0), () =>
+		LifeObj near = null, far = null;
+		EnterStage(new Vector3(1, 0, 0), r =>
 		{
-			box = Place<LifeObj>(new Vector3(9, 0, 0), l =>
-			{
-				Wire(l);
-				l.sc_Animation = l.gameObject.AddComponent<Animation>();
-				l.go_WallBlack = new GameObject[0];
-				l.coll_HideBox = new BoxCollider[0];
-				l.fx_Damage_name = "fx_damage";
-				l.fx_Open_name = "fx_open";
-				l.Info_EventList = cash;
-			});
+			near = Box(r, 2f, null);
+			far = Box(r, 9f, cash);
 		});
-		// the camera is far from the box: no icon, IconNum -1
-		box.Damage(1000);
-		UnityHost.RunSeconds(0.2f);
-		Assert.True(box.isOpen());
-		Assert.Equal(0, box.CurrentHp);
-		int shownCash = 0;
-		foreach (FollowText t in mgr.sc_IconList.GetComponentsInChildren<FollowText>())
-			if (t.name.StartsWith("ui_Cash")) shownCash++;
-		Assert.Equal(Info.CashBoxValue, shownCash);
+		int cashBefore = mgr.GetBaseInfo(EnumList.BASEINFOTYPE.CashCount);
+		GameObject hammerIcon = mgr.sc_IconList.go_Icon_HammerList[0];
+		Assert.True(hammerIcon.activeSelf);	// by the camera: the hammer icon shows
+
+		near.Damage(1000);
+		far.Damage(1000);	// no icon shown for it (IconNum -1)
+		UnityHost.RunSeconds(1f);
+		NoErrors();
+		Assert.True(near.isOpen() && far.isOpen());
+		Assert.False(hammerIcon.activeSelf);
+		Assert.Equal(cashBefore + Info.CashBoxValue, mgr.GetBaseInfo(EnumList.BASEINFOTYPE.CashCount));
+		Assert.Equal(Info.CashBoxValue, mgr.GetObtatinCash());
+	}
+
+	static LifeObj Box(Transform _root, float _x, IngameEventList _event)
+	{
+		return Place<LifeObj>(_root, new Vector3(_x, 0, 0), l =>
+		{
+			Scenes.Wire(l);
+			l.sc_Animation = l.gameObject.AddComponent<Animation>();
+			l.go_WallBlack = new GameObject[0];
+			l.coll_HideBox = new BoxCollider[0];
+			l.fx_Damage_name = "fx_damage";
+			l.fx_Open_name = "fx_open";
+			l.Info_EventList = _event;
+		});
 	}
 
 	[Fact]
-	public void TriggerWall_WithoutKey_BubbleAboveThePlayerOnAnUpperFloor_KeyOpensIt()
+	public void DamageArea_HurtsThePlayerUntilTheElectricKey()
+	{
+		StartGame();
+		Trigger_Damage shock = null;
+		EnterStage(new Vector3(1, 0, 0), r =>
+		{
+			shock = Place<Trigger_Damage>(r, new Vector3(5, 0.5f, 0), d =>
+			{
+				d.Coll_DamageArea = d.GetComponent<BoxCollider>();
+				d.Fx_DamageName = "fx_ElectricDamage";
+			}, new Vector3(1, 2, 1));
+			shock.gameObject.SetActive(false);
+		});
+		// its block shows once the player is in the stage (its power is 30% of the player's hp, plus its defence)
+		shock.gameObject.SetActive(true);
+		int hp = player.CurrentHp;
+		MovePlayer(5);
+		UnityHost.RunFrames(2);
+		Assert.True(player.CurrentHp < hp);
+		Assert.NotNull(GameObject.Find("fx_ElectricDamage"));
+
+		mgr.AddItemKey(EnumList.TRIGGERITEMKEY.Electric, 1);
+		UnityHost.RunFrames(2);
+		Assert.False(shock.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TriggerWall_BubblesAboveThePlayerOnAnUpperFloor_KeyOpensIt()
 	{
 		StartGame();
 		Trigger_Wall wall = null;
-		EnterStage(new Vector3(1, 0, 0), () =>
+		EnterStage(new Vector3(1, 0, 0), r =>
 		{
-			Floor(10, 3, 40);
-			wall = Place<Trigger_Wall>(new Vector3(20, 3, 0), w =>
+			Floor(r, 3f);
+			wall = Place<Trigger_Wall>(r, new Vector3(26, 3, 0), w =>
 			{
 				w.SpeechArea = w.gameObject.AddComponent<BoxCollider>();
 				w.SpeechArea.size = new Vector3(2, 2, 1);
 				w.Coll_WallBox = w.gameObject.AddComponent<BoxCollider>();
 				w.SpeechBubble_Type = EnumList.SPEECHBUBBLETYPE.Talk;
+				w.tm_ShowTarget = Scenes.Make("tm_ShowTarget", r).transform;
+				w.tm_ShowTarget.position = new Vector3(32, 3, 0);
 			});
 		});
-		// floor 2, block 2 (x 20): the bubble still goes above the player
-		player.SetUnitPos(new Vector3(20, 3, 0));
-		UnityHost.RunFrames(3);
+		// the player stops at the wall (floor 2, block 3); a first stop may pan the camera to the target and back
+		MovePlayer(26, 3);
+		UnityHost.RunSeconds(6f);
+		Assert.True(mgr.isGamePlay());
+		Assert.Equal(1f, Time.timeScale);
+		// then a bubble above the player, though its block number is past its floor number
 		SpeechBubble b = mgr.sc_IconList.sc_SpeechBubble_Talk[0];
 		Assert.True(b.gameObject.activeSelf);
 		Assert.True(b.tm_Dir[0].gameObject.activeSelf);
@@ -346,10 +274,10 @@ public class StageTests : EngineTest
 	{
 		StartGame();
 		Star star = null;
-		EnterStage(new Vector3(1, 0, 0), () =>
+		EnterStage(new Vector3(1, 0, 0), r =>
 		{
-			star = Place<Star>(new Vector3(5, 0.5f, 0), s => { Wire(s); s.tm_Center = s.transform; s.StarNum = 1; });
-			Place<StageEnd>(new Vector3(12, 0.5f, 0), null, new Vector3(1, 2, 1));
+			star = Place<Star>(r, new Vector3(5, 0.5f, 0), s => { Scenes.Wire(s); s.tm_Center = s.transform; s.StarNum = 1; });
+			Place<StageEnd>(r, new Vector3(12, 0.5f, 0), null, new Vector3(1, 2, 1));
 		});
 		MovePlayer(5);
 		UnityHost.RunFrames(3);
@@ -367,7 +295,7 @@ public class StageTests : EngineTest
 		Assert.Equal(EnumList.MENU.Map, mgr.GetMode());
 
 		// next try: the player dies
-		EnterStage(new Vector3(1, 0, 0));
+		EnterStage(new Vector3(1, 0, 0), r => { });
 		mgr.YouDie();
 		YouDie die = mgr.sc_YouDie;
 		Assert.Equal(EnumList.MENU.YouDie, mgr.GetMode());
@@ -388,7 +316,7 @@ public class StageTests : EngineTest
 	public void PauseAndHud_PauseStopsTime_HudFollowsHpBulletsAndTimers()
 	{
 		StartGame();
-		EnterStage(new Vector3(1, 0, 0));
+		EnterStage(new Vector3(1, 0, 0), r => { });
 		ui_InGameInfo hud = mgr.sc_Ui_InGameInfo;
 
 		mgr.sc_InGamePause.gameObject.SetActive(true);
@@ -418,7 +346,7 @@ public class StageTests : EngineTest
 		Assert.InRange(hud.img_ItemAmount.fillAmount, 0.4f, 0.6f);
 
 		mgr.ShowIconDamage(new Vector3(3, 1, 0), 42);
-		FollowText dmg = Array.Find(mgr.sc_IconList.GetComponentsInChildren<FollowText>(), t => t.name.StartsWith("ui_Damage"));
+		FollowText dmg = Array.Find(mgr.sc_IconList.GetComponentsInChildren<FollowText>(), t => t.name.StartsWith("go_ui_Damage"));
 		Assert.Equal("42", dmg.transform.GetChild(0).GetComponent<UILabel>().text);
 	}
 
@@ -429,9 +357,9 @@ public class StageTests : EngineTest
 	{
 		StartGame();
 		CameraCtl stop = null;
-		EnterStage(new Vector3(1, 0, 0), () =>
+		EnterStage(new Vector3(1, 0, 0), r =>
 		{
-			stop = Place<CameraCtl>(new Vector3(15, 0.5f, 0), c => c.Type = EnumList.CAMERACTL.Stop, new Vector3(1, 2, 1));
+			stop = Place<CameraCtl>(r, new Vector3(15, 0.5f, 0), c => c.Type = EnumList.CAMERACTL.Stop, new Vector3(1, 2, 1));
 		});
 		ZS_Camera cam = mgr.sc_Camera;
 		MovePlayer(6);
@@ -454,8 +382,8 @@ public class StageTests : EngineTest
 		finally { Info.AutoMove = false; }
 
 		UnityHost.SetScreenSize(1000, 500);
-		ui_NguiPos pos = Place<ui_NguiPos>(Vector3.zero, p => { p.Cam = mgr.go_Camera[1]; p.Pos = new Vector2(1, 1); });
-		ui_NguiScreenScale scale = Place<ui_NguiScreenScale>(Vector3.zero, s => { s.Cam = mgr.go_Camera[1]; s.Scale = new Vector2(1, 2); });
+		ui_NguiPos pos = Place<ui_NguiPos>(null, Vector3.zero, p => { p.Cam = mgr.go_Camera[1]; p.Pos = new Vector2(1, 1); });
+		ui_NguiScreenScale scale = Place<ui_NguiScreenScale>(null, Vector3.zero, s => { s.Cam = mgr.go_Camera[1]; s.Scale = new Vector2(1, 2); });
 		UnityHost.Frame();
 		Vector3 corner = mgr.go_Camera[1].ScreenToWorldPoint(new Vector3(1000, 500, 0));
 		Assert.Equal(corner.x, pos.transform.position.x, 3);
@@ -470,10 +398,13 @@ public class StageTests : EngineTest
 		ObjectShake shake = new ObjectShake();
 		shake.OnCameraShake_UI(EnumList.CAMERASHAKE.strong, true, tm);
 		UnityHost.Frame();
-		shake.run_CameraShake();
+		shake.run_CameraShake();	// its owner runs it every frame
 		Assert.NotEqual(Vector3.zero, tm.localPosition);
-		UnityHost.RunSeconds(0.6f);
-		shake.run_CameraShake();
+		for (int i = 0; i < 40; i++)
+		{
+			UnityHost.Frame();
+			shake.run_CameraShake();
+		}
 		Assert.Equal(Vector3.zero, tm.localPosition);
 	}
 
@@ -487,32 +418,33 @@ public class StageTests : EngineTest
 		MapCombineCheck map = null;
 		MapCombine combine = null;
 		LightValue light = null;
-		EnterStage(new Vector3(1, 0, 0), () =>
+		IngameLightFx lamp = null;
+		EnterStage(new Vector3(1, 0, 0), r =>
 		{
-			map = Place<MapCombineCheck>(Vector3.zero, m =>
+			map = Place<MapCombineCheck>(r, Vector3.zero, m =>
 			{
 				for (int i = 0; i < 6; i++)
 				{
-					GameObject block = new GameObject("Combine_Back@" + i);
+					GameObject block = Scenes.Make("Combine_Back@" + i, r);
 					m.Combine_Back_List.Add(block);
 				}
 				for (int i = 0; i < 3; i++)
-					m.StarList[i] = Place<Star>(new Vector3(30 + i, 0.5f, 0), s => { Wire(s); s.tm_Center = s.transform; s.Hide = true; });
+					m.StarList[i] = Place<Star>(r, new Vector3(30 + i, 0.5f, 0), s => { Scenes.Wire(s); s.tm_Center = s.transform; s.Hide = true; });
 				m.FloorBlockList_0.Add(new Vector2(0, 8));
 				m.FloorBlockList_0.Add(new Vector2(8, 16));
 				m.FloorBlockList_0.Add(new Vector2(16, 24));
 			});
-			combine = Place<MapCombine>(Vector3.zero, c =>
+			combine = Place<MapCombine>(r, Vector3.zero, c =>
 			{
 				c.gameObject.name = "Combine_Wall@0";
 				for (int i = 0; i < 2; i++)
 				{
-					GameObject piece = new GameObject("piece" + i);
-					piece.transform.parent = c.transform;
+					GameObject piece = Scenes.Make("piece" + i, c.transform);
 					piece.AddComponent<MeshFilter>().sharedMesh = new Mesh();
 				}
 			});
-			light = Place<LightValue>(Vector3.zero, l => l.gameObject.AddComponent<MeshRenderer>());
+			light = Place<LightValue>(r, Vector3.zero, l => l.gameObject.AddComponent<MeshRenderer>());
+			lamp = Place<IngameLightFx>(r, new Vector3(3, 1, 0), f => { f.LightNum = 2; f.tm_AttachPoint = f.transform; });
 		});
 		Assert.Same(map, mgr.sc_MapCombineCheck);
 
@@ -538,12 +470,18 @@ public class StageTests : EngineTest
 
 		Material m0 = light.GetMtl();
 		Assert.Equal(17f, m0.GetFloat("_PosX"), 3);
+
+		// a lamp's light comes from the pool at its attach point and goes back when the lamp hides
+		GameObject shine = GameObject.Find("fx_Light_2");
+		Assert.Equal(new Vector3(3, 1, 0), shine.transform.position);
+		lamp.gameObject.SetActive(false);
+		Assert.False(shine.activeSelf);
 	}
 
 	[Fact]
 	public void MapSelect_PlaysStartThenIdle_HideEndsIt()
 	{
-		MapSelect sel = Place<MapSelect>(Vector3.zero, s => s.Ani = s.gameObject.AddComponent<Animation>());
+		MapSelect sel = Place<MapSelect>(null, Vector3.zero, s => s.Ani = s.gameObject.AddComponent<Animation>());
 		Assert.True(sel.Ani.IsPlaying("Start"));
 		UnityHost.RunSeconds(0.8f);
 		Assert.True(sel.Ani.IsPlaying("Idle"));
@@ -555,7 +493,7 @@ public class StageTests : EngineTest
 	[Fact]
 	public void IngameBgColor_SetsItsOwnMaterialsColours()
 	{
-		IngameBgColor bg = Place<IngameBgColor>(Vector3.zero, b =>
+		IngameBgColor bg = Place<IngameBgColor>(null, Vector3.zero, b =>
 		{
 			b.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
 			b.Set = true;
@@ -604,7 +542,7 @@ public class StageTests : EngineTest
 	public void Money_FliesToTheCounterAndPays_DoubleWhenAllLevelsOpen()
 	{
 		StartGame();
-		EnterStage(new Vector3(1, 0, 0));
+		EnterStage(new Vector3(1, 0, 0), r => { });
 		mgr.tm_MoneyPos.position = new Vector3(5, 5, 0);
 		mgr.SetBaseInfo(EnumList.BASEINFOTYPE.Money_0, 10);
 
@@ -624,19 +562,9 @@ public class StageTests : EngineTest
 	public void Controls_KeyboardPressesButtonsAndStick_OnlyWhilePlaying()
 	{
 		StartGame();
-		Ctl_Button jump = null, gun = null;
-		UIJoystick stick = null;
-		EnterStage(new Vector3(1, 0, 0), () =>
-		{
-			TestVideoGamePlay keys = Place<TestVideoGamePlay>(Vector3.zero, k =>
-			{
-				k.sc_btn_Gun0 = gun = Place<Ctl_Button>(Vector3.zero, b => b.BtnType = Ctl_Button.BTNTYPE.Gun0);
-				k.sc_btn_Gun1 = k.sc_btn_Hammer = k.sc_btn_Item = Place<Ctl_Button>(Vector3.zero);
-				k.sc_btn_Jump = jump = Place<Ctl_Button>(Vector3.zero, b => b.BtnType = Ctl_Button.BTNTYPE.Jump);
-				k.sc_btn_Move = stick = Place<UIJoystick>(Vector3.zero);
-				k.tm_btn_Move = stick.transform;
-			});
-		});
+		EnterStage(new Vector3(1, 0, 0), r => { });
+		TestVideoGamePlay keys = mgr.go_Ui[0].GetComponent<TestVideoGamePlay>();
+		UIJoystick stick = keys.sc_btn_Move;
 
 		UnityHost.KeyDown(KeyCode.K);
 		UnityHost.Frame();
@@ -657,7 +585,7 @@ public class StageTests : EngineTest
 
 		// not playing: presses do nothing
 		mgr.GameStop();
-		gun.OnPress(true);
+		keys.sc_btn_Gun0.OnPress(true);
 		Assert.False(player.bBtnAttack);
 	}
 
@@ -665,7 +593,7 @@ public class StageTests : EngineTest
 	public void IconList_FinishIcons_OneIconPerCall()
 	{
 		StartGame();
-		EnterStage(new Vector3(1, 0, 0));
+		EnterStage(new Vector3(1, 0, 0), r => { });
 		Transform zombie = new GameObject("zombie").transform;
 		mgr.ShowFinishIcon(zombie, 1f, 1f);
 		mgr.ShowFinishHintIcon(zombie, 1f, 1f);
@@ -673,8 +601,8 @@ public class StageTests : EngineTest
 		int finish = 0, hint = 0;
 		foreach (FollowText t in mgr.sc_IconList.GetComponentsInChildren<FollowText>())
 		{
-			if (t.name.StartsWith("ui_FinishHint")) hint++;
-			else if (t.name.StartsWith("ui_Finish")) finish++;
+			if (t.name.StartsWith("go_ui_FinishHintIcon")) hint++;
+			else if (t.name.StartsWith("go_ui_FinishIcon")) finish++;
 		}
 		Assert.Equal(1, finish);
 		Assert.Equal(2, hint);
@@ -685,10 +613,9 @@ public class StageTests : EngineTest
 	{
 		StartGame();
 		ZS_EventBoom boom = null;
-		GameObject readyFx = Prefab("fx_ready");
-		EnterStage(new Vector3(1, 0, 0), () =>
+		EnterStage(new Vector3(1, 0, 0), r =>
 		{
-			boom = Place<ZS_EventBoom>(new Vector3(20, 0.5f, 0), b =>
+			boom = Place<ZS_EventBoom>(r, new Vector3(20, 0.5f, 0), b =>
 			{
 				b.CollCheckBox = b.gameObject.AddComponent<BoxCollider>();
 				b.BoxCollderList = new BoxCollider[0];
@@ -698,7 +625,7 @@ public class StageTests : EngineTest
 				b.tm_FxPos = b.transform;
 				b.ShowReadyFx = true;
 				b.ReadyFxSpawnDelay = 0.2f;
-				b.go_ReadFx = readyFx;
+				b.go_ReadFx = Scenes.Make("fx_ready", Scenes.Make("Prefabs", r, false).transform);
 			});
 		});
 		int before = UnityEngine.Object.FindObjectsOfType<Transform>().Length;
@@ -712,9 +639,9 @@ public class StageTests : EngineTest
 	{
 		StartGame();
 		Item_Mine mine = null;
-		EnterStage(new Vector3(1, 0, 0), () =>
+		EnterStage(new Vector3(1, 0, 0), r =>
 		{
-			mine = Place<Item_Mine>(new Vector3(30, 0, 0), m =>
+			mine = Place<Item_Mine>(r, new Vector3(30, 0, 0), m =>
 			{
 				m.Coll_TriggerArea = m.gameObject.AddComponent<BoxCollider>();
 				m.tm_UiPos = m.transform;

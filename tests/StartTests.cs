@@ -87,10 +87,7 @@ public class StartTests : EngineTest
 		Assert.Equal(EnumList.MENU.GamePlay, Manager.Instance.GetMode());
 		Assert.Equal("1", Manager.Instance.sc_Ui_InGameInfo.Label_StageNum.text);
 
-		UnityHost.KeyDown(KeyCode.D);
-		for (int i = 0; i < 60 * 30 && Manager.Instance.GetMode() == EnumList.MENU.GamePlay; i++)
-			UnityHost.Frame();
-		UnityHost.KeyUp(KeyCode.D);
+		Program.Fight(_line => { });
 		Assert.Equal(EnumList.MENU.StageComplete, Manager.Instance.GetMode());
 		Assert.Equal(1, Manager.Instance.GetMaxStageNum());
 
@@ -99,6 +96,7 @@ public class StartTests : EngineTest
 		UnityHost.RunSeconds(1f);
 		Assert.Equal("1_Menu", UnityHost.ActiveScene);
 		Assert.Equal(EnumList.MENU.Map, Manager.Instance.GetMode());
+		Assert.Equal("3 / 3", Object.FindObjectOfType<Menu>().Label_StarCount.text);    // the three stars of the stage run
 
 		Object.FindObjectOfType<Menu>().btn_Upgread();
 		UnityHost.RunSeconds(1f);

@@ -147,7 +147,6 @@ public class StoreTests : EngineTest
 	static StageComplete CompleteStage(int _cash)
 	{
 		Menu menu = StartMenu();
-		UnityAdsHelper ads = UnityAdsHelper.Instance;   // the ad helper of the scene, initialized at its Start
 		SetBase(EnumList.BASEINFOTYPE.Money_0, 100);
 		SetBase(EnumList.BASEINFOTYPE.CashCount, _cash);
 		csKey.AddVideoTime(Info.AD_VideoTime_MoneyMul + 1);
@@ -155,6 +154,7 @@ public class StoreTests : EngineTest
 		GameObject.Find("ngui_StageNum_0").GetComponent<ui_StageBtn>().OnClick();
 		menu.btn_Start();
 		UnityHost.RunSeconds(1f);
+		Assert.NotNull(UnityAdsHelper.Instance);   // the stage's ad helper, initialized at its Start
 		Manager.Instance.AddObtainMoney(EnumList.BASEINFOTYPE.Money_0, 100);
 		UnityHost.KeyDown(KeyCode.D);
 		for (int i = 0; i < 60 * 30 && Manager.Instance.GetMode() == EnumList.MENU.GamePlay; i++)

@@ -29,14 +29,14 @@ namespace UnityEngine {
 		public AnimationClip GetClip(string name) { int i = names.IndexOf(name); return i >= 0 ? clips[i] : null; }
 		public int GetClipCount() { return clips.Count; }
 		public bool Play() { return clip != null && Play(clip.name); }
-		// unknown clips are recorded too, but never count as playing
+		// unknown clips are recorded too and play until stopped (no length to run out)
 		public bool Play(string animation) { playingClip = animation; startTime = Time.time; return names.Contains(animation); }
 		public void Stop() { playingClip = null; }
 		public bool IsPlaying(string name) { return isPlaying && playingClip == name; }
 		public bool isPlaying {
 			get {
 				AnimationClip c = playingClip == null ? null : GetClip(playingClip);
-				return c != null && Time.time - startTime < c.length;
+				return playingClip != null && (c == null || Time.time - startTime < c.length);
 			}
 		}
 		public IEnumerator GetEnumerator() { return clips.GetEnumerator(); }

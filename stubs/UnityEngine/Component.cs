@@ -5,6 +5,7 @@ using System.Collections;
 namespace UnityEngine {
 	public class Component : Object {
 		internal bool awoken, running, started;	// running: OnEnable sent and OnDisable not yet
+		internal System.Reflection.MethodInfo[] messages;
 
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }

@@ -30,11 +30,6 @@ namespace UnityEngine {
 			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, maxDistance, layerMask);
-		}
-
 		// nearest enabled BoxCollider on an active GameObject whose layer is in the mask; a ray that starts inside a box does not hit it
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
 			hitInfo = new RaycastHit();

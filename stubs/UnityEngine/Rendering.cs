@@ -4,8 +4,10 @@ using System.Collections.Generic;
 namespace UnityEngine {
 	public class Material : Object {
 		readonly Dictionary<string, object> props = new Dictionary<string, object>();
-		public Material() { }
-		public Material(Material source) { name = source.name; props = new Dictionary<string, object>(source.props); }
+		internal Material() { }
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source) { name = source.name; shader = source.shader; props = new Dictionary<string, object>(source.props); }
+		public Shader shader;
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		T Get<T>(string n) { object v; return props.TryGetValue(n, out v) && v is T ? (T)v : default(T); }
 		public void SetColor(string name, Color value) { props[name] = value; }
@@ -14,6 +16,10 @@ namespace UnityEngine {
 		public float GetFloat(string name) { return Get<float>(name); }
 		public void SetInt(string name, int value) { props[name] = value; }
 		public int GetInt(string name) { return Get<int>(name); }
+	}
+
+	public sealed class Shader : Object {
+		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class Renderer : Component {

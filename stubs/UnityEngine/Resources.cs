@@ -183,14 +183,9 @@ namespace UnityEngine {
 
 	public sealed class Debug {
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Console.WriteLine(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void ClearDeveloperConsole() { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 	}
 
 	public static class ScreenCapture {

@@ -62,6 +62,7 @@ namespace UnityEngine {
 			UnityHost.ActiveChanged(gameObject, was);
 		}
 		internal void Reparent(Transform np, bool worldStays) {
+			if (ReferenceEquals(np, p)) return;
 			Vector3 pos = position, scale = lossyScale;
 			Quaternion rot = rotation;
 			if (p != null) p.children.Remove(this);

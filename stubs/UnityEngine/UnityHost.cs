@@ -8,6 +8,8 @@ using System.Reflection;
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("NGUI")]
 
 namespace UnityEngine {
+	internal enum Msg { Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy }
+
 	public static class UnityHost {
 		// every exception a script's message or coroutine threw (also written to stderr), cleared by Reset
 		public static readonly List<Exception> Exceptions = new List<Exception>();
@@ -19,7 +21,7 @@ namespace UnityEngine {
 		static readonly List<KeyValuePair<Object, double>> pendingDestroy = new List<KeyValuePair<Object, double>>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly List<string> sceneOrder = new List<string>();
-		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<Type, MethodInfo[]> methods = new Dictionary<Type, MethodInfo[]>();
 		static string activeScene = "", pendingScene;
 		static bool building, inFrame;
 
@@ -79,12 +81,12 @@ namespace UnityEngine {
 				foreach (MonoBehaviour b in Running())
 					if (b.running && !b.started) {
 						b.started = true;
-						Send(b, "Start");
+						Send(b, Msg.Start);
 					}
-				if (Time.timeScale > 0) Call("FixedUpdate");
-				Call("Update");
+				if (Time.timeScale > 0) Call(Msg.FixedUpdate);
+				Call(Msg.Update);
 				Resume(false);
-				Call("LateUpdate");
+				Call(Msg.LateUpdate);
 				Resume(true);
 				DestroyDue();
 				Input.EndFrame();
@@ -114,7 +116,7 @@ namespace UnityEngine {
 					if (c.running && c is MonoBehaviour) list.Add((MonoBehaviour)c);
 			return list;
 		}
-		static void Call(string message) {
+		static void Call(Msg message) {
 			foreach (MonoBehaviour b in Running())
 				if (b.running && b.started) Send(b, message);
 		}
@@ -129,23 +131,25 @@ namespace UnityEngine {
 		}
 
 		// a script message by name (private ones too, found once per type); what it throws is logged and kept
-		internal static void Send(Component c, string message) {
-			MethodInfo m = Method(c.GetType(), message);
+		internal static void Send(Component c, Msg message) {
+			MethodInfo m = (c.messages ?? (c.messages = Methods(c.GetType())))[(int)message];
 			if (m == null) return;
 			try {
 				IEnumerator r = m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, null, null) as IEnumerator;
 				if (r != null) ((MonoBehaviour)c).StartCoroutine(r);
 			} catch (Exception e) {
-				Log(e, c, message);
+				Log(e, c, message.ToString());
 			}
 		}
-		static MethodInfo Method(Type type, string name) {
-			var key = (type, name);
-			MethodInfo m;
-			if (methods.TryGetValue(key, out m)) return m;
-			for (Type t = type; m == null && t != typeof(MonoBehaviour) && typeof(MonoBehaviour).IsAssignableFrom(t); t = t.BaseType)
-				m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-			return methods[key] = m;
+		static MethodInfo[] Methods(Type type) {
+			MethodInfo[] ms;
+			if (methods.TryGetValue(type, out ms)) return ms;
+			string[] names = Enum.GetNames(typeof(Msg));
+			ms = new MethodInfo[names.Length];
+			for (int i = 0; i < names.Length; i++)
+				for (Type t = type; ms[i] == null && t != typeof(MonoBehaviour) && typeof(MonoBehaviour).IsAssignableFrom(t); t = t.BaseType)
+					ms[i] = t.GetMethod(names[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+			return methods[type] = ms;
 		}
 		internal static void Log(Exception e, Object context, string where) {
 			Exceptions.Add(e);
@@ -168,12 +172,12 @@ namespace UnityEngine {
 			if (building || c.destroyed || !c.gameObject.activeInHierarchy) return;
 			if (!c.awoken) {
 				c.awoken = true;
-				Send(c, "Awake");
+				Send(c, Msg.Awake);
 			}
 			Behaviour b = c as Behaviour;
 			if (b != null && b.enabledField && !c.running && !c.destroyed && c.gameObject.activeInHierarchy) {
 				c.running = true;
-				Send(c, "OnEnable");
+				Send(c, Msg.OnEnable);
 			}
 		}
 		internal static void Deactivate(GameObject go) {
@@ -186,7 +190,7 @@ namespace UnityEngine {
 		}
 		internal static void Disable(Component c) {
 			c.running = false;
-			Send(c, "OnDisable");
+			Send(c, Msg.OnDisable);
 		}
 
 		internal static IEnumerable<Object> FindAll(Type type) {
@@ -225,14 +229,14 @@ namespace UnityEngine {
 			} else if (c != null) {
 				if (c.running) Disable(c);
 				StopCoroutines(c);
-				if (c.awoken) Send(c, "OnDestroy");
+				if (c.awoken) Send(c, Msg.OnDestroy);
 				c.gameObject.components.Remove(c);
 				c.destroyed = true;
 			} else o.destroyed = true;
 		}
 		static void SendDestroy(GameObject go) {
 			foreach (Component c in go.components.ToArray())
-				if (c.awoken) Send(c, "OnDestroy");
+				if (c.awoken) Send(c, Msg.OnDestroy);
 			foreach (Transform t in go.transform.children.ToArray()) SendDestroy(t.gameObject);
 		}
 		static void Kill(GameObject go) {

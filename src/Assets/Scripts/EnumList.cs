@@ -121,11 +121,11 @@ public class EnumList
 		NpcOff,
 	}
 
-	// Start first: Trigger_Wall waits in its default state for Start
+	// Ready first: Trigger_Tuto's State keeps its default and waits in Ready
 	public enum EVENTSTATE
 	{
-		Start,
 		Ready,
+		Start,
 		Play,
 		Hit,
 		End,

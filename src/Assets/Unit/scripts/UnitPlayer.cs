@@ -9,7 +9,6 @@ public class UnitPlayer : UnitBase
     public Transform tm_AimPoint;
     public float JumpSpeed = 6f;
     public float ClimbSpeed = 1.5f;
-    public float HammerReach = 0.8f;
     public int MagazineCount = 3;
     public float GunLoadTime = 1.5f;
 
@@ -35,6 +34,7 @@ public class UnitPlayer : UnitBase
     float ArmorTime;
 
     protected float HammerDelay = 1f;
+    float HammerReach = 1f;
     protected float HammerStun;
     protected int HammerEtcPower;
     protected int HammerDoorPower;
@@ -125,6 +125,7 @@ public class UnitPlayer : UnitBase
         HammerStun = _stat[3];
         HammerDoorPower = (int)_stat[4];
         HammerDelay = Stat.GetHammerDelay(_hammerNum);
+        HammerReach = Stat.GetHammerExtent(_hammerNum);
         HammerGunLoad = 0;
 
         switch (_hammerNum)
@@ -669,7 +670,7 @@ public class UnitPlayer : UnitBase
         }
 
         ShowDamageFx(_targetDir);
-        if (isGround() && (_targetDir == EnumList.DIR.Left || _targetDir == EnumList.DIR.Right))
+        if (result > 0 && isGround() && (_targetDir == EnumList.DIR.Left || _targetDir == EnumList.DIR.Right))
         {
             OnDamageMove(UnitPos.x - Info.GetRaydirInt(_targetDir, false), 1.5f);
         }

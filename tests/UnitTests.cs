@@ -1,0 +1,426 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Jobs 6, 8-11: the player, zombies, npcs and the dummy weapon test, in small worlds built the way a stage holds them.
+public class UnitTests : EngineTest
+{
+	Manager mgr;
+	UnitPlayer player;
+
+	// ---- the world -------------------------------------------------------------------------
+
+	// the game's root from 0_Loading (the menu scene only runs Manager.Menu_Init)
+	static void StartGame()
+	{
+		Scenes.Register();
+		UnityHost.RegisterScene("1_Menu", () => Manager.Instance.Menu_Init());
+		UnityHost.LoadScene("0_Loading");
+		UnityHost.RunSeconds(1f);
+		Assert.Equal("1_Menu", UnityHost.ActiveScene);
+	}
+
+	// then a stage of floors (BoxColliders on "BG") that _build fills
+	void Play(Vector3 _start, Action<Transform> _build)
+	{
+		StartGame();
+		mgr = Manager.Instance;
+		player = mgr.sc_Player;
+		UnityHost.RegisterScene("UnitTest", () =>
+		{
+			Transform root = Scenes.Make("UnitTest", null, false).transform;
+			Box(root, "Floor0", new Vector3(10f, -0.5f, 0f), new Vector3(40f, 1f, 2f));
+			Scenes.Add<PlayerStartPoint>("PlayerStartPoint", root).transform.position = _start;
+			_build(root);
+			root.gameObject.SetActive(true);
+		});
+		mgr.SetCurrentStageNum(0);
+		UnityEngine.SceneManagement.SceneManager.LoadScene("UnitTest");
+		UnityHost.RunSeconds(0.3f);
+		Assert.True(mgr.isGamePlay());
+	}
+
+	static GameObject Box(Transform _root, string _name, Vector3 _center, Vector3 _size, string _tag = "BG_COLL")
+	{
+		GameObject go = Scenes.Make(_name, _root);
+		go.transform.position = _center;
+		go.layer = LayerMask.NameToLayer("BG");
+		go.tag = _tag;
+		go.AddComponent<BoxCollider>().size = _size;
+		return go;
+	}
+
+	// an npc's animator with the clips the code plays (layer 1 holds the upper-body attacks)
+	static void Animations(UnitBase unit)
+	{
+		GameObject _go = unit.gameObject;
+		UnitAnimation ani = _go.AddComponent<UnitAnimation>();
+		ani.sc_Ani = _go.AddComponent<Animator>();
+		foreach (string n in new[] { "idle0", "run0", "damage0", "death01", "attack01", "spawn01", "idle_attack01", "hammer01", "hammer02", "hammer03",
+			"climb_start01", "climb_ing01", "climb_up01", "finish01_start", "finish01_ing", "hammer01_idle" })
+		{
+			ani.AnimationList.Add(new AnimationClip { name = n, length = 0.5f });
+			ani.AnimationLoop.Add(true);
+		}
+		foreach (string n in new[] { "attack01", "attackback01" })
+		{
+			ani.AnimationLayerList.Add(new AnimationClip { name = n, length = 0.3f });
+			ani.AnimationLayerLoop.Add(true);
+		}
+		unit.sc_UnitAnimation = ani;
+	}
+
+	// a zombie as its prefab holds it: a body box on the "Zombie" layer tagged Enemy, the attack box in front
+	static UnitZombie Zombie(Transform _root, Vector3 _pos)
+	{
+		UnitZombie z = Scenes.Zombie<UnitZombie>("Zombie_001", _root, _pos);
+		z.tag = "Enemy";
+		BoxCollider body = z.gameObject.AddComponent<BoxCollider>();
+		body.center = new Vector3(0f, 0.5f, 0f);
+		body.size = new Vector3(0.4f, 1f, 1f);
+		return z;
+	}
+
+	static UnitNpc Npc(Transform _root, Vector3 _pos)
+	{
+		GameObject go = Scenes.Make("Npc", _root);
+		go.transform.position = _pos;
+		go.tag = "Human";
+		go.AddComponent<ItemAttach>();
+		UnitNpc npc = go.AddComponent<UnitNpc>();
+		Animations(npc);
+		UnitNpcInfo info = go.AddComponent<UnitNpcInfo>();
+		info.Attack = info.Hammer = info.Jump = info.Climb = true;
+		info.EquipItem = new[] { 2 };
+		return npc;
+	}
+
+	static void Press(KeyCode _key, float _seconds = 0.05f)
+	{
+		UnityHost.KeyDown(_key);
+		UnityHost.RunSeconds(_seconds);
+		UnityHost.KeyUp(_key);
+		UnityHost.Frame();
+	}
+
+	float X { get { return player.transform.position.x; } }
+	float Y { get { return player.transform.position.y; } }
+
+	// ---- job 8: player control ---------------------------------------------------------------
+
+	[Fact]
+	public void PlayerControl_Keyboard_WalksToAWall_ClimbsIt_WalksOffTheUpperFloorAndFallsDown()
+	{
+		Play(new Vector3(2f, 0f, 0f), root =>
+		{
+			Box(root, "Ladder", new Vector3(8.5f, 0.75f, 0f), new Vector3(1f, 1.5f, 2f), "CLIMB");
+			Box(root, "Floor1", new Vector3(11f, 1.4f, 0f), new Vector3(6f, 0.2f, 2f));
+		});
+
+		UnityHost.KeyDown(KeyCode.D);
+		UnityHost.RunSeconds(2f);
+		Assert.Equal(EnumList.UNITACTION.run, player.MainState);
+		UnityHost.RunSeconds(3f);
+		Assert.InRange(X, 7.7f, 7.81f);          // stopped at the wall (x 8), half its width before it
+		Assert.Equal(EnumList.UNITACTION.idle, player.MainState);
+		UnityHost.KeyUp(KeyCode.D);
+		UnityHost.Frame();
+
+		Press(KeyCode.W);                        // jump button at a CLIMB wall: climb it
+		Assert.Equal(EnumList.UNITACTION.climb_ing, player.MainState);
+		UnityHost.RunSeconds(2f);
+		Assert.Equal(EnumList.UNITACTION.idle, player.MainState);
+		Assert.Equal(1.5f, Y, 2);
+		Assert.Equal(1, player.FloorNum);
+
+		UnityHost.KeyDown(KeyCode.D);            // the upper floor ends at x 14
+		UnityHost.RunSeconds(5f);
+		UnityHost.KeyUp(KeyCode.D);
+		UnityHost.RunSeconds(0.5f);
+		Assert.True(X > 14f);
+		Assert.Equal(0f, Y, 2);
+		Assert.Equal(0, player.FloorNum);
+		Assert.Equal(EnumList.UNITACTION.idle, player.MainState);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void PlayerControl_OnScreenStickAndButtons_JumpOverALowBox_LetGoOfALadder()
+	{
+		Play(new Vector3(2f, 0f, 0f), root =>
+		{
+			Box(root, "LowBox", new Vector3(4f, 0.25f, 0f), new Vector3(0.4f, 0.5f, 2f));
+			Box(root, "Ladder", new Vector3(9f, 1.5f, 0f), new Vector3(0.4f, 3f, 2f), "CLIMB");
+		});
+		UIJoystick stick = UnityEngine.Object.FindObjectOfType<UIJoystick>();
+		Ctl_Button jump = Array.Find(UnityEngine.Object.FindObjectsOfType<Ctl_Button>(), b => b.BtnType == Ctl_Button.BTNTYPE.Jump);
+
+		stick.OnPress(true);
+		stick.OnDrag(new Vector2(60f, 0f));
+		UnityHost.RunSeconds(2f);
+		Assert.InRange(X, 3.5f, 3.61f);          // blocked by the low box
+		jump.OnPress(true);
+		jump.OnPress(false);
+		Assert.Equal(EnumList.UNITACTION.jump, player.MainState);
+		UnityHost.RunSeconds(1f);
+		Assert.True(X > 4.2f);                   // over it, landed on the floor
+		Assert.Equal(0f, Y, 2);
+
+		UnityHost.RunSeconds(4f);                // at the ladder: climb, then let go half way up
+		Assert.InRange(X, 8.55f, 8.61f);
+		jump.OnPress(true);
+		jump.OnPress(false);
+		UnityHost.RunSeconds(0.5f);
+		Assert.Equal(EnumList.UNITACTION.climb_ing, player.MainState);
+		Assert.True(Y > 0.5f);
+		mgr.btn_Down();
+		UnityHost.RunSeconds(1f);
+		Assert.Equal(0f, Y, 2);
+		stick.Stop();
+		UnityHost.Frame();
+		Assert.Equal(EnumList.UNITACTION.idle, player.MainState);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	// ---- job 9: combat -----------------------------------------------------------------------
+
+	[Fact]
+	public void Gun_BulletsRunOut_AndAMagazineReloadsThem_HudFollows()
+	{
+		UnitZombie zombie = null;
+		Play(new Vector3(2f, 0f, 0f), root => zombie = Zombie(root, new Vector3(5.5f, 0f, 0f)));
+		player.SetGunStat(0, 0, new float[] { 1, 1, 0.1f, 3, 0 });      // 3 bullets of power 1
+		ui_InGameInfo hud = mgr.sc_Ui_InGameInfo;
+		Assert.Equal("3 / 3", hud.Label_BulletAmount[0].text);
+
+		for (int i = 0; i < 3; i++)
+		{
+			Press(KeyCode.S);
+			UnityHost.RunSeconds(0.1f);
+		}
+		Assert.Equal("0 / 3", hud.Label_BulletAmount[0].text);
+		Assert.Equal(zombie.Hp - 3, zombie.CurrentHp);
+
+		Press(KeyCode.S);                                                 // reloading: no shot
+		UnityHost.RunSeconds(1.6f);
+		Assert.Equal("3 / 3", hud.Label_BulletAmount[0].text);
+		UISprite[] mags = hud.img_MagazineList;                          // 3 magazines, 2 left
+		Assert.True(mags[2].gameObject.activeSelf && !mags[3].gameObject.activeSelf);
+		Assert.True(mags[0].color == mags[1].color && mags[1].color != mags[2].color);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void Hammer_KnocksBackAndStunsAZombie_KillsIt_ItDropsMoney()
+	{
+		UnitZombie zombie = null;
+		Play(new Vector3(2f, 0f, 0f), root => zombie = Zombie(root, new Vector3(3.2f, 0f, 0f)));
+		player.SetArmorStat(0, new float[] { 100, 100, 0 });             // its hits do nothing
+		player.SetHammerStat(0, new float[] { 4, 4, 0, 2, 5 });
+		UnityHost.RunSeconds(1f);
+		float x = zombie.transform.position.x;
+		Assert.InRange(x - X, 0.5f, 1f);                                  // came at the player, in the hammer's reach
+
+		Press(KeyCode.E);
+		UnityHost.RunSeconds(0.4f);
+		Assert.Equal(zombie.Hp - 4, zombie.CurrentHp);
+		Assert.Equal(EnumList.UNITACTION.stop, zombie.MainState);         // knocked back, then stunned
+		Assert.True(zombie.transform.position.x > x + 0.2f);
+		UnityHost.RunSeconds(2f);
+		Assert.NotEqual(EnumList.UNITACTION.stop, zombie.MainState);
+
+		for (int i = 0; i < 5 && zombie.gameObject.activeSelf; i++)
+		{
+			player.SetDIr(zombie.transform.position.x < X ? EnumList.DIR.Left : EnumList.DIR.Right);
+			player.SetUnitPos(zombie.transform.position - new Vector3(0.5f * (zombie.transform.position.x < X ? -1 : 1), 0, 0));
+			Press(KeyCode.E);
+			UnityHost.RunSeconds(1.1f);
+		}
+		Assert.False(zombie.gameObject.activeSelf);
+		Assert.DoesNotContain(zombie, mgr.ZombieList);
+		var coinList = (System.Collections.Generic.List<FollowText>)typeof(IconList)
+			.GetField("FollowText_MoneyList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mgr.sc_IconList);
+		int coins = coinList.FindAll(t => t.gameObject.activeSelf).Count;    // one coin flies to the HUD
+		Assert.Equal(1, coins);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void Item_BombIsThrownAndHurtsTheZombiesNearIt_ThenWaitsForItsTime()
+	{
+		UnitZombie near = null, far = null;
+		((GameObject)Resources.Load("Prefab/Item_Boom")).AddComponent<Item_Boom>();
+		Play(new Vector3(2f, 0f, 0f), root =>
+		{
+			near = Zombie(root, new Vector3(4f, 0f, 0f));
+			far = Zombie(root, new Vector3(12f, 0f, 0f));
+		});
+		near.StunActive = far.StunActive = false;
+		player.SetItemStat(2, new float[] { 3, 4, 5, 2 });
+
+		Press(KeyCode.J);
+		UnityHost.RunSeconds(1.2f);
+		Assert.InRange(near.Hp - near.CurrentHp, 3, 4);
+		Assert.Equal(far.Hp, far.CurrentHp);
+
+		int hp = near.CurrentHp;
+		Press(KeyCode.J);                                                  // 5 s until the next
+		UnityHost.RunSeconds(1.2f);
+		Assert.Equal(hp, near.CurrentHp);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void Damage_ArmorDefSubtracted_HudShowsHp_DeathGoesToYouDie()
+	{
+		Play(new Vector3(2f, 0f, 0f), root => { });
+		player.SetArmorStat(0, new float[] { 50, 5, 0 });
+		mgr.Damage(15, EnumList.DIR.Left);
+		Assert.Equal(40, player.CurrentHp);
+		Assert.Equal("40 / 50", mgr.sc_Ui_InGameInfo.Label_HpAmount.text);
+		mgr.Damage(3, EnumList.DIR.Left);                                 // under the def: nothing
+		Assert.Equal(40, player.CurrentHp);
+
+		mgr.Damage(100, EnumList.DIR.Right);
+		Assert.Equal(EnumList.UNITACTION.death, player.MainState);
+		Assert.Equal(0f, player.Move(EnumList.DIR.Right));
+		UnityHost.RunSeconds(2f);
+		Assert.Equal(EnumList.MENU.YouDie, mgr.GetMode());
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void Armor_AutoHeal_HealsEveryFewSeconds_UpToTheMax()
+	{
+		Play(new Vector3(2f, 0f, 0f), root => { });
+		player.SetArmorStat(1, new float[] { 50, 0, 3 });
+		mgr.Damage(10, EnumList.DIR.None);
+		UnityHost.RunSeconds(Info.AutoHealTime + 0.1f);
+		Assert.Equal(43, player.CurrentHp);
+		UnityHost.RunSeconds(Info.AutoHealTime * 4);
+		Assert.Equal(50, player.CurrentHp);
+	}
+
+	// ---- job 10: zombies ---------------------------------------------------------------------
+
+	[Fact]
+	public void Zombie_ChasesThePlayerOnItsFloorAndHitsIt_OneUpstairsStays()
+	{
+		UnitZombie chaser = null, upstairs = null;
+		Play(new Vector3(2f, 0f, 0f), root =>
+		{
+			Box(root, "Floor1", new Vector3(10f, 1.4f, 0f), new Vector3(6f, 0.2f, 2f));
+			chaser = Zombie(root, new Vector3(3.8f, 0f, 0f));           // sight: 2 behind it
+			upstairs = Zombie(root, new Vector3(9f, 1.5f, 0f));
+		});
+		Assert.Equal(1, upstairs.FloorNum);
+		int hp = player.CurrentHp;
+
+		UnityHost.RunSeconds(4f);
+		Assert.True(chaser.transform.position.x < 3.1f);
+		Assert.Equal(EnumList.DIR.Left, chaser.Dir);
+		Assert.True(player.CurrentHp < hp);
+		Assert.Equal(player.CurrentHp + " / " + player.Hp, mgr.sc_Ui_InGameInfo.Label_HpAmount.text);
+		Assert.Equal(9f, upstairs.transform.position.x, 2);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void Zombie_ClimbsALowStepOnItsWay()
+	{
+		UnitZombie zombie = null;
+		Play(new Vector3(2.5f, 0.4f, 0f), root =>
+		{
+			Box(root, "Step", new Vector3(2f, 0.2f, 0f), new Vector3(4f, 0.4f, 2f));
+			zombie = Zombie(root, new Vector3(4.4f, 0f, 0f));
+		});
+		UnityHost.RunSeconds(3f);
+		Assert.Equal(0.4f, zombie.transform.position.y, 2);
+		Assert.True(zombie.transform.position.x < 3.9f);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	// ---- job 11: npcs ------------------------------------------------------------------------
+
+	[Fact]
+	public void Npc_WalksAheadOfThePlayer_AndShootsTheZombieItMeets()
+	{
+		UnitNpc npc = null;
+		UnitZombie zombie = null;
+		Play(new Vector3(2f, 0f, 0f), root =>
+		{
+			npc = Npc(root, new Vector3(3f, 0f, 0f));
+			zombie = Zombie(root, new Vector3(7.5f, 0f, 0f));
+		});
+		IngameEventList on = ScriptableObject.CreateInstance<IngameEventList>();
+		on.EventList = new[] { EnumList.EVENTLIST.NpcOn };
+		on.HitTime = new[] { 0f };
+		mgr.OnIngameEvent(npc.gameObject, on, 0);
+		UnityHost.Frame();
+		Assert.True(mgr.GetNpcActive());
+		Assert.Equal(1, mgr.GetNpcCount(EnumList.NPCTYPE.Human));
+		Assert.True(npc.Hp > 0);
+
+		UnityHost.RunSeconds(1f);
+		Assert.True(npc.transform.position.x > 3.5f);
+		UnityHost.RunSeconds(5f);
+		Assert.False(zombie.gameObject.activeSelf);
+		Assert.True(npc.isLife());
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void Npc_Damage_LessItsDef_DiesAndLeavesTheList()
+	{
+		UnitNpc npc = null;
+		Play(new Vector3(3f, 0f, 0f), root => npc = Npc(root, new Vector3(1f, 0f, 0f)));
+		npc.SetArmorStat(0, new float[] { 20, 4, 0 });
+		mgr.NpcDamage(EnumList.NPCTYPE.Human, 0, 10, EnumList.DIR.Left);
+		Assert.Equal(20, npc.CurrentHp);                                  // not yet active: no damage
+
+		IngameEventList on = ScriptableObject.CreateInstance<IngameEventList>();
+		on.EventList = new[] { EnumList.EVENTLIST.NpcOn };
+		on.HitTime = new[] { 0f };
+		mgr.OnIngameEvent(npc.gameObject, on, 0);
+		UnityHost.RunFrames(2);
+		mgr.NpcDamage(EnumList.NPCTYPE.Human, 0, 10, EnumList.DIR.Left);
+		Assert.Equal(14, npc.CurrentHp);
+		mgr.NpcDamage(EnumList.NPCTYPE.Human, 0, 30, EnumList.DIR.Left);
+		Assert.Equal(EnumList.UNITACTION.death, npc.MainState);
+		UnityHost.RunSeconds(2f);
+		Assert.False(npc.gameObject.activeSelf);
+		Assert.Equal(0, mgr.GetNpcCount(EnumList.NPCTYPE.Human));
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	// ---- job 6: the weapon test on the dummy ---------------------------------------------------
+
+	[Fact]
+	public void WeaponTest_TheDummyShootsTheDummyZombie_AndHammersIt()
+	{
+		StartGame();
+		UnityEngine.SceneManagement.SceneManager.LoadScene("2_Upgread");
+		UnityHost.Frame();
+		up_Dummy dummy = UnityEngine.Object.FindObjectOfType<up_Dummy>();
+		Scenes.Make("ZombiePos", dummy.tm_ZombiePosList[0]).transform.position = new Vector3(2f, 0f, 0f);
+		Scenes.Make("ZombiePos", dummy.tm_ZombiePosList[1]).transform.position = new Vector3(0.5f, 0f, 0f);
+		UnityHost.Frame();
+
+		dummy.SetPlayerItem(0, 0);
+		dummy.SetType(0, 0);
+		DummyZombie target = dummy.sc_DummyZombie[0];
+		Assert.True(target.gameObject.activeSelf);
+		Assert.Equal(EnumList.DIR.Right, dummy.sc_DummyPlayer.Dir);         // turned to the zombie
+		UnityHost.RunSeconds(1f);
+		ui_IngameBulletCount count = UnityEngine.Object.FindObjectOfType<up_Manager>().sc_IconList.sc_BulletCount;
+		Assert.True(int.Parse(count.Label_CurrentCount.text) < 100);
+		Assert.Equal("100", count.Label_TotalCount.text);
+		Assert.Equal(999999, target.CurrentHp);                           // the dummy zombie never dies
+
+		dummy.SetPlayerItem(3, 0);
+		dummy.SetType(3, 0);
+		UnityHost.RunSeconds(1.5f);
+		Assert.Equal(EnumList.UNITACTION.damageMove, dummy.sc_DummyZombie[0].MainState);   // hit by the hammer
+		Assert.Empty(UnityHost.Exceptions);
+	}
+}
