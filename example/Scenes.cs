@@ -218,6 +218,10 @@ public static class Scenes
 		GameObject go = Make(_name, _parent);
 		go.transform.position = _pos;
 		go.layer = LayerMask.NameToLayer("Zombie");
+		go.tag = "Enemy";
+		BoxCollider body = go.AddComponent<BoxCollider>();    // the body that the attack and npc rays hit
+		body.center = new Vector3(0f, 0.5f, 0f);
+		body.size = new Vector3(0.4f, 1f, 1f);
 		Make("tm_StumPos", go.transform).transform.localPosition = new Vector3(0f, 1f, 0f);
 		T zombie = go.AddComponent<T>();
 		zombie.sc_UnitAnimation = Model(go.transform);

@@ -70,15 +70,9 @@ public class UnitTests : EngineTest
 		unit.sc_UnitAnimation = ani;
 	}
 
-	// a zombie as its prefab holds it: a body box on the "Zombie" layer tagged Enemy, the attack box in front
 	static UnitZombie Zombie(Transform _root, Vector3 _pos)
 	{
-		UnitZombie z = Scenes.Zombie<UnitZombie>("Zombie_001", _root, _pos);
-		z.tag = "Enemy";
-		BoxCollider body = z.gameObject.AddComponent<BoxCollider>();
-		body.center = new Vector3(0f, 0.5f, 0f);
-		body.size = new Vector3(0.4f, 1f, 1f);
-		return z;
+		return Scenes.Zombie<UnitZombie>("Zombie_001", _root, _pos);
 	}
 
 	static UnitNpc Npc(Transform _root, Vector3 _pos)
