@@ -168,14 +168,17 @@ public static class Scenes
 			Box("btn", up.tm_UpgreadTypeBtnList[i], Vector3.zero, Vector3.one, "UI").AddComponent<UIButton>();
 		}
 		up.sc_IconList = Icons(ui);
-		up.sc_up_Reset = Wire(Panel("up_Reset", ui, false).AddComponent<up_Reset>(), Info.InvenTypeCount);
+		up.sc_up_Reset = Wire(Panel("up_Reset", ui, false).AddComponent<up_Reset>(), Info.InvenTypeCount - 1);   // the types past the guns
 		up.sc_up_DamagePlotter = Wire(Add<up_DamagePlotter>("up_DamagePlotter", ui), 3);
 		up.sc_Up_Dummy = Add<up_Dummy>("up_Dummy", root);
 		up.sc_Up_Dummy.sc_Up_Manager = up;
 		up.sc_Up_Dummy.go_DummyZombie = new GameObject[5];
 		up.sc_Up_Dummy.sc_DummyZombie = new DummyZombie[5];
 		Wire(up.sc_Up_Dummy, 5);
+		Make("ZombiePos", up.sc_Up_Dummy.tm_ZombiePosList[0]).transform.position = new Vector3(2f, 0f, 0f);     // the dummy zombie's spot in the gun test
+		Make("ZombiePos", up.sc_Up_Dummy.tm_ZombiePosList[1]).transform.position = new Vector3(0.5f, 0f, 0f);   // and in the hammer test
 		Wire(up, Info.EquipCount, "tm_ChrPosList", Info.ChrCount, "sc_MoveStar", 3, "Tuto_Upgread", 3);
+		Add<UnityAdsHelper>("6_Ads", root);
 		Wake(root);
 	}
 
@@ -196,18 +199,19 @@ public static class Scenes
 		for (int i = 0; i < 1 + _n % 3; i++)
 			Zombie<UnitZombie>("Zombie_001", root, new Vector3(10f + i * 5f, 0f, 0f));
 		Box("StageEnd", root, new Vector3(StageLength, 0.5f, 0f), new Vector3(2f, 2f, 2f), "Ignore Raycast").AddComponent<StageEnd>();
+		Add<UnityAdsHelper>("6_Ads", root);
 		Wake(root);
 	}
 
 	// ---- parts
 
-	// the player's character (or the upgrade scene's dummy): ItemAttach finds the hand and weapon mounts by name
+	// the player's character, an npc (UnitNpc) or the upgrade scene's dummy: ItemAttach finds the hand and weapon mounts by name
 	public static T Chr<T>(string _name, Transform _parent) where T : UnitPlayer
 	{
 		GameObject go = Make(_name, _parent);
 		foreach (string name in new[] { "tm_GunAttach", "tm_HammerAttach", "Bip001 R Hand" })
 			Make(name, go.transform);
-		go.AddComponent<ItemAttach>().Type = typeof(T) == typeof(UnitPlayer) ? ItemAttach.TYPE.Chr : ItemAttach.TYPE.Dummy;
+		go.AddComponent<ItemAttach>().Type = typeof(T) == typeof(DummyPlayer) ? ItemAttach.TYPE.Dummy : ItemAttach.TYPE.Chr;
 		T chr = go.AddComponent<T>();
 		chr.sc_UnitAnimation = Model(go.transform);
 		return Wire(chr, 2);
@@ -291,6 +295,9 @@ public static class Scenes
 		icons.go_ui_Bullet = Follow("go_ui_Bullet", prefabs, typeof(MoveMoney));
 		icons.go_ui_Bullet.GetComponentInChildren<MoveMoney>(true).Type = MoveMoney.TYPE.Bullet;
 		icons.go_ui_Damage = Follow("go_ui_Damage", prefabs, typeof(UILabel));
+		Hide fade = icons.go_ui_Damage.AddComponent<Hide>();    // a damage number goes by itself (IconList only shows it)
+		fade.bTime = true;
+		fade.HideTime = 1f;
 		icons.go_ui_MineCount = Follow("go_ui_MineCount", prefabs, null);
 		icons.go_ui_MineCount.AddComponent<UILabel>();
 		icons.go_ui_FinishIcon = Follow("go_ui_FinishIcon", prefabs, null);
@@ -438,7 +445,8 @@ public static class Scenes
 		typeof(up_ItemLvInfo), typeof(gacha_CashExp) };
 
 	// fills the component's unset inspector fields of engine, NGUI and widget types with blank children named after the
-	// field (a FollowText field gets the object's own FollowText); arrays get _n elements, or the size given by name
+	// field (a widget's or hp bar's FollowText field gets its object's own FollowText; a manager's, as IconList's
+	// FollowText_BulletZero, is an icon of its own that it hides); arrays get _n elements, or the size given by name
 	public static T Wire<T>(T _c, int _n = 4, params object[] _sizes) where T : Component
 	{
 		MoveMoney coin = _c as MoveMoney;
@@ -465,7 +473,8 @@ public static class Scenes
 			}
 			else if ((f.GetValue(_c) as UnityEngine.Object) == null)
 			{
-				f.SetValue(_c, t == typeof(FollowText) ? (_c.GetComponent<FollowText>() ?? _c.gameObject.AddComponent<FollowText>()) : Blank(_c, f.Name, t));
+				bool own = t == typeof(FollowText) && (_c is ui_HpBar || Widgets.Contains(_c.GetType()));
+				f.SetValue(_c, own ? (_c.GetComponent<FollowText>() ?? _c.gameObject.AddComponent<FollowText>()) : Blank(_c, f.Name, t));
 			}
 		}
 		return _c;

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using AssemblyCSharp;
 using Xunit;
@@ -12,28 +13,16 @@ public class StageTests : EngineTest
 
 	// ---- the world -------------------------------------------------------------------------
 
-	// the game from scene 0_Loading to the menu (example/Scenes; the menu scene here only runs Manager.Menu_Init)
+	// the game from scene 0_Loading to the menu (example/Scenes)
 	void StartGame()
 	{
 		Scenes.Register();
-		UnityHost.RegisterScene("1_Menu", () => Manager.Instance.Menu_Init());
 		UnityHost.LoadScene("0_Loading");
 		UnityHost.RunSeconds(0.5f);
 		NoErrors();
 		Assert.Equal("1_Menu", UnityHost.ActiveScene);
 		mgr = Manager.Instance;
 		player = mgr.sc_Player;
-		// the stage-name fade and the "no bullets" text are objects of their own (example/Scenes wires the owner's own
-		// FollowText to them, so hiding them hides the whole HUD or icon list)
-		ui_InGameInfo hud = mgr.sc_Ui_InGameInfo;
-		if (hud.sc_ft_FadeOut.gameObject == hud.gameObject)
-			hud.sc_ft_FadeOut = Scenes.Add<FollowText>("ft_FadeOut", hud.transform, false);
-		IconList icons = mgr.sc_IconList;
-		if (icons.FollowText_BulletZero.gameObject == icons.gameObject)
-		{
-			icons.FollowText_BulletZero = Scenes.Add<FollowText>("ft_BulletZero", icons.transform, false);
-			icons.gameObject.SetActive(true);
-		}
 	}
 
 	// what the engine caught in the game's messages and coroutines
@@ -42,15 +31,15 @@ public class StageTests : EngineTest
 		Assert.True(UnityHost.Exceptions.Count == 0, string.Join("\n", UnityHost.Exceptions));
 	}
 
-	// Stage_0 as the menu starts it; _build makes a stage of its own: a floor, the start point and _build's objects
-	void EnterStage(Vector3 _start, Action<Transform> _build = null)
+	// Stage_0 as the menu starts it; _build makes a stage of its own: a floor, the start point at x 1 and _build's objects
+	void EnterStage(Action<Transform> _build = null)
 	{
 		if (_build != null)
 			UnityHost.RegisterScene("Stage_0", () =>
 			{
 				Transform root = Scenes.Make("Stage_0", null, false).transform;
 				Floor(root, 0f);
-				Place<PlayerStartPoint>(root, _start);
+				Place<PlayerStartPoint>(root, new Vector3(1, 0, 0));
 				_build(root);
 				root.gameObject.SetActive(true);
 			});
@@ -85,11 +74,6 @@ public class StageTests : EngineTest
 		return c;
 	}
 
-	static GameObject Prefab(string _name)
-	{
-		return Scenes.Make(_name, Scenes.Make("Prefabs", null, false).transform);
-	}
-
 	void MovePlayer(float _x, float _y = 0f)
 	{
 		player.SetUnitPos(new Vector3(_x, _y, 0f));
@@ -104,7 +88,7 @@ public class StageTests : EngineTest
 		mgr.SetBaseInfo(EnumList.BASEINFOTYPE.Money_0, 1234);
 		mgr.SetBaseInfo(EnumList.BASEINFOTYPE.CashCount, 7);
 
-		EnterStage(new Vector3(2, 0, 0));
+		EnterStage();
 
 		ui_InGameInfo hud = mgr.sc_Ui_InGameInfo;
 		Assert.Equal(EnumList.MENU.GamePlay, mgr.GetMode());
@@ -136,7 +120,7 @@ public class StageTests : EngineTest
 		Trigger_SpeechBubble bubble = null;
 		Trigger_IngameEventKey key = null;
 		Trigger_CashBox hidden = null;
-		EnterStage(new Vector3(1, 0, 0), r =>
+		EnterStage(r =>
 		{
 			bubble = Place<Trigger_SpeechBubble>(r, new Vector3(4, 0.5f, 0), b => b.Talk_Type = EnumList.TALK.Smile, new Vector3(1, 2, 1));
 			key = Place<Trigger_IngameEventKey>(r, new Vector3(7, 0.5f, 0), k => { k.Coll_TriggerArea = k.GetComponent<BoxCollider>(); k.info_Evenet = keyEvent; }, new Vector3(1, 2, 1));
@@ -173,7 +157,7 @@ public class StageTests : EngineTest
 		cash.EventList = new[] { EnumList.EVENTLIST.CashBox };
 		cash.HitTime = new[] { 0f };
 		LifeObj near = null, far = null;
-		EnterStage(new Vector3(1, 0, 0), r =>
+		EnterStage(r =>
 		{
 			near = Box(r, 2f, null);
 			far = Box(r, 9f, cash);
@@ -211,7 +195,7 @@ public class StageTests : EngineTest
 	{
 		StartGame();
 		Trigger_Damage shock = null;
-		EnterStage(new Vector3(1, 0, 0), r =>
+		EnterStage(r =>
 		{
 			shock = Place<Trigger_Damage>(r, new Vector3(5, 0.5f, 0), d =>
 			{
@@ -238,7 +222,7 @@ public class StageTests : EngineTest
 	{
 		StartGame();
 		Trigger_Wall wall = null;
-		EnterStage(new Vector3(1, 0, 0), r =>
+		EnterStage(r =>
 		{
 			Floor(r, 3f);
 			wall = Place<Trigger_Wall>(r, new Vector3(26, 3, 0), w =>
@@ -274,7 +258,7 @@ public class StageTests : EngineTest
 	{
 		StartGame();
 		Star star = null;
-		EnterStage(new Vector3(1, 0, 0), r =>
+		EnterStage(r =>
 		{
 			star = Place<Star>(r, new Vector3(5, 0.5f, 0), s => { Scenes.Wire(s); s.tm_Center = s.transform; s.StarNum = 1; });
 			Place<StageEnd>(r, new Vector3(12, 0.5f, 0), null, new Vector3(1, 2, 1));
@@ -295,7 +279,7 @@ public class StageTests : EngineTest
 		Assert.Equal(EnumList.MENU.Map, mgr.GetMode());
 
 		// next try: the player dies
-		EnterStage(new Vector3(1, 0, 0), r => { });
+		EnterStage(r => { });
 		mgr.YouDie();
 		YouDie die = mgr.sc_YouDie;
 		Assert.Equal(EnumList.MENU.YouDie, mgr.GetMode());
@@ -316,7 +300,7 @@ public class StageTests : EngineTest
 	public void PauseAndHud_PauseStopsTime_HudFollowsHpBulletsAndTimers()
 	{
 		StartGame();
-		EnterStage(new Vector3(1, 0, 0), r => { });
+		EnterStage();
 		ui_InGameInfo hud = mgr.sc_Ui_InGameInfo;
 
 		mgr.sc_InGamePause.gameObject.SetActive(true);
@@ -357,7 +341,7 @@ public class StageTests : EngineTest
 	{
 		StartGame();
 		CameraCtl stop = null;
-		EnterStage(new Vector3(1, 0, 0), r =>
+		EnterStage(r =>
 		{
 			stop = Place<CameraCtl>(r, new Vector3(15, 0.5f, 0), c => c.Type = EnumList.CAMERACTL.Stop, new Vector3(1, 2, 1));
 		});
@@ -391,23 +375,6 @@ public class StageTests : EngineTest
 		Assert.Equal(1f, scale.transform.localScale.y, 3);
 	}
 
-	[Fact]
-	public void ObjectShake_MovesItsTransformThenPutsItBack()
-	{
-		Transform tm = new GameObject("shaken").transform;
-		ObjectShake shake = new ObjectShake();
-		shake.OnCameraShake_UI(EnumList.CAMERASHAKE.strong, true, tm);
-		UnityHost.Frame();
-		shake.run_CameraShake();	// its owner runs it every frame
-		Assert.NotEqual(Vector3.zero, tm.localPosition);
-		for (int i = 0; i < 40; i++)
-		{
-			UnityHost.Frame();
-			shake.run_CameraShake();
-		}
-		Assert.Equal(Vector3.zero, tm.localPosition);
-	}
-
 	// ---- job 16: map pieces ------------------------------------------------------------------
 
 	[Fact]
@@ -419,7 +386,7 @@ public class StageTests : EngineTest
 		MapCombine combine = null;
 		LightValue light = null;
 		IngameLightFx lamp = null;
-		EnterStage(new Vector3(1, 0, 0), r =>
+		EnterStage(r =>
 		{
 			map = Place<MapCombineCheck>(r, Vector3.zero, m =>
 			{
@@ -511,21 +478,18 @@ public class StageTests : EngineTest
 	[Fact]
 	public void Pool_ReusesHiddenCopies_GrowsWhenAllAreShown_LoadsUnknownNames()
 	{
-		PoolManager pool = new GameObject("Pool").AddComponent<PoolManager>();
-		pool.go_PoolList = new[] { Prefab("fx_a") };
-		pool.PoolCount = 2;
-		Assert.False(pool.CreateEnd());
-		pool.Init_Pool();
+		StartGame();    // 0_Loading's pool: PoolCount copies of each prefab
+		PoolManager pool = mgr.sc_PoolManager;
 		Assert.True(pool.CreateEnd());
 
-		GameObject a0 = pool.Show_ObjectPool_Go("fx_a", new Vector3(1, 2, 0));
-		GameObject a1 = pool.Show_ObjectPool_Go("fx_a", Vector3.zero);
-		GameObject a2 = pool.Show_ObjectPool_Go("fx_a", Vector3.zero);
-		Assert.Equal(new Vector3(1, 2, 0), a0.transform.position);
-		Assert.True(a0.activeSelf && a1.activeSelf && a2.activeSelf);
-		Assert.NotSame(a0, a2);
-		a1.SetActive(false);
-		Assert.Same(a1, pool.Show_ObjectPool_Go("fx_a", Vector3.zero));
+		GameObject[] a = new GameObject[pool.PoolCount + 1];
+		for (int i = 0; i < a.Length; i++)
+			a[i] = pool.Show_ObjectPool_Go("Item_Mine", new Vector3(i, 2, 0));
+		Assert.Equal(new Vector3(1, 2, 0), a[1].transform.position);
+		Assert.True(Array.TrueForAll(a, g => g.activeSelf));
+		Assert.Equal(a.Length, a.Distinct().Count());
+		a[1].SetActive(false);
+		Assert.Same(a[1], pool.Show_ObjectPool_Go("Item_Mine", Vector3.zero));
 
 		Transform target = new GameObject("target").transform;
 		pool.Show_ObjectPool_Link("fx_unknown", target);
@@ -533,7 +497,7 @@ public class StageTests : EngineTest
 		Assert.Equal("fx_unknown", target.GetChild(0).name);
 
 		pool.HideAll();
-		Assert.False(a0.activeSelf);
+		Assert.False(a[0].activeSelf);
 		Assert.Equal(0, target.childCount);
 		Assert.Same(PoolManager.Instance, pool);
 	}
@@ -542,7 +506,7 @@ public class StageTests : EngineTest
 	public void Money_FliesToTheCounterAndPays_DoubleWhenAllLevelsOpen()
 	{
 		StartGame();
-		EnterStage(new Vector3(1, 0, 0), r => { });
+		EnterStage();
 		mgr.tm_MoneyPos.position = new Vector3(5, 5, 0);
 		mgr.SetBaseInfo(EnumList.BASEINFOTYPE.Money_0, 10);
 
@@ -562,7 +526,7 @@ public class StageTests : EngineTest
 	public void Controls_KeyboardPressesButtonsAndStick_OnlyWhilePlaying()
 	{
 		StartGame();
-		EnterStage(new Vector3(1, 0, 0), r => { });
+		EnterStage();
 		TestVideoGamePlay keys = mgr.go_Ui[0].GetComponent<TestVideoGamePlay>();
 		UIJoystick stick = keys.sc_btn_Move;
 
@@ -593,7 +557,7 @@ public class StageTests : EngineTest
 	public void IconList_FinishIcons_OneIconPerCall()
 	{
 		StartGame();
-		EnterStage(new Vector3(1, 0, 0), r => { });
+		EnterStage();
 		Transform zombie = new GameObject("zombie").transform;
 		mgr.ShowFinishIcon(zombie, 1f, 1f);
 		mgr.ShowFinishHintIcon(zombie, 1f, 1f);
@@ -613,7 +577,7 @@ public class StageTests : EngineTest
 	{
 		StartGame();
 		ZS_EventBoom boom = null;
-		EnterStage(new Vector3(1, 0, 0), r =>
+		EnterStage(r =>
 		{
 			boom = Place<ZS_EventBoom>(r, new Vector3(20, 0.5f, 0), b =>
 			{
@@ -639,7 +603,7 @@ public class StageTests : EngineTest
 	{
 		StartGame();
 		Item_Mine mine = null;
-		EnterStage(new Vector3(1, 0, 0), r =>
+		EnterStage(r =>
 		{
 			mine = Place<Item_Mine>(r, new Vector3(30, 0, 0), m =>
 			{

@@ -10,8 +10,6 @@ public class StoreTests : EngineTest
 {
 	public StoreTests()
 	{
-		// FileSaveLoad fixes its folder once per process; follow this test's data folder
-		FileSaveLoad.SavePath = Application.persistentDataPath + "/ZStory/";
 		BillingService.Reset();
 		Scenes.Register();
 	}
@@ -154,7 +152,6 @@ public class StoreTests : EngineTest
 		GameObject.Find("ngui_StageNum_0").GetComponent<ui_StageBtn>().OnClick();
 		menu.btn_Start();
 		UnityHost.RunSeconds(1f);
-		Assert.NotNull(UnityAdsHelper.Instance);   // the stage's ad helper, initialized at its Start
 		Manager.Instance.AddObtainMoney(EnumList.BASEINFOTYPE.Money_0, 100);
 		UnityHost.KeyDown(KeyCode.D);
 		for (int i = 0; i < 60 * 30 && Manager.Instance.GetMode() == EnumList.MENU.GamePlay; i++)

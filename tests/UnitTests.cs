@@ -10,11 +10,10 @@ public class UnitTests : EngineTest
 
 	// ---- the world -------------------------------------------------------------------------
 
-	// the game's root from 0_Loading (the menu scene only runs Manager.Menu_Init)
+	// the game from 0_Loading to its menu (example/Scenes)
 	static void StartGame()
 	{
 		Scenes.Register();
-		UnityHost.RegisterScene("1_Menu", () => Manager.Instance.Menu_Init());
 		UnityHost.LoadScene("0_Loading");
 		UnityHost.RunSeconds(1f);
 		Assert.Equal("1_Menu", UnityHost.ActiveScene);
@@ -50,26 +49,6 @@ public class UnitTests : EngineTest
 		return go;
 	}
 
-	// an npc's animator with the clips the code plays (layer 1 holds the upper-body attacks)
-	static void Animations(UnitBase unit)
-	{
-		GameObject _go = unit.gameObject;
-		UnitAnimation ani = _go.AddComponent<UnitAnimation>();
-		ani.sc_Ani = _go.AddComponent<Animator>();
-		foreach (string n in new[] { "idle0", "run0", "damage0", "death01", "attack01", "spawn01", "idle_attack01", "hammer01", "hammer02", "hammer03",
-			"climb_start01", "climb_ing01", "climb_up01", "finish01_start", "finish01_ing", "hammer01_idle" })
-		{
-			ani.AnimationList.Add(new AnimationClip { name = n, length = 0.5f });
-			ani.AnimationLoop.Add(true);
-		}
-		foreach (string n in new[] { "attack01", "attackback01" })
-		{
-			ani.AnimationLayerList.Add(new AnimationClip { name = n, length = 0.3f });
-			ani.AnimationLayerLoop.Add(true);
-		}
-		unit.sc_UnitAnimation = ani;
-	}
-
 	static UnitZombie Zombie(Transform _root, Vector3 _pos)
 	{
 		return Scenes.Zombie<UnitZombie>("Zombie_001", _root, _pos);
@@ -77,13 +56,10 @@ public class UnitTests : EngineTest
 
 	static UnitNpc Npc(Transform _root, Vector3 _pos)
 	{
-		GameObject go = Scenes.Make("Npc", _root);
-		go.transform.position = _pos;
-		go.tag = "Human";
-		go.AddComponent<ItemAttach>();
-		UnitNpc npc = go.AddComponent<UnitNpc>();
-		Animations(npc);
-		UnitNpcInfo info = go.AddComponent<UnitNpcInfo>();
+		UnitNpc npc = Scenes.Chr<UnitNpc>("Npc", _root);
+		npc.transform.position = _pos;
+		npc.tag = "Human";
+		UnitNpcInfo info = npc.gameObject.AddComponent<UnitNpcInfo>();
 		info.Attack = info.Hammer = info.Jump = info.Climb = true;
 		info.EquipItem = new[] { 2 };
 		return npc;
@@ -232,10 +208,8 @@ public class UnitTests : EngineTest
 		}
 		Assert.False(zombie.gameObject.activeSelf);
 		Assert.DoesNotContain(zombie, mgr.ZombieList);
-		var coinList = (System.Collections.Generic.List<FollowText>)typeof(IconList)
-			.GetField("FollowText_MoneyList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mgr.sc_IconList);
-		int coins = coinList.FindAll(t => t.gameObject.activeSelf).Count;    // one coin flies to the HUD
-		Assert.Equal(1, coins);
+		UnityHost.RunSeconds(1f);
+		Assert.Equal(1, mgr.GetObtatinMoney(EnumList.BASEINFOTYPE.Money_0));   // its coin flew to the HUD and paid
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
@@ -243,7 +217,6 @@ public class UnitTests : EngineTest
 	public void Item_BombIsThrownAndHurtsTheZombiesNearIt_ThenWaitsForItsTime()
 	{
 		UnitZombie near = null, far = null;
-		((GameObject)Resources.Load("Prefab/Item_Boom")).AddComponent<Item_Boom>();
 		Play(new Vector3(2f, 0f, 0f), root =>
 		{
 			near = Zombie(root, new Vector3(4f, 0f, 0f));
@@ -393,12 +366,9 @@ public class UnitTests : EngineTest
 	public void WeaponTest_TheDummyShootsTheDummyZombie_AndHammersIt()
 	{
 		StartGame();
-		UnityEngine.SceneManagement.SceneManager.LoadScene("2_Upgread");
-		UnityHost.Frame();
+		UnityEngine.Object.FindObjectOfType<Menu>().btn_Upgread();
+		UnityHost.RunFrames(2);
 		up_Dummy dummy = UnityEngine.Object.FindObjectOfType<up_Dummy>();
-		Scenes.Make("ZombiePos", dummy.tm_ZombiePosList[0]).transform.position = new Vector3(2f, 0f, 0f);
-		Scenes.Make("ZombiePos", dummy.tm_ZombiePosList[1]).transform.position = new Vector3(0.5f, 0f, 0f);
-		UnityHost.Frame();
 
 		dummy.SetPlayerItem(0, 0);
 		dummy.SetType(0, 0);
