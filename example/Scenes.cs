@@ -66,6 +66,9 @@ public static class Scenes
 		m.sc_StageComplete = EndScreen(play);
 		m.sc_YouDie = Wire(Panel("YouDie", play, false).AddComponent<YouDie>());
 		m.sc_InGamePause = Wire(Panel("InGamePause", play, false).AddComponent<InGamePause>(), 2);
+		m.sc_Tuto = Wire(Add<Tuto>("Tuto", play), 3);    // the stages' tutorials (Trigger_Tuto) and the prologue
+		foreach (GameObject go in m.sc_Tuto.go_TutoList)
+			go.SetActive(false);
 		m.Label_TestPlayTime = Add<UILabel>("Label_TestPlayTime", root, false);
 		m.tm_PosList = new Transform[0];
 		Wake(root);
@@ -200,7 +203,355 @@ public static class Scenes
 			Zombie<UnitZombie>("Zombie_001", root, new Vector3(10f + i * 5f, 0f, 0f));
 		Box("StageEnd", root, new Vector3(StageLength, 0.5f, 0f), new Vector3(2f, 2f, 2f), "Ignore Raycast").AddComponent<StageEnd>();
 		Add<UnityAdsHelper>("6_Ads", root);
+		Spawns(root, _n);
+		Triggers(root, _n);
 		Wake(root);
+	}
+
+	// a stage's zombie spawns and events. Like the map's colliders they sit in blocks of 8 units (BG_Coll@k holds x 8(k-2)
+	// to 8(k-1)) that MapCombineCheck shows around the player: a ZombiePoint spawns its zombie as its block comes into view.
+	// ZombiePoints: x, ZombieNum (the pool's "Zombie_00<n>"); stage n has the first n of them (the first stage: the door only)
+	static readonly int[,] ZombiePoints = { { 17, 2 }, { 24, 3 }, { 28, 4 } };
+
+	static void Spawns(Transform _root, int _n)
+	{
+		MapCombineCheck map = Map(_root);
+		for (int i = 0; i < Math.Min(_n, ZombiePoints.GetLength(0)); i++)
+		{
+			ZombiePoint point = Wire(Add<ZombiePoint>("ZombiePoint", Block(map, ZombiePoints[i, 0])));
+			point.transform.position = new Vector3(ZombiePoints[i, 0], 0f, 0f);
+			point.ZombieNum = ZombiePoints[i, 1];
+		}
+
+		// a door zombies come out of once the player is near: SpawnCount + the stage level of them, one every EventStartTime
+		ZS_EventSpawn door = Add<ZS_EventSpawn>("LifeObj_Spawn_0", Block(map, 14f));
+		door.transform.position = new Vector3(14f, 0f, 0f);
+		door.Trigger = EnumList.EVENTTRIGGER.Relative;
+		door.CompareFloor = true;
+		door.CollCheckBox = Area(door.gameObject, new Vector3(-2f, 0.5f, 0f), new Vector3(2f, 1f, 1f));
+		door.EventDelayTime = 0.3f;
+		door.EventStartTime = 0.8f;
+		door.SpawnCount = 1;
+		door.ZombieSpawnAni = new[] { EnumList.ANIMATIONLIST.event0 };
+		door.AnimationPlay = door.ShowSpawnFx = true;
+		door.sc_Ani = Anim(door.gameObject, "idle01", "action0");
+		door.SpawnFx_Name = "fx_spawn01";
+		door.SpawnStartSound = Sound.SOUNDMENU.ZombieSpawn_Door;
+		Wire(door);
+
+		if (_n % 3 != 2)
+			return;
+		// on every third stage a gas leak at a barricade: the player comes, it blows, the barricade goes and the zombies by it die
+		ZS_EventBoom boom = Add<ZS_EventBoom>("ZS_EventBoom", Block(map, 25f));
+		boom.transform.position = new Vector3(25f, 0f, 0f);
+		boom.CollCheckBox = Area(boom.gameObject, new Vector3(0f, 0.5f, 0f), new Vector3(4f, 1f, 1f));
+		boom.BoxCollderList = new[] { Box("Barricade", boom.transform, new Vector3(26f, 0.75f, 0f), new Vector3(0.4f, 1.5f, 2f), "BG").GetComponent<BoxCollider>() };
+		boom.sc_DeathCollBox = new[] { Box("DeathCollBox", boom.transform, new Vector3(27f, 0.5f, 0f), new Vector3(3f, 1f, 1f), "Ignore Raycast").AddComponent<DeathCollBox>() };
+		boom.CT_CollderHideTime = ScriptableObject.CreateInstance<CheckTimer>();
+		boom.CT_CollderHideTime.CameraShakeTimeList = new[] { 0f };
+		boom.CT_CollderHideTime.CameraShakePower = new[] { EnumList.CAMERASHAKE.strong };
+		boom.AnimationPlay = boom.ShowReadyFx = boom.ShowHitFx = true;
+		boom.sc_Ani = Anim(boom.gameObject, "ready", "boom");
+		boom.ReadyFxSpawnDelay = 0.5f;
+		boom.go_ReadFx = Fx("fx_gas", boom.transform);
+		boom.go_HitFx = Fx("fx_boom", boom.transform);
+		Wire(boom);
+	}
+
+	// the stage's MapCombineCheck: its collider blocks BG_Coll@0.. and the stage's stars
+	static MapCombineCheck Map(Transform _root)
+	{
+		MapCombineCheck map = _root.GetComponentInChildren<MapCombineCheck>(true);
+		if (map != null)
+			return map;
+		map = Add<MapCombineCheck>("MapCombineCheck", _root);
+		for (int k = 0; k < StageLength / 8 + 4; k++)
+			map.Bg_Coll_List.Add(Make("BG_Coll@" + k, map.transform));
+		for (int i = 0; i < 3; i++)
+			map.StarList[i] = _root.Find("Star" + i).GetComponent<Star>();
+		return map;
+	}
+
+	static Transform Block(MapCombineCheck _map, float _x)
+	{
+		return _map.Bg_Coll_List[(int)(_x / 8f) + 2].transform;
+	}
+
+	// the player's trigger area of an event (the object's own BoxCollider, out of the rays)
+	static BoxCollider Area(GameObject _go, Vector3 _center, Vector3 _size)
+	{
+		_go.layer = LayerMask.NameToLayer("Ignore Raycast");
+		BoxCollider box = _go.AddComponent<BoxCollider>();
+		box.center = _center;
+		box.size = _size;
+		return box;
+	}
+
+	static Animation Anim(GameObject _go, params string[] _clips)
+	{
+		Animation ani = _go.AddComponent<Animation>();
+		foreach (string name in _clips)
+			ani.AddClip(Clip(name), name);
+		return ani;
+	}
+
+	// an effect prefab that goes by itself
+	static GameObject Fx(string _name, Transform _holder)
+	{
+		Hide hide = Prefab(_name, _holder).AddComponent<Hide>();
+		hide.bStart = false;
+		hide.bTime = hide.bDestroy = true;
+		hide.HideTime = 1f;
+		return hide.gameObject;
+	}
+
+	// the pool's zombies "Zombie_00<n>" (ZombiePoint.ZombieNum n) by their attack, and the Boom zombie's blasts
+	// "SkillMesh_ZombieBoom_0<1 unarmed, 2 armed>": a DamageCollBox that hurts the player once
+	static readonly EnumList.ZOMBIEATTACK[] ZombieKinds = { EnumList.ZOMBIEATTACK.Hand, EnumList.ZOMBIEATTACK.Boom,
+		EnumList.ZOMBIEATTACK.Jump, EnumList.ZOMBIEATTACK.JumpCutter };
+
+	static IEnumerable<GameObject> ZombiePrefabs(Transform _prefabs)
+	{
+		for (int i = 0; i < ZombieKinds.Length; i++)
+		{
+			UnitZombie z = Zombie<UnitZombie>("Zombie_00" + (i + 1), _prefabs, Vector3.zero);
+			z.AttackType = ZombieKinds[i];
+			if (ZombieKinds[i] == EnumList.ZOMBIEATTACK.Jump)
+			{
+				z.MoveSpeed_Walk = 3f;      // its leap: 2 to 3 a second
+				z.ZombieStrong = new List<EnumList.ZOMBIETYPE> { EnumList.ZOMBIETYPE.Hp_1_0, EnumList.ZOMBIETYPE.FinshMode_0 };   // double hp; the hammer finishes it
+			}
+			yield return z.gameObject;
+		}
+		for (int i = 1; i <= 2; i++)
+			yield return Box("SkillMesh_ZombieBoom_0" + i, _prefabs, Vector3.zero, new Vector3(2f + i, 1.5f, 1f), "Ignore Raycast").AddComponent<DamageCollBox>().gameObject;
+	}
+
+	// a stage's trigger areas and objects, placed along it as Layout says: a part, its x, its floor, the stages it is on.
+	// Floor 0 is the player's way: the first stage (the start's, walked straight through) has nothing there that stops
+	// the player; later stages a tutorial and a locked door (the Key is by the way, or an npc's). The upper floors hold
+	// what would stop it: a crate to push up to a wall, water, an electric area and its switch, a wall the Heal key opens.
+	static readonly int[] NpcStages = { 15, 18, 24, 25, 32, 33, 39 };
+	static bool Plain(int _n) { return Array.IndexOf(NpcStages, _n) < 0; }
+	static bool All(int _n) { return true; }
+	static readonly (string part, float x, int floor, Func<int, bool> on)[] Layout = {
+		("Bubble", 3f, 0, Plain), ("Tuto", 4f, 0, n => n >= 1 && n <= 3), ("KeyArea", 8f, 0, Plain), ("CashBox", 13f, 0, All),
+		("HiddenCash", 16f, 0, All), ("Door", 20f, 0, n => n > 0),
+		("NpcJoin", 8f, 0, n => n == 15 || n == 33), ("NpcHelp", 8f, 0, n => n == 18 || n == 24 || n == 39),
+		("NpcFollow", 3f, 0, n => n == 25 || n == 32), ("NpcKeyArea", 12f, 0, n => n == 25 || n == 32), ("NpcEnemy", 26f, 0, n => n == 32),
+		("Crate", 6f, 1, All), ("Water", 16f, 1, All), ("Shock", 20f, 1, All), ("Switch", 24f, 1, All), ("Wall", 26f, 2, All) };
+
+	// each under the map block of its x (MapCombineCheck wakes a block as the player nears it), but the npcs that walk
+	static void Triggers(Transform _root, int _n)
+	{
+		MapCombineCheck map = Map(_root);
+		foreach (var p in Layout)
+			if (p.on(_n))
+				Part(p.part == "NpcFollow" || p.part == "NpcEnemy" ? _root : Block(map, p.x), p.part, new Vector3(p.x, p.floor * Info.FloorHeight, 0f));
+	}
+
+	static void Part(Transform _root, string _part, Vector3 _pos)
+	{
+		switch (_part)
+		{
+			case "Bubble": Bubble(_root, _pos, EnumList.TALK.Smile); break;
+			case "Tuto": Tuto(_root, _pos, 2); break;    // shown until stage 4 is reached
+			case "KeyArea": KeyArea(_root, _pos, Events(EnumList.EVENTLIST.ItemKey_Key)); break;
+			case "CashBox": LifeBox(_root, _pos, Events(EnumList.EVENTLIST.CashBox)); break;
+			case "HiddenCash": Area<Trigger_CashBox>(_root, _pos, Vector3.one); break;
+			case "Door": Door(_root, _pos); break;
+			case "NpcJoin": NpcEvent(_root, _pos, null); break;
+			case "NpcHelp": NpcEvent(_root, _pos, Show(10f, "event0", 0f)); break;
+			case "NpcFollow":
+				Npc(_root, _pos, false);
+				KeyArea(_root, _pos + Vector3.right, Events(EnumList.EVENTLIST.NpcOn));
+				break;
+			case "NpcKeyArea": Area<Trigger_NpcEventKey>(_root, _pos, new Vector3(1f, 2f, 1f)).info_Show = Show(10.5f, "event0", 10f); break;
+			case "NpcEnemy": Npc(_root, _pos, true); break;
+			case "Crate": Crate(_root, _pos, 3f); break;
+			case "Water": Puddle(_root, _pos); break;
+			case "Shock": Shock(_root, _pos); break;
+			case "Switch": LifeBox(_root, _pos, Events(EnumList.EVENTLIST.ItemKey_Electric)); break;
+			case "Wall": Wall(_root, _pos, _pos + new Vector3(6f, 0f, 0f)); break;
+		}
+	}
+
+	// ---- trigger parts
+
+	// a trigger area: a box of _size about the unit's middle, half a unit above the floor (on the Ignore Raycast layer:
+	// rays pass it), that the trigger reads its bounds from
+	public static T Area<T>(Transform _parent, Vector3 _pos, Vector3 _size) where T : Component
+	{
+		GameObject go = Box(typeof(T).Name, _parent, _pos + new Vector3(0f, 0.5f, 0f), _size, "Ignore Raycast");
+		TriggerBase tb = go.AddComponent<T>() as TriggerBase;
+		if (tb != null)
+			tb.Coll_TriggerArea = go.GetComponent<BoxCollider>();
+		return go.GetComponent<T>();
+	}
+
+	// an event list asset: its events one after another, 0.1 s apart
+	public static IngameEventList Events(params EnumList.EVENTLIST[] _events)
+	{
+		IngameEventList info = ScriptableObject.CreateInstance<IngameEventList>();
+		info.EventList = _events;
+		info.HitTime = Array.ConvertAll(_events, e => 0.1f);
+		return info;
+	}
+
+	// a show timeline: _ani plays from the start for _length seconds, the key comes at _keyTime (0: none)
+	public static Info_ShowInfo Show(float _length, string _ani, float _keyTime)
+	{
+		Info_ShowInfo show = ScriptableObject.CreateInstance<Info_ShowInfo>();
+		show.Length = _length;
+		show.AnimationList.Add(new ShowInfo_Animation { Ani_Name = _ani, EndTime = _length });
+		show.SpawnObjetPoolList.Add(new ShowInfo_SpawnObject { SpawnName = "fx_Work", SpawnPos = new Vector3(0f, 1f, 0f), EndTime = 1f });
+		show.Sound.Add(new ShowInfo_Sound { SoundFx = Sound.SOUNDMENU.SpeechBubbleOpen });
+		if (_keyTime > 0f)
+			show.EventKey.Add(new ShowInfo_EventKey { EventKey = EnumList.TRIGGERITEMKEY.Key, StartTime = _keyTime, EndTime = _keyTime + 0.1f });
+		return show;
+	}
+
+	// a speech bubble for the player, with its editor label (Trigger_SpeechBubble_ED writes it in the editor only)
+	public static Trigger_SpeechBubble Bubble(Transform _parent, Vector3 _pos, EnumList.TALK _talk)
+	{
+		Trigger_SpeechBubble b = Area<Trigger_SpeechBubble>(_parent, _pos, new Vector3(1f, 2f, 1f));
+		b.Talk_Type = _talk;
+		Trigger_SpeechBubble_ED ed = b.gameObject.AddComponent<Trigger_SpeechBubble_ED>();
+		ed.sc_Trigger_SpeechBubble = b;
+		ed.sc_TextMesh = Add<TextMesh>("TextMesh", b.transform);
+		return b;
+	}
+
+	public static Trigger_Tuto Tuto(Transform _parent, Vector3 _pos, int _tuto)
+	{
+		Trigger_Tuto t = Area<Trigger_Tuto>(_parent, _pos, new Vector3(1f, 2f, 1f));
+		t.CollCheckBox = t.GetComponent<BoxCollider>();
+		t.Trigger = EnumList.EVENTTRIGGER.Relative;
+		t.ShowTutoNum = _tuto;
+		return t;
+	}
+
+	public static Trigger_IngameEventKey KeyArea(Transform _parent, Vector3 _pos, IngameEventList _event)
+	{
+		Trigger_IngameEventKey k = Area<Trigger_IngameEventKey>(_parent, _pos, new Vector3(1f, 2f, 1f));
+		k.info_Evenet = _event;
+		return k;
+	}
+
+	// a box the hammer opens; its event list runs when it opens
+	public static LifeObj LifeBox(Transform _parent, Vector3 _pos, IngameEventList _event)
+	{
+		LifeObj l = Make("LifeObj", _parent).AddComponent<LifeObj>();
+		l.transform.position = _pos;
+		l.sc_Animation = l.gameObject.AddComponent<Animation>();
+		l.go_WallBlack = new GameObject[0];
+		l.coll_HideBox = new BoxCollider[0];
+		l.fx_Damage_name = "fx_damage";
+		l.fx_Open_name = "fx_open";
+		l.Info_EventList = _event;
+		return Wire(l);
+	}
+
+	// a locked door: its wall stops the player until the key button opens it with the Key
+	public static LifeObj Door(Transform _parent, Vector3 _pos)
+	{
+		LifeObj door = LifeBox(_parent, _pos, null);
+		door.ShowTriggerItem = true;
+		door.ItemType = EnumList.TRIGGERITEMKEY.Key;
+		door.IconType = EnumList.BTNLIST.TriggetItem_Key;
+		door.coll_HideBox = new[] { Box("coll_HideBox", door.transform, _pos + new Vector3(0f, 0.75f, 0f), new Vector3(0.5f, 1.5f, 1f), "BG").GetComponent<BoxCollider>() };
+		return door;
+	}
+
+	public static Trigger_Damage Shock(Transform _parent, Vector3 _pos)
+	{
+		Trigger_Damage d = Area<Trigger_Damage>(_parent, _pos, new Vector3(2f, 1.5f, 1f));
+		d.Coll_DamageArea = d.GetComponent<BoxCollider>();
+		d.Fx_DamageName = "fx_ElectricDamage";
+		return d;
+	}
+
+	// water: splashes where the player and the zombies walk in it (list 0 the player's, 1..5 the zombies')
+	public static Trigger_Fx Puddle(Transform _parent, Vector3 _pos)
+	{
+		Trigger_Fx fx = Area<Trigger_Fx>(_parent, _pos, new Vector3(2f, 1.5f, 1f));
+		fx.Coll_DamageArea = fx.GetComponent<BoxCollider>();
+		fx.Fx_InName = "fx_WaterIn";
+		fx.Fx_AreaIn = true;
+		fx.FxMoveList = Splashes("fx_WaterMove", fx.transform);
+		fx.FxIdleList = Splashes("fx_WaterIdle", fx.transform);
+		return fx;
+	}
+
+	static Hide[] Splashes(string _name, Transform _parent)
+	{
+		Hide[] list = new Hide[6];
+		for (int i = 0; i < list.Length; i++)
+		{
+			list[i] = Add<Hide>(_name + i, _parent);
+			list[i].bTime = true;
+			list[i].HideTime = 0.5f;
+		}
+		return list;
+	}
+
+	// a crate the player pushes (BG layer: the player's front ray meets it) up to a BG_COLL wall _toWall ahead
+	public static PushObj Crate(Transform _parent, Vector3 _pos, float _toWall)
+	{
+		GameObject go = Box("PushObj", _parent, _pos, new Vector3(0.6f, 0.8f, 1f), "BG");
+		BoxCollider box = go.GetComponent<BoxCollider>();
+		box.center = new Vector3(0f, 0.4f, 0f);
+		PushObj p = go.AddComponent<PushObj>();
+		p.CollBox = box;
+		p.tm_Ui_IconPos = Make("tm_Ui_IconPos", go.transform).transform;
+		Box("Wall", _parent, _pos + new Vector3(_toWall, 0.75f, 0f), new Vector3(0.2f, 1.5f, 2f), "BG").tag = "BG_COLL";
+		return p;
+	}
+
+	// a wall that stops the player until its key (Heal); the first stop pans the camera to _target and back
+	public static Trigger_Wall Wall(Transform _parent, Vector3 _pos, Vector3 _target)
+	{
+		Trigger_Wall w = Make("Trigger_Wall", _parent).AddComponent<Trigger_Wall>();
+		w.transform.position = _pos;
+		w.SpeechArea = w.gameObject.AddComponent<BoxCollider>();
+		w.SpeechArea.size = new Vector3(2f, 2f, 1f);
+		w.Coll_WallBox = Box("Coll_WallBox", w.transform, _pos + new Vector3(1f, 0.75f, 0f), new Vector3(0.2f, 1.5f, 1f), "BG").GetComponent<BoxCollider>();
+		w.SpeechBubble_Type = EnumList.SPEECHBUBBLETYPE.Talk;
+		w.tm_ShowTarget = Make("tm_ShowTarget", _parent).transform;
+		w.tm_ShowTarget.position = _target;
+		return w;
+	}
+
+	// an npc of the stage's story (Trigger_NpcEvent's stage rules): its model (animation, show) under the trigger
+	public static Trigger_NpcEvent NpcEvent(Transform _parent, Vector3 _pos, Info_ShowInfo _show)
+	{
+		Trigger_NpcEvent e = Area<Trigger_NpcEvent>(_parent, _pos, new Vector3(1f, 2f, 1f));
+		e.go_Npc = Make("Npc", e.transform);
+		e.tm_NpcHead = Make("tm_NpcHead", e.go_Npc.transform).transform;
+		e.tm_NpcHead.localPosition = new Vector3(0f, 1.2f, 0f);
+		e.sc_NpcAnimation = Model(e.go_Npc.transform);
+		e.sc_ShowPlay = e.go_Npc.AddComponent<ShowPlay>();
+		e.sc_ShowPlay.AnimationType = ShowPlay.ANITYPE.Humanoid;
+		e.sc_ShowPlay.Ani_Humanoid = e.sc_NpcAnimation;
+		e.info_Show = _show;
+		return e;
+	}
+
+	// a UnitNpc: an ally follows the player once an event turns the npcs on, an enemy goes for the player
+	public static UnitNpc Npc(Transform _parent, Vector3 _pos, bool _enemy)
+	{
+		UnitNpc npc = Chr<UnitNpc>(_enemy ? "NpcEnemy" : "Npc", _parent);
+		npc.transform.position = _pos;
+		npc.tag = _enemy ? "Enemy" : "Human";
+		npc.bEnemy = _enemy;
+		npc.MoveType = _enemy ? EnumList.DIR.None : EnumList.DIR.Follow;
+		UnitNpcInfo info = npc.gameObject.AddComponent<UnitNpcInfo>();
+		info.Attack = info.Hammer = info.Jump = info.Climb = true;
+		info.EquipItem = new[] { 2, 0, 0 };
+		ShowPlay show = npc.gameObject.AddComponent<ShowPlay>();
+		show.AnimationType = ShowPlay.ANITYPE.Humanoid;
+		show.Ani_Humanoid = npc.sc_UnitAnimation;
+		return npc;
 	}
 
 	// ---- parts
@@ -279,7 +630,20 @@ public static class Scenes
 		boom.AddComponent<Item_Boom>().fx_Boom = "fx_Boom";
 		GameObject mine = Make("Item_Mine", prefabs);
 		Wire(mine.AddComponent<Item_Mine>()).Fx_Boom = "fx_Boom";
-		pool.go_PoolList = new[] { money, dummyChr, dummyZombie, boom, mine };
+		List<GameObject> list = new List<GameObject> { money, dummyChr, dummyZombie, boom, mine };
+		list.AddRange(ZombiePrefabs(prefabs));
+		// the effects: blanks that hide themselves after a second, as the game's effect prefabs do
+		foreach (string name in new[] { "fx_damage01", "fx_GetChr", "fx_money_Hit02", "fx_Cash_Hit01", "fx_FireDamage_01",
+			"fx_ElectricDamage_01", "fx_ElectricDamage_02", "fx_stun01", "fx_gun", "fx_Heal01", "fx_Boom", "fx_boom", "fx_gas",
+			"fx_spawn01", "fx_damage", "fx_open", "fx_Work", "fx_ElectricDamage", "fx_WaterIn", "fx_WaterMove", "fx_WaterIdle" })
+		{
+			Hide fx = Make(name, prefabs).AddComponent<Hide>();
+			fx.bStart = false;
+			fx.bTime = true;
+			fx.HideTime = 1f;
+			list.Add(fx.gameObject);
+		}
+		pool.go_PoolList = list.ToArray();
 		pool.PoolCount = 5;
 		return pool;
 	}
@@ -303,6 +667,7 @@ public static class Scenes
 		icons.go_ui_FinishIcon = Follow("go_ui_FinishIcon", prefabs, null);
 		icons.go_ui_FinishHintIcon = Follow("go_ui_FinishHintIcon", prefabs, null);
 		Wire(icons, 3);
+		icons.sc_ui_IngameTimer.gameObject.AddComponent<FollowText>();    // an npc's work timer follows its head
 		foreach (FollowText ft in icons.FollowText_GunLoad)
 			Wire(ft.gameObject.AddComponent<Icon_GunLoad>());
 		return icons;

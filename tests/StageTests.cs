@@ -31,8 +31,9 @@ public class StageTests : EngineTest
 		Assert.True(UnityHost.Exceptions.Count == 0, string.Join("\n", UnityHost.Exceptions));
 	}
 
-	// Stage_0 as the menu starts it; _build makes a stage of its own: a floor, the start point at x 1 and _build's objects
-	void EnterStage(Action<Transform> _build = null)
+	// Stage_<_n> as the menu starts it (example/Scenes); _build makes a Stage_0 of its own: a floor, the start point at
+	// x 1 and _build's objects
+	void EnterStage(Action<Transform> _build = null, int _n = 0)
 	{
 		if (_build != null)
 			UnityHost.RegisterScene("Stage_0", () =>
@@ -43,11 +44,33 @@ public class StageTests : EngineTest
 				_build(root);
 				root.gameObject.SetActive(true);
 			});
-		mgr.SetCurrentStageNum(0);
+		mgr.SetCurrentStageNum(_n);
 		mgr.Save_BaseInfo();
-		UnityEngine.SceneManagement.SceneManager.LoadScene("Stage_0");
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Stage_" + _n);
 		UnityHost.RunSeconds(0.3f);
 		NoErrors();
+	}
+
+	// a stage of the start's scenes with its zombies and their spawns put away: the player meets only its triggers
+	void EnterQuietStage(int _n)
+	{
+		EnterStage(null, _n);
+		foreach (Type t in new[] { typeof(UnitZombie), typeof(ZombiePoint), typeof(ZS_EventSpawn), typeof(ZS_EventBoom) })
+			foreach (Component c in UnityEngine.Object.FindObjectsOfType(t))
+				c.gameObject.SetActive(false);
+	}
+
+	static T Find<T>(float _x) where T : Component
+	{
+		return UnityEngine.Object.FindObjectsOfType<T>().First(c => Mathf.Abs(c.transform.position.x - _x) < 0.01f);
+	}
+
+	static void Hold(KeyCode _key, float _seconds)
+	{
+		UnityHost.KeyDown(_key);
+		UnityHost.RunSeconds(_seconds);
+		UnityHost.KeyUp(_key);
+		UnityHost.Frame();
 	}
 
 	// a floor of the "BG" layer whose top is at _y
@@ -108,136 +131,190 @@ public class StageTests : EngineTest
 		Assert.False(hud.go_BtnItem.activeSelf);
 	}
 
+	// ---- job 11: npcs ------------------------------------------------------------------------
+
+	[Fact]
+	public void NpcEvents_NpcWorksItsShowForTheKey_ThenJoins_AllyFollowsToItsKeyArea()
+	{
+		StartGame();
+		EnterQuietStage(18);	// Trigger_NpcEvent's stage: the npc shows up as the player comes, works, gives the key
+		Trigger_NpcEvent ev = UnityEngine.Object.FindObjectOfType<Trigger_NpcEvent>();
+		GameObject npcImg = mgr.sc_Ui_InGameInfo.go_Img_Npc02;
+		Assert.False(ev.go_Npc.activeSelf);
+		MovePlayer(8);
+		UnityHost.RunSeconds(0.5f);
+		Assert.True(ev.go_Npc.activeSelf);
+		Assert.False(npcImg.activeSelf);
+		Assert.NotNull(GameObject.Find("fx_Work"));	// the show's spawn, 1 s long
+		UnityHost.RunSeconds(3f);
+		Assert.Null(GameObject.Find("fx_Work"));
+		Assert.True(mgr.sc_IconList.sc_ui_IngameTimer.gameObject.activeSelf);
+		UnityHost.RunSeconds(10f);
+		Assert.Equal(1, mgr.GetItemKey(EnumList.TRIGGERITEMKEY.Key));
+		MovePlayer(9);	// past the npc: it joins
+		UnityHost.RunFrames(3);
+		Assert.False(ev.go_Npc.activeSelf);
+		Assert.True(npcImg.activeSelf);
+		NoErrors();
+
+		EnterQuietStage(25);	// an ally (UnitNpc) that the event by the start turns on; at its key area its show gives the key
+		UnitNpc ally = mgr.GetNpc(EnumList.NPCTYPE.Human, 0);
+		MovePlayer(4);
+		UnityHost.RunSeconds(0.5f);
+		Assert.True(mgr.GetNpcActive());
+		MovePlayer(14);
+		UnityHost.RunSeconds(9f);
+		Assert.InRange(ally.transform.position.x, 11.5f, 13.5f);
+		Assert.True(mgr.sc_IconList.sc_ui_IngameTimer.gameObject.activeSelf);	// its 10 s of work
+		UnityHost.RunSeconds(10f);
+		Assert.Equal(1, mgr.GetItemKey(EnumList.TRIGGERITEMKEY.Key));
+		NoErrors();
+	}
+
 	// ---- job 12: stage triggers and objects --------------------------------------------------
 
 	[Fact]
-	public void StageTriggers_BubbleKeyAndStageEnd_AsThePlayerWalksIn()
+	public void StageTriggers_BubbleKeyDoorAndStageEnd_AsThePlayerWalksIn()
 	{
 		StartGame();
-		IngameEventList keyEvent = ScriptableObject.CreateInstance<IngameEventList>();
-		keyEvent.EventList = new[] { EnumList.EVENTLIST.ItemKey_Key };
-		keyEvent.HitTime = new[] { 0.1f };
-		Trigger_SpeechBubble bubble = null;
-		Trigger_IngameEventKey key = null;
-		Trigger_CashBox hidden = null;
-		EnterStage(r =>
-		{
-			bubble = Place<Trigger_SpeechBubble>(r, new Vector3(4, 0.5f, 0), b => b.Talk_Type = EnumList.TALK.Smile, new Vector3(1, 2, 1));
-			key = Place<Trigger_IngameEventKey>(r, new Vector3(7, 0.5f, 0), k => { k.Coll_TriggerArea = k.GetComponent<BoxCollider>(); k.info_Evenet = keyEvent; }, new Vector3(1, 2, 1));
-			hidden = Place<Trigger_CashBox>(r, new Vector3(8, 0, 0));
-			Place<StageEnd>(r, new Vector3(12, 0.5f, 0), null, new Vector3(1, 2, 1));
-		});
-		Assert.False(hidden.gameObject.activeSelf);
-
-		MovePlayer(4);
+		mgr.SetBaseInfo(EnumList.BASEINFOTYPE.Max_0_Stage, 1);
+		EnterQuietStage(1);
+		Trigger_SpeechBubble bubble = Find<Trigger_SpeechBubble>(3);
+		Assert.False(UnityEngine.Object.FindObjectsOfType<Trigger_CashBox>().Any());	// hidden
+		MovePlayer(3);
 		UnityHost.RunFrames(3);
 		Assert.False(bubble.gameObject.activeSelf);
+		Assert.False(bubble.GetComponent<Trigger_SpeechBubble_ED>().enabled);	// the editor's label: off in play
 		SpeechBubble shown = mgr.sc_IconList.sc_SpeechBubble_Think[0];
 		Assert.True(shown.gameObject.activeSelf);
 		Assert.True(shown.go_Img[(int)EnumList.TALK.Smile].activeSelf);
 		Assert.True(shown.tm_Dir[0].gameObject.activeSelf);	// above the player, on its own floor
 
-		MovePlayer(7);
+		MovePlayer(8);
 		UnityHost.RunSeconds(0.3f);
 		Assert.Equal(1, mgr.GetItemKey(EnumList.TRIGGERITEMKEY.Key));
 		Assert.True(mgr.sc_Ui_InGameInfo.go_btn_Key.activeSelf);
 
-		MovePlayer(12);
+		// the locked door stops the player until the key button, by it, opens it
+		MovePlayer(19);
+		Hold(KeyCode.D, 1f);
+		Assert.InRange(player.transform.position.x, 19.2f, 19.8f);
+		mgr.btn_Key();
+		UnityHost.RunSeconds(0.3f);
+		Hold(KeyCode.D, 1f);
+		Assert.True(player.transform.position.x > 20.2f);
+
+		MovePlayer(30);
 		UnityHost.RunFrames(3);
 		Assert.Equal(EnumList.MENU.StageComplete, mgr.GetMode());
 		Assert.True(mgr.sc_StageComplete.gameObject.activeSelf);
-		Assert.Equal(1, mgr.GetMaxStageNum());
+		Assert.Equal(2, mgr.GetMaxStageNum());
 	}
 
 	[Fact]
-	public void LifeObj_Opened_HidesItsIconIfShown_AndPaysTheCashBox()
+	public void Tutorial_ShownOnceAStage_NotOnceStage4IsReached()
 	{
 		StartGame();
-		IngameEventList cash = ScriptableObject.CreateInstance<IngameEventList>();
-		cash.EventList = new[] { EnumList.EVENTLIST.CashBox };
-		cash.HitTime = new[] { 0f };
-		LifeObj near = null, far = null;
-		EnterStage(r =>
-		{
-			near = Box(r, 2f, null);
-			far = Box(r, 9f, cash);
-		});
-		int cashBefore = mgr.GetBaseInfo(EnumList.BASEINFOTYPE.CashCount);
-		GameObject hammerIcon = mgr.sc_IconList.go_Icon_HammerList[0];
-		Assert.True(hammerIcon.activeSelf);	// by the camera: the hammer icon shows
+		EnterQuietStage(1);
+		Tuto tuto = mgr.sc_Tuto;
+		MovePlayer(4);
+		UnityHost.RunFrames(3);
+		Assert.True(tuto.go_TutoList[2].activeSelf);
+		Assert.Equal(0.1f, Time.timeScale);
+		tuto.btn_CloseTuto_2();
+		MovePlayer(2);
+		UnityHost.RunFrames(3);
+		MovePlayer(4);
+		UnityHost.RunFrames(3);
+		Assert.False(tuto.go_TutoList[2].activeSelf);
+		Assert.Equal(1f, Time.timeScale);
 
-		near.Damage(1000);
-		far.Damage(1000);	// no icon shown for it (IconNum -1)
-		UnityHost.RunSeconds(1f);
-		NoErrors();
-		Assert.True(near.isOpen() && far.isOpen());
-		Assert.False(hammerIcon.activeSelf);
-		Assert.Equal(cashBefore + Info.CashBoxValue, mgr.GetBaseInfo(EnumList.BASEINFOTYPE.CashCount));
-		Assert.Equal(Info.CashBoxValue, mgr.GetObtatinCash());
-	}
-
-	static LifeObj Box(Transform _root, float _x, IngameEventList _event)
-	{
-		return Place<LifeObj>(_root, new Vector3(_x, 0, 0), l =>
-		{
-			Scenes.Wire(l);
-			l.sc_Animation = l.gameObject.AddComponent<Animation>();
-			l.go_WallBlack = new GameObject[0];
-			l.coll_HideBox = new BoxCollider[0];
-			l.fx_Damage_name = "fx_damage";
-			l.fx_Open_name = "fx_open";
-			l.Info_EventList = _event;
-		});
+		mgr.SetBaseInfo(EnumList.BASEINFOTYPE.Max_0_Stage, 4);
+		EnterQuietStage(1);
+		MovePlayer(4);
+		UnityHost.RunFrames(3);
+		Assert.DoesNotContain(tuto.go_TutoList, g => g.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
-	public void DamageArea_HurtsThePlayerUntilTheElectricKey()
+	public void Crate_PushedByThePlayer_UntilTheWall()
 	{
 		StartGame();
-		Trigger_Damage shock = null;
-		EnterStage(r =>
-		{
-			shock = Place<Trigger_Damage>(r, new Vector3(5, 0.5f, 0), d =>
-			{
-				d.Coll_DamageArea = d.GetComponent<BoxCollider>();
-				d.Fx_DamageName = "fx_ElectricDamage";
-			}, new Vector3(1, 2, 1));
-			shock.gameObject.SetActive(false);
-		});
-		// its block shows once the player is in the stage (its power is 30% of the player's hp, plus its defence)
-		shock.gameObject.SetActive(true);
+		EnterQuietStage(1);
+		MovePlayer(5.3f, 1.5f);
+		UnityHost.RunFrames(2);
+		PushObj crate = Find<PushObj>(6);
+		Assert.True(mgr.sc_IconList.go_Icon_PushList[0].activeSelf);
+		Hold(KeyCode.D, 2f);
+		Assert.InRange(crate.transform.position.x, 6.4f, 6.8f);
+		Assert.True(player.transform.position.x > 5.6f);
+		Hold(KeyCode.D, 10f);	// the wall 3 ahead: the crate's right side stops at it
+		float x = crate.transform.position.x;
+		Assert.InRange(x, 8.5f, 8.65f);
+		Hold(KeyCode.D, 1f);
+		Assert.Equal(x, crate.transform.position.x);
+	}
+
+	[Fact]
+	public void WaterAndShock_SplashWhereThePlayerWalksAndStands_ShockHurts()
+	{
+		StartGame();
+		EnterQuietStage(1);
+		MovePlayer(16, 1.5f);
+		UnityHost.RunFrames(8);
+		Trigger_Fx water = Find<Trigger_Fx>(16);	// its map block shown as the player comes
+		Assert.Equal(Sound.SOUNDMENU.run_Pc_Water, mgr.GetFootSound());
+		Assert.NotNull(GameObject.Find("fx_WaterIn"));
+		Assert.True(water.FxMoveList[0].gameObject.activeSelf);
+		UnityHost.RunSeconds(1.2f);	// standing: the idle ripple
+		Assert.True(water.FxIdleList[0].gameObject.activeSelf);
+		MovePlayer(18, 1.5f);
+		UnityHost.RunFrames(8);
+		Assert.Equal(Sound.SOUNDMENU.run_Pc, mgr.GetFootSound());
+
 		int hp = player.CurrentHp;
-		MovePlayer(5);
+		MovePlayer(20, 1.5f);
 		UnityHost.RunFrames(2);
 		Assert.True(player.CurrentHp < hp);
 		Assert.NotNull(GameObject.Find("fx_ElectricDamage"));
+		NoErrors();
+	}
 
-		mgr.AddItemKey(EnumList.TRIGGERITEMKEY.Electric, 1);
+	[Fact]
+	public void LifeObjs_CashBoxPays_SwitchGivesTheElectricKey_WaterAndShockGoOff()
+	{
+		StartGame();
+		EnterQuietStage(1);
+		int cashBefore = mgr.GetBaseInfo(EnumList.BASEINFOTYPE.CashCount);
+		LifeObj cash = Find<LifeObj>(13);
+		cash.Damage(1000);	// far from the camera: no icon shown for it (IconNum -1)
+		MovePlayer(24, 1.5f);
 		UnityHost.RunFrames(2);
-		Assert.False(shock.gameObject.activeSelf);
+		LifeObj sw = Find<LifeObj>(24);
+		GameObject hammerIcon = mgr.sc_IconList.go_Icon_HammerList[0];
+		Assert.True(hammerIcon.activeSelf);	// by the camera: the hammer icon shows
+		sw.Damage(1000);
+		UnityHost.RunSeconds(1f);
+		NoErrors();
+		Assert.True(cash.isOpen() && sw.isOpen());
+		Assert.False(hammerIcon.activeSelf);
+		Assert.Equal(cashBefore + Info.CashBoxValue, mgr.GetBaseInfo(EnumList.BASEINFOTYPE.CashCount));
+		Assert.Equal(Info.CashBoxValue, mgr.GetObtatinCash());
+		Assert.Equal(1, mgr.GetItemKey(EnumList.TRIGGERITEMKEY.Electric));
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<Trigger_Fx>());
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<Trigger_Damage>());
 	}
 
 	[Fact]
 	public void TriggerWall_BubblesAboveThePlayerOnAnUpperFloor_KeyOpensIt()
 	{
 		StartGame();
-		Trigger_Wall wall = null;
-		EnterStage(r =>
-		{
-			Floor(r, 3f);
-			wall = Place<Trigger_Wall>(r, new Vector3(26, 3, 0), w =>
-			{
-				w.SpeechArea = w.gameObject.AddComponent<BoxCollider>();
-				w.SpeechArea.size = new Vector3(2, 2, 1);
-				w.Coll_WallBox = w.gameObject.AddComponent<BoxCollider>();
-				w.SpeechBubble_Type = EnumList.SPEECHBUBBLETYPE.Talk;
-				w.tm_ShowTarget = Scenes.Make("tm_ShowTarget", r).transform;
-				w.tm_ShowTarget.position = new Vector3(32, 3, 0);
-			});
-		});
+		EnterQuietStage(1);
 		// the player stops at the wall (floor 2, block 3); a first stop may pan the camera to the target and back
 		MovePlayer(26, 3);
 		UnityHost.RunSeconds(6f);
+		Trigger_Wall wall = UnityEngine.Object.FindObjectOfType<Trigger_Wall>();
 		Assert.True(mgr.isGamePlay());
 		Assert.Equal(1f, Time.timeScale);
 		// then a bubble above the player, though its block number is past its floor number

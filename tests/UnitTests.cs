@@ -307,6 +307,138 @@ public class UnitTests : EngineTest
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
+	// the stage's spawns, events and damage kinds (example/Scenes.Spawns), on Stage_<n> with its placed zombies asleep
+	void PlayStage(int _n, int _lv = 0)
+	{
+		StartGame();
+		mgr = Manager.Instance;
+		player = mgr.sc_Player;
+		mgr.SetBaseInfo(EnumList.BASEINFOTYPE.Max_0_Stage, 1);          // past the tutorials
+		mgr.SetStageLv(_lv);
+		mgr.SetCurrentStageNum(_n);
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Stage_" + _n);
+		UnityHost.RunSeconds(0.3f);
+		foreach (UnitZombie z in mgr.ZombieList.ToArray())
+			z.gameObject.SetActive(false);
+		player.SetArmorStat(0, new float[] { 200, 0, 0 });
+	}
+
+	UnitZombie Kind(EnumList.ZOMBIEATTACK _kind)
+	{
+		return mgr.ZombieList.Find(z => z.AttackType == _kind);
+	}
+
+	[Fact]
+	public void Spawns_PointAndDoorBringZombiesAsThePlayerComes_TheBoomZombiesBlastHurtsOnce()
+	{
+		PlayStage(1, 1);
+		Assert.Empty(mgr.ZombieList);
+		player.SetUnitPos(new Vector3(9f, 0f, 0f));                       // the block of the point at x 17 comes into view
+		UnityHost.RunFrames(2);
+		UnitZombie boom = Assert.Single(mgr.ZombieList);
+		Assert.Equal(EnumList.ZOMBIEATTACK.Boom, boom.AttackType);
+		Assert.Equal(17f, boom.transform.position.x, 2);
+
+		player.SetUnitPos(new Vector3(16f, 0f, 0f));                      // in its reach: it blows up
+		UnityHost.RunSeconds(0.5f);
+		Assert.False(boom.gameObject.activeSelf);
+		int hp = player.CurrentHp;
+		Assert.InRange(200 - hp, 60, 70);                                 // 30 % of the hp max (+ up to 10)
+		UnityHost.RunSeconds(1f);
+		Assert.Equal(hp, player.CurrentHp);
+
+		player.SetUnitPos(new Vector3(12f, 0f, 0f));                      // by the door at 14: 1 + the level (Normal) zombies, from 1.1 s
+		UnityHost.RunSeconds(0.9f);
+		Assert.DoesNotContain(mgr.ZombieList, z => z.name == "Zombie_001");
+		UnityHost.RunSeconds(0.4f);
+		Assert.Equal(EnumList.UNITACTION.stop, Assert.Single(mgr.ZombieList, z => z.name == "Zombie_001").MainState);   // rising
+		UnityHost.RunSeconds(3f);
+		Assert.Equal(2, mgr.ZombieList.FindAll(z => z.name == "Zombie_001").Count);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void EventBoom_BlowsAsThePlayerComes_KillsTheZombiesByIt_TheBarricadeGoes()
+	{
+		PlayStage(5);
+		player.SetUnitPos(new Vector3(21.5f, 0f, 0f));
+		UnityHost.RunFrames(2);
+		UnitZombie cutter = Kind(EnumList.ZOMBIEATTACK.JumpCutter), boom = Kind(EnumList.ZOMBIEATTACK.Boom), jump = Kind(EnumList.ZOMBIEATTACK.Jump);
+		boom.SetUnitPos(new Vector3(27f, 0f, 0f));                        // two in its death box (25.5 - 28.5)
+		BoxCollider barricade = GameObject.Find("Barricade").GetComponent<BoxCollider>();
+
+		player.SetUnitPos(new Vector3(23.5f, 0f, 0f));                    // into its area: it blows a second later
+		UnityHost.RunSeconds(0.8f);
+		Assert.True(cutter.gameObject.activeSelf && barricade.enabled);
+		UnityHost.RunSeconds(0.5f);
+		Assert.False(cutter.gameObject.activeSelf || boom.gameObject.activeSelf);
+		Assert.True(jump.isLife());
+		UnityHost.RunSeconds(1f);
+		Assert.False(barricade.enabled);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void Zombie_StunnedByAShot_DoesNotAttackUntilTheStunEnds()
+	{
+		UnitZombie zombie = null;
+		Play(new Vector3(2f, 0f, 0f), root => zombie = Zombie(root, new Vector3(4f, 0f, 0f)));
+		player.SetGunStat(0, 0, new float[] { 1, 1, 0.1f, 30, 2f });     // a shot stuns for 2 s
+		player.SetArmorStat(0, new float[] { 100, 0, 0 });
+		Press(KeyCode.S);
+		Assert.Equal(EnumList.UNITACTION.stop, zombie.MainState);
+		UnityHost.RunSeconds(1.8f);
+		Assert.Equal(100, player.CurrentHp);
+		UnityHost.RunSeconds(1.5f);
+		Assert.True(player.CurrentHp < 100);
+	}
+
+	[Fact]
+	public void Zombie_FireBurnsUntilItDies_LightningStrikesSixTimes()
+	{
+		UnitZombie burning = null, struck = null;
+		Play(new Vector3(2f, 0f, 0f), root =>
+		{
+			burning = Zombie(root, new Vector3(12f, 0f, 0f));
+			struck = Zombie(root, new Vector3(14f, 0f, 0f));
+		});
+		burning.OnFireDamage(3, 0.5f);
+		struck.OnLightingDamage(1, 0.3f, 0f);
+		UnityHost.RunSeconds(1.1f);
+		Assert.Equal(burning.Hp - 6, burning.CurrentHp);
+		UnityHost.RunSeconds(2f);
+		Assert.False(burning.gameObject.activeSelf);
+		Assert.Equal(struck.Hp - 6, struck.CurrentHp);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void FinishMode_TheHammerBringsItOn_FinishIconShows_TheNextHammerFinishesForFiveCoins()
+	{
+		PlayStage(3);
+		player.SetArmorStat(0, new float[] { 100, 100, 0 });
+		player.SetHammerStat(0, new float[] { 17, 17, 0, 0.5f, 5 });
+		player.SetUnitPos(new Vector3(23.6f, 0f, 0f));
+		UnityHost.RunFrames(2);
+		UnitZombie zombie = Kind(EnumList.ZOMBIEATTACK.Jump);             // Zombie_003: hp 28, finish mode at 40 % (11)
+		Press(KeyCode.E);
+		UnityHost.RunSeconds(0.5f);
+		Assert.Equal(11, zombie.CurrentHp);
+		Assert.True(zombie.isFinishMode());
+		Assert.Equal(EnumList.UNITACTION.stop, zombie.MainState);
+		FollowText[] shown = mgr.sc_IconList.GetComponentsInChildren<FollowText>();
+		Assert.Contains(shown, t => t.name.StartsWith("go_ui_FinishIcon"));
+		Assert.DoesNotContain(shown, t => t.name.StartsWith("go_ui_FinishHintIcon"));
+
+		UnityHost.RunSeconds(0.5f);
+		player.SetUnitPos(zombie.transform.position - new Vector3(0.6f, 0f, 0f));
+		Press(KeyCode.E);
+		UnityHost.RunSeconds(1.5f);
+		Assert.False(zombie.gameObject.activeSelf);
+		Assert.Equal(5, mgr.GetObtatinMoney(EnumList.BASEINFOTYPE.Money_0));
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
 	// ---- job 11: npcs ------------------------------------------------------------------------
 
 	[Fact]

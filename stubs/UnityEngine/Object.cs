@@ -121,10 +121,17 @@ namespace UnityEngine {
 		}
 
 		static void CopyFields(object src, object dst, Dictionary<object, object> map) {
-			foreach (FieldInfo f in Fields(src.GetType())) f.SetValue(dst, Remap(f.GetValue(src), map));
+			foreach (FieldInfo f in Fields(src.GetType())) {
+				object v = Remap(f.GetValue(src), map);
+				if (v != Keep) f.SetValue(dst, v);
+			}
 		}
 
-		// Objects of the copied tree -> their copies; arrays, lists and [Serializable] classes copied; the rest shared
+		// a field Unity does not serialize (a dictionary, a coroutine, ...): the copy keeps what its constructor gave it
+		static readonly object Keep = new object();
+
+		// Objects of the copied tree -> their copies; arrays, lists and [Serializable] classes copied; System collections and
+		// coroutines not (Keep); the rest shared
 		static object Remap(object v, Dictionary<object, object> map) {
 			object m;
 			if (v == null || v.GetType().IsValueType || v is string) return v;
@@ -135,13 +142,13 @@ namespace UnityEngine {
 				Array a = (Array)((Array)v).Clone();
 				map[v] = a;
 				if (!t.GetElementType().IsValueType)
-					for (int i = 0; i < a.Length; i++) a.SetValue(Remap(a.GetValue(i), map), i);
+					for (int i = 0; i < a.Length; i++) a.SetValue(Element(a.GetValue(i), map), i);
 				return a;
 			}
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) {
 				IList src = (IList)v, l = (IList)Activator.CreateInstance(t, src.Count);
 				map[v] = l;
-				foreach (object e in src) l.Add(Remap(e, map));
+				foreach (object e in src) l.Add(Element(e, map));
 				return l;
 			}
 			if ((t.Attributes & TypeAttributes.Serializable) != 0 && !(t.Namespace ?? "").StartsWith("System")) {
@@ -150,7 +157,13 @@ namespace UnityEngine {
 				CopyFields(v, c, map);
 				return c;
 			}
+			if ((t.Namespace ?? "").StartsWith("System") || t.IsDefined(typeof(CompilerGeneratedAttribute), false)) return Keep;
 			return v;
+		}
+
+		static object Element(object v, Dictionary<object, object> map) {
+			object m = Remap(v, map);
+			return m == Keep ? null : m;
 		}
 	}
 }

@@ -48,7 +48,7 @@ public class DeathCollBox : MonoBehaviour
 		Vector2 boxMin = new Vector2(boxCenter.x - this.AttackBoxSize.x, boxCenter.y - this.AttackBoxSize.y);
 		Vector2 boxMax = new Vector2(boxCenter.x + this.AttackBoxSize.x, boxCenter.y + this.AttackBoxSize.y);
 		int zombieCount = Manager.Instance.GetZombieCount();
-		for (int i = 0; i < zombieCount; i++)
+		for (int i = zombieCount - 1; i >= 0; i--)
 		{
 			Vector4 zombieCollBoxSize = Manager.Instance.GetZombieCollBoxSize(i);
 			if (Info.GetBoxColl(boxMin, boxMax, new Vector2(zombieCollBoxSize.x, zombieCollBoxSize.y), new Vector2(zombieCollBoxSize.z, zombieCollBoxSize.w)))

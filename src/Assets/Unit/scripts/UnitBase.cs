@@ -28,7 +28,7 @@ public class UnitBase : MonoBehaviour
 
     protected int Power_Min;
     protected int Power_Max;
-    protected float AttackMoveSpeed;
+    protected float AttackMoveSpeed = 3f; //점프 공격 때 앞으로 나가는 속도 (Jump 좀비는 OnEnable 에서 정한다)
     protected bool Down;
     protected bool ho; //공격 중
     protected Vector3 UnitPos;
