@@ -65,12 +65,12 @@ public static class Program
 		}
 	}
 
-	static ui_StageBtn StageButton(int _stage)
+	public static ui_StageBtn StageButton(int _stage)
 	{
 		return GameObject.Find("ngui_StageNum_" + _stage).GetComponent<ui_StageBtn>();
 	}
 
-	static void Hold(KeyCode _key, float _seconds)
+	public static void Hold(KeyCode _key, float _seconds)
 	{
 		UnityHost.KeyDown(_key);
 		UnityHost.RunSeconds(_seconds);

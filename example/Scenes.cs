@@ -9,9 +9,9 @@ using AssemblyCSharp;
 // wakes them together, as a scene load does (Awake/OnEnable once every reference is set).
 public static class Scenes
 {
-	public const int StageCount = 41;                        // the map's stage buttons (Info.StageMaxCount)
+	const int StageCount = 41;                               // the map's stage buttons (Info.StageMaxCount)
 	public static readonly int[] CutsceneStages = { 0, 10, 20, 30, 40 };   // stage each cutscene unlocks with
-	public const float StageLength = 30f;                    // a stage runs from x 0 to the StageEnd here
+	const float StageLength = 30f;                           // a stage runs from x 0 to the StageEnd here
 
 	public static void Register()
 	{
@@ -27,7 +27,7 @@ public static class Scenes
 	}
 
 	// scene 0_Loading: the root that stays (Manager, its cameras, UI, player, pool, sound), then the Loading script
-	public static void Loading()
+	static void Loading()
 	{
 		Transform root = Root("0_Root");
 		Manager m = Add<Manager>("0_Manager", root);
@@ -70,7 +70,6 @@ public static class Scenes
 		foreach (GameObject go in m.sc_Tuto.go_TutoList)
 			go.SetActive(false);
 		m.Label_TestPlayTime = Add<UILabel>("Label_TestPlayTime", root, false);
-		m.tm_PosList = new Transform[0];
 		Wake(root);
 
 		Transform scene = Root("0_Loading");
@@ -79,7 +78,7 @@ public static class Scenes
 	}
 
 	// scene 1_Menu: the stage map with its buttons, level box, money/star/cash labels, cutscenes, gacha, store
-	public static void Menu()
+	static void Menu()
 	{
 		Transform root = Root("1_Menu");
 		global::Menu menu = Add<global::Menu>("Menu", root);
@@ -132,7 +131,7 @@ public static class Scenes
 	}
 
 	// scene 2_Upgread: the item upgrade screen, its inventory, bars, reset popup and the dummy weapon test
-	public static void Upgread()
+	static void Upgread()
 	{
 		Transform root = Root("2_Upgread");
 		up_Manager up = Add<up_Manager>("up_Manager", Panel("ui_Upgread", root).transform);
@@ -186,7 +185,7 @@ public static class Scenes
 	}
 
 	// scene Stage_<n>: three floors 1.5 units apart, the player's start, the three stars, zombies, the stage end
-	public static void Stage(int _n)
+	static void Stage(int _n)
 	{
 		Transform root = Root("Stage_" + _n);
 		for (int f = 0; f < 3; f++)
@@ -298,10 +297,8 @@ public static class Scenes
 	// an effect prefab that goes by itself
 	static GameObject Fx(string _name, Transform _holder)
 	{
-		Hide hide = Prefab(_name, _holder).AddComponent<Hide>();
-		hide.bStart = false;
-		hide.bTime = hide.bDestroy = true;
-		hide.HideTime = 1f;
+		Hide hide = Fade(Prefab(_name, _holder), 1f);
+		hide.bDestroy = true;
 		return hide.gameObject;
 	}
 
@@ -380,7 +377,7 @@ public static class Scenes
 
 	// a trigger area: a box of _size about the unit's middle, half a unit above the floor (on the Ignore Raycast layer:
 	// rays pass it), that the trigger reads its bounds from
-	public static T Area<T>(Transform _parent, Vector3 _pos, Vector3 _size) where T : Component
+	static T Area<T>(Transform _parent, Vector3 _pos, Vector3 _size) where T : Component
 	{
 		GameObject go = Box(typeof(T).Name, _parent, _pos + new Vector3(0f, 0.5f, 0f), _size, "Ignore Raycast");
 		TriggerBase tb = go.AddComponent<T>() as TriggerBase;
@@ -399,7 +396,7 @@ public static class Scenes
 	}
 
 	// a show timeline: _ani plays from the start for _length seconds, the key comes at _keyTime (0: none)
-	public static Info_ShowInfo Show(float _length, string _ani, float _keyTime)
+	static Info_ShowInfo Show(float _length, string _ani, float _keyTime)
 	{
 		Info_ShowInfo show = ScriptableObject.CreateInstance<Info_ShowInfo>();
 		show.Length = _length;
@@ -411,18 +408,13 @@ public static class Scenes
 		return show;
 	}
 
-	// a speech bubble for the player, with its editor label (Trigger_SpeechBubble_ED writes it in the editor only)
-	public static Trigger_SpeechBubble Bubble(Transform _parent, Vector3 _pos, EnumList.TALK _talk)
+	// a speech bubble for the player
+	static void Bubble(Transform _parent, Vector3 _pos, EnumList.TALK _talk)
 	{
-		Trigger_SpeechBubble b = Area<Trigger_SpeechBubble>(_parent, _pos, new Vector3(1f, 2f, 1f));
-		b.Talk_Type = _talk;
-		Trigger_SpeechBubble_ED ed = b.gameObject.AddComponent<Trigger_SpeechBubble_ED>();
-		ed.sc_Trigger_SpeechBubble = b;
-		ed.sc_TextMesh = Add<TextMesh>("TextMesh", b.transform);
-		return b;
+		Area<Trigger_SpeechBubble>(_parent, _pos, new Vector3(1f, 2f, 1f)).Talk_Type = _talk;
 	}
 
-	public static Trigger_Tuto Tuto(Transform _parent, Vector3 _pos, int _tuto)
+	static Trigger_Tuto Tuto(Transform _parent, Vector3 _pos, int _tuto)
 	{
 		Trigger_Tuto t = Area<Trigger_Tuto>(_parent, _pos, new Vector3(1f, 2f, 1f));
 		t.CollCheckBox = t.GetComponent<BoxCollider>();
@@ -431,7 +423,7 @@ public static class Scenes
 		return t;
 	}
 
-	public static Trigger_IngameEventKey KeyArea(Transform _parent, Vector3 _pos, IngameEventList _event)
+	static Trigger_IngameEventKey KeyArea(Transform _parent, Vector3 _pos, IngameEventList _event)
 	{
 		Trigger_IngameEventKey k = Area<Trigger_IngameEventKey>(_parent, _pos, new Vector3(1f, 2f, 1f));
 		k.info_Evenet = _event;
@@ -439,7 +431,7 @@ public static class Scenes
 	}
 
 	// a box the hammer opens; its event list runs when it opens
-	public static LifeObj LifeBox(Transform _parent, Vector3 _pos, IngameEventList _event)
+	static LifeObj LifeBox(Transform _parent, Vector3 _pos, IngameEventList _event)
 	{
 		LifeObj l = Make("LifeObj", _parent).AddComponent<LifeObj>();
 		l.transform.position = _pos;
@@ -453,7 +445,7 @@ public static class Scenes
 	}
 
 	// a locked door: its wall stops the player until the key button opens it with the Key
-	public static LifeObj Door(Transform _parent, Vector3 _pos)
+	static LifeObj Door(Transform _parent, Vector3 _pos)
 	{
 		LifeObj door = LifeBox(_parent, _pos, null);
 		door.ShowTriggerItem = true;
@@ -463,7 +455,7 @@ public static class Scenes
 		return door;
 	}
 
-	public static Trigger_Damage Shock(Transform _parent, Vector3 _pos)
+	static Trigger_Damage Shock(Transform _parent, Vector3 _pos)
 	{
 		Trigger_Damage d = Area<Trigger_Damage>(_parent, _pos, new Vector3(2f, 1.5f, 1f));
 		d.Coll_DamageArea = d.GetComponent<BoxCollider>();
@@ -472,7 +464,7 @@ public static class Scenes
 	}
 
 	// water: splashes where the player and the zombies walk in it (list 0 the player's, 1..5 the zombies')
-	public static Trigger_Fx Puddle(Transform _parent, Vector3 _pos)
+	static Trigger_Fx Puddle(Transform _parent, Vector3 _pos)
 	{
 		Trigger_Fx fx = Area<Trigger_Fx>(_parent, _pos, new Vector3(2f, 1.5f, 1f));
 		fx.Coll_DamageArea = fx.GetComponent<BoxCollider>();
@@ -487,16 +479,12 @@ public static class Scenes
 	{
 		Hide[] list = new Hide[6];
 		for (int i = 0; i < list.Length; i++)
-		{
-			list[i] = Add<Hide>(_name + i, _parent);
-			list[i].bTime = true;
-			list[i].HideTime = 0.5f;
-		}
+			list[i] = Fade(Make(_name + i, _parent), 0.5f, true);
 		return list;
 	}
 
 	// a crate the player pushes (BG layer: the player's front ray meets it) up to a BG_COLL wall _toWall ahead
-	public static PushObj Crate(Transform _parent, Vector3 _pos, float _toWall)
+	static PushObj Crate(Transform _parent, Vector3 _pos, float _toWall)
 	{
 		GameObject go = Box("PushObj", _parent, _pos, new Vector3(0.6f, 0.8f, 1f), "BG");
 		BoxCollider box = go.GetComponent<BoxCollider>();
@@ -509,7 +497,7 @@ public static class Scenes
 	}
 
 	// a wall that stops the player until its key (Heal); the first stop pans the camera to _target and back
-	public static Trigger_Wall Wall(Transform _parent, Vector3 _pos, Vector3 _target)
+	static Trigger_Wall Wall(Transform _parent, Vector3 _pos, Vector3 _target)
 	{
 		Trigger_Wall w = Make("Trigger_Wall", _parent).AddComponent<Trigger_Wall>();
 		w.transform.position = _pos;
@@ -523,7 +511,7 @@ public static class Scenes
 	}
 
 	// an npc of the stage's story (Trigger_NpcEvent's stage rules): its model (animation, show) under the trigger
-	public static Trigger_NpcEvent NpcEvent(Transform _parent, Vector3 _pos, Info_ShowInfo _show)
+	static Trigger_NpcEvent NpcEvent(Transform _parent, Vector3 _pos, Info_ShowInfo _show)
 	{
 		Trigger_NpcEvent e = Area<Trigger_NpcEvent>(_parent, _pos, new Vector3(1f, 2f, 1f));
 		e.go_Npc = Make("Npc", e.transform);
@@ -615,7 +603,7 @@ public static class Scenes
 	}
 
 	// the object pool: its prefabs are kept inactive under it, as inspector references to prefab assets
-	public static PoolManager Pool(Transform _parent)
+	static PoolManager Pool(Transform _parent)
 	{
 		PoolManager pool = Add<PoolManager>("2_PoolManager", _parent);
 		Transform prefabs = Make("Prefabs", pool.transform, false).transform;
@@ -628,28 +616,22 @@ public static class Scenes
 		pool.go_SpawnStar.AddComponent<Star>();
 		GameObject boom = Make("Item_Boom", prefabs);
 		boom.AddComponent<Item_Boom>().fx_Boom = "fx_Boom";
-		GameObject mine = Make("Item_Mine", prefabs);
-		Wire(mine.AddComponent<Item_Mine>()).Fx_Boom = "fx_Boom";
-		List<GameObject> list = new List<GameObject> { money, dummyChr, dummyZombie, boom, mine };
+		Item_Mine mine = Wire(Area<Item_Mine>(prefabs, Vector3.zero, Vector3.one));    // its area: where zombies set it off
+		mine.Fx_Boom = "fx_Boom";
+		List<GameObject> list = new List<GameObject> { money, dummyChr, dummyZombie, boom, mine.gameObject };
 		list.AddRange(ZombiePrefabs(prefabs));
 		// the effects: blanks that hide themselves after a second, as the game's effect prefabs do
 		foreach (string name in new[] { "fx_damage01", "fx_GetChr", "fx_money_Hit02", "fx_Cash_Hit01", "fx_FireDamage_01",
-			"fx_ElectricDamage_01", "fx_ElectricDamage_02", "fx_stun01", "fx_gun", "fx_Heal01", "fx_Boom", "fx_boom", "fx_gas",
-			"fx_spawn01", "fx_damage", "fx_open", "fx_Work", "fx_ElectricDamage", "fx_WaterIn", "fx_WaterMove", "fx_WaterIdle" })
-		{
-			Hide fx = Make(name, prefabs).AddComponent<Hide>();
-			fx.bStart = false;
-			fx.bTime = true;
-			fx.HideTime = 1f;
-			list.Add(fx.gameObject);
-		}
+			"fx_ElectricDamage_01", "fx_ElectricDamage_02", "fx_stun01", "fx_gun", "fx_Heal01", "fx_Boom",
+			"fx_spawn01", "fx_damage", "fx_open", "fx_Work", "fx_ElectricDamage", "fx_WaterIn" })
+			list.Add(Fade(Make(name, prefabs), 1f).gameObject);
 		pool.go_PoolList = list.ToArray();
 		pool.PoolCount = 5;
 		return pool;
 	}
 
 	// IconList with its icon prefabs (a FollowText, the flying coin/cash/bullet or the label as first child)
-	public static IconList Icons(Transform _parent)
+	static IconList Icons(Transform _parent)
 	{
 		IconList icons = Add<IconList>("IconList", _parent);
 		Transform prefabs = Make("Prefabs", icons.transform, false).transform;
@@ -659,9 +641,7 @@ public static class Scenes
 		icons.go_ui_Bullet = Follow("go_ui_Bullet", prefabs, typeof(MoveMoney));
 		icons.go_ui_Bullet.GetComponentInChildren<MoveMoney>(true).Type = MoveMoney.TYPE.Bullet;
 		icons.go_ui_Damage = Follow("go_ui_Damage", prefabs, typeof(UILabel));
-		Hide fade = icons.go_ui_Damage.AddComponent<Hide>();    // a damage number goes by itself (IconList only shows it)
-		fade.bTime = true;
-		fade.HideTime = 1f;
+		Fade(icons.go_ui_Damage, 1f, true);    // a damage number goes by itself (IconList only shows it)
 		icons.go_ui_MineCount = Follow("go_ui_MineCount", prefabs, null);
 		icons.go_ui_MineCount.AddComponent<UILabel>();
 		icons.go_ui_FinishIcon = Follow("go_ui_FinishIcon", prefabs, null);
@@ -724,7 +704,6 @@ public static class Scenes
 		mark.go_Spawn_StageNum = _btn;
 		mark.tm_StageNumParent = _ui;
 		mark.TextMesh_StageNum = Add<TextMesh>("TextMesh_StageNum", go.transform);
-		mark.MtlList = new Material[0];
 		return mark;
 	}
 
@@ -745,7 +724,7 @@ public static class Scenes
 	}
 
 	// a UI panel (NGUI's UIPanel marks it; the transcript lists the open ones)
-	public static GameObject Panel(string _name, Transform _parent, bool _active = true)
+	static GameObject Panel(string _name, Transform _parent, bool _active = true)
 	{
 		GameObject go = Make(_name, _parent, _active);
 		go.AddComponent<UIPanel>();
@@ -777,7 +756,7 @@ public static class Scenes
 		return clips;
 	}
 
-	static GameObject Box(string _name, Transform _parent, Vector3 _pos, Vector3 _size, string _layer)
+	public static GameObject Box(string _name, Transform _parent, Vector3 _pos, Vector3 _size, string _layer)
 	{
 		GameObject go = Make(_name, _parent);
 		go.transform.position = _pos;
@@ -791,6 +770,16 @@ public static class Scenes
 	{
 		Transform holder = _holder.Find("Prefabs") ?? Make("Prefabs", _holder, false).transform;
 		return Make(_name, holder);
+	}
+
+	// _go hides _time seconds after it shows (_start: and when it wakes)
+	static Hide Fade(GameObject _go, float _time, bool _start = false)
+	{
+		Hide hide = _go.AddComponent<Hide>();
+		hide.bStart = _start;
+		hide.bTime = true;
+		hide.HideTime = _time;
+		return hide;
 	}
 
 	static GameObject Follow(string _name, Transform _prefabs, Type _child)

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -18,6 +19,16 @@ public abstract class EngineTest : IDisposable
 		Environment.SetEnvironmentVariable("DEADRAIN_DATA_PATH", DataPath);
 		UnityHost.Reset();
 		UnityHost.Exceptions.Clear();
+	}
+
+	// the game as a player starts it: scene 0_Loading goes on to the menu (example/Scenes)
+	protected static Menu StartMenu()
+	{
+		Scenes.Register();
+		UnityHost.LoadScene("0_Loading");
+		UnityHost.RunSeconds(1f);
+		Assert.Equal("1_Menu", UnityHost.ActiveScene);
+		return Object.FindObjectOfType<Menu>();
 	}
 
 	public void Dispose()

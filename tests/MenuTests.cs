@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Program;
 using Object = UnityEngine.Object;
 
 // Jobs 1 (menu map), 2 (gacha), 5 (upgrade scene): the game started from 0_Loading (example/Scenes) on saved progress.
@@ -35,11 +36,7 @@ public class MenuTests : EngineTest
 
 	void Open()
 	{
-		Scenes.Register();
-		UnityHost.LoadScene("0_Loading");
-		UnityHost.RunSeconds(1f);
-		Assert.Equal("1_Menu", UnityHost.ActiveScene);
-		M = Object.FindObjectOfType<Menu>();
+		M = StartMenu();
 	}
 
 	void OpenUpgread()
@@ -53,7 +50,6 @@ public class MenuTests : EngineTest
 
 	static int Base(EnumList.BASEINFOTYPE _type) { return Manager.Instance.GetBaseInfo(_type); }
 	static int SavedBase(EnumList.BASEINFOTYPE _type) { return Info.GetStringToArray(FileSaveLoad.Load_ChrBaseInfo())[(int)_type]; }
-	static ui_StageBtn StageBtn(int _n) { return GameObject.Find("ngui_StageNum_" + _n).GetComponent<ui_StageBtn>(); }
 	static ui_StageBtn CutsceneBtn(int _n) { return GameObject.Find("ngui_CutScene_" + _n).GetComponent<ui_StageBtn>(); }
 	static GameObject Named(string _name) { return new GameObject(_name); }   // the NGUI button a handler reads the number of
 
@@ -85,18 +81,18 @@ public class MenuTests : EngineTest
 		Assert.Equal("1,234", M.Label_MoneyCount.text);
 		Assert.Equal("7", M.Label_Cash.text);
 		Assert.Equal("8 / 8", M.Label_StarCount.text);
-		Assert.True(StageBtn(2).go_Select.activeSelf);
-		Assert.Equal("3", StageBtn(2).Label_Num.text);
-		Assert.False(StageBtn(5).go_Lock.activeSelf);
-		Assert.True(StageBtn(6).go_Lock.activeSelf);
-		Assert.True(StageBtn(0).go_ClearLvList[0].activeSelf);
-		Assert.False(StageBtn(0).go_ClearLvList[1].activeSelf);
+		Assert.True(StageButton(2).go_Select.activeSelf);
+		Assert.Equal("3", StageButton(2).Label_Num.text);
+		Assert.False(StageButton(5).go_Lock.activeSelf);
+		Assert.True(StageButton(6).go_Lock.activeSelf);
+		Assert.True(StageButton(0).go_ClearLvList[0].activeSelf);
+		Assert.False(StageButton(0).go_ClearLvList[1].activeSelf);
 
-		StageBtn(6).OnClick();
+		StageButton(6).OnClick();
 		Assert.Equal(2, Manager.Instance.GetCurrentStageNum());
-		StageBtn(4).OnClick();
+		StageButton(4).OnClick();
 		Assert.Equal(4, Manager.Instance.GetCurrentStageNum());
-		Assert.True(StageBtn(4).go_Select.activeSelf);
+		Assert.True(StageButton(4).go_Select.activeSelf);
 
 		M.btn_Start();
 		UnityHost.Frame();
@@ -117,7 +113,7 @@ public class MenuTests : EngineTest
 		M.btn_SelectLevel(Named("Level@2"));
 		Assert.Equal(1, Base(EnumList.BASEINFOTYPE.StageLv_0));
 
-		StageBtn(1).OnClick();
+		StageButton(1).OnClick();
 		Assert.Equal(0, Base(EnumList.BASEINFOTYPE.StageLv_0));
 		Assert.True(M.sc_ui_MapInfo.go_img_LockOff[0].activeSelf);
 		M.btn_SelectLevel(Named("Level@1"));
@@ -139,8 +135,8 @@ public class MenuTests : EngineTest
 		int stage = Scenes.CutsceneStages[1];
 		Saved(stage, 1, 0, 0, 1);    // cutscene 1 not seen
 		Open();
-		Assert.True(StageBtn(stage).go_Lock.activeSelf);
-		StageBtn(stage).OnClick();
+		Assert.True(StageButton(stage).go_Lock.activeSelf);
+		StageButton(stage).OnClick();
 		Assert.Equal(1, Manager.Instance.GetCurrentStageNum());
 
 		CutsceneBtn(1).OnClick();
@@ -152,8 +148,8 @@ public class MenuTests : EngineTest
 		Assert.False(M.sc_ct_CutsceneList.gameObject.activeSelf);
 		Assert.True(M.go_ui_Menu.activeSelf);
 		Assert.Equal(stage, Manager.Instance.GetCurrentStageNum());
-		Assert.True(StageBtn(stage).go_Select.activeSelf);
-		Assert.False(StageBtn(stage).go_Lock.activeSelf);
+		Assert.True(StageButton(stage).go_Select.activeSelf);
+		Assert.False(StageButton(stage).go_Lock.activeSelf);
 		Assert.Empty(UnityHost.Exceptions);
 	}
 

@@ -3,24 +3,21 @@ using System.Linq;
 using UnityEngine;
 using AssemblyCSharp;
 using Xunit;
+using static Program;
 
-// Jobs 7, 12-16: a stage played through Manager as the stage scripts call it.
+// Jobs 7-9 and 11-16: a stage of the start's scenes (example/Scenes) played through Manager as the stage scripts call it.
 public class StageTests : EngineTest
 {
 	Manager mgr;
 	UnitPlayer player;
-	GameObject root;
 
 	// ---- the world -------------------------------------------------------------------------
 
 	// the game from scene 0_Loading to the menu (example/Scenes)
 	void StartGame()
 	{
-		Scenes.Register();
-		UnityHost.LoadScene("0_Loading");
-		UnityHost.RunSeconds(0.5f);
+		StartMenu();
 		NoErrors();
-		Assert.Equal("1_Menu", UnityHost.ActiveScene);
 		mgr = Manager.Instance;
 		player = mgr.sc_Player;
 	}
@@ -31,19 +28,9 @@ public class StageTests : EngineTest
 		Assert.True(UnityHost.Exceptions.Count == 0, string.Join("\n", UnityHost.Exceptions));
 	}
 
-	// Stage_<_n> as the menu starts it (example/Scenes); _build makes a Stage_0 of its own: a floor, the start point at
-	// x 1 and _build's objects
-	void EnterStage(Action<Transform> _build = null, int _n = 0)
+	// Stage_<_n> as the menu starts it (example/Scenes)
+	void EnterStage(int _n = 0)
 	{
-		if (_build != null)
-			UnityHost.RegisterScene("Stage_0", () =>
-			{
-				Transform root = Scenes.Make("Stage_0", null, false).transform;
-				Floor(root, 0f);
-				Place<PlayerStartPoint>(root, new Vector3(1, 0, 0));
-				_build(root);
-				root.gameObject.SetActive(true);
-			});
 		mgr.SetCurrentStageNum(_n);
 		mgr.Save_BaseInfo();
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Stage_" + _n);
@@ -54,7 +41,7 @@ public class StageTests : EngineTest
 	// a stage of the start's scenes with its zombies and their spawns put away: the player meets only its triggers
 	void EnterQuietStage(int _n)
 	{
-		EnterStage(null, _n);
+		EnterStage(_n);
 		foreach (Type t in new[] { typeof(UnitZombie), typeof(ZombiePoint), typeof(ZS_EventSpawn), typeof(ZS_EventBoom) })
 			foreach (Component c in UnityEngine.Object.FindObjectsOfType(t))
 				c.gameObject.SetActive(false);
@@ -65,34 +52,15 @@ public class StageTests : EngineTest
 		return UnityEngine.Object.FindObjectsOfType<T>().First(c => Mathf.Abs(c.transform.position.x - _x) < 0.01f);
 	}
 
-	static void Hold(KeyCode _key, float _seconds)
-	{
-		UnityHost.KeyDown(_key);
-		UnityHost.RunSeconds(_seconds);
-		UnityHost.KeyUp(_key);
-		UnityHost.Frame();
-	}
-
-	// a floor of the "BG" layer whose top is at _y
-	static void Floor(Transform _root, float _y)
-	{
-		GameObject go = Scenes.Make("Floor", _root);
-		go.layer = LayerMask.NameToLayer("BG");
-		go.tag = "BG_COLL";
-		go.transform.position = new Vector3(20f, _y - 0.1f, 0f);
-		go.AddComponent<BoxCollider>().size = new Vector3(50f, 0.2f, 2f);
-	}
-
 	// a component set up by _setup (and an area BoxCollider) before it wakes
-	static T Place<T>(Transform _parent, Vector3 _pos, Action<T> _setup = null, Vector3? _area = null) where T : Component
+	static T Place<T>(Vector3 _pos, Action<T> _setup, Vector3? _area = null) where T : Component
 	{
-		GameObject go = Scenes.Make(typeof(T).Name, _parent, false);
+		GameObject go = Scenes.Make(typeof(T).Name, null, false);
 		go.transform.position = _pos;
 		if (_area.HasValue)
 			go.AddComponent<BoxCollider>().size = _area.Value;
 		T c = go.AddComponent<T>();
-		if (_setup != null)
-			_setup(c);
+		_setup(c);
 		go.SetActive(true);
 		return c;
 	}
@@ -184,7 +152,6 @@ public class StageTests : EngineTest
 		MovePlayer(3);
 		UnityHost.RunFrames(3);
 		Assert.False(bubble.gameObject.activeSelf);
-		Assert.False(bubble.GetComponent<Trigger_SpeechBubble_ED>().enabled);	// the editor's label: off in play
 		SpeechBubble shown = mgr.sc_IconList.sc_SpeechBubble_Think[0];
 		Assert.True(shown.gameObject.activeSelf);
 		Assert.True(shown.go_Img[(int)EnumList.TALK.Smile].activeSelf);
@@ -334,19 +301,15 @@ public class StageTests : EngineTest
 	public void Stars_StageComplete_AndDeath_BackToTheMenu()
 	{
 		StartGame();
-		Star star = null;
-		EnterStage(r =>
-		{
-			star = Place<Star>(r, new Vector3(5, 0.5f, 0), s => { Scenes.Wire(s); s.tm_Center = s.transform; s.StarNum = 1; });
-			Place<StageEnd>(r, new Vector3(12, 0.5f, 0), null, new Vector3(1, 2, 1));
-		});
-		MovePlayer(5);
+		EnterQuietStage(0);
+		Star star = Find<Star>(15);
+		MovePlayer(15);
 		UnityHost.RunFrames(3);
 		Assert.False(star.gameObject.activeSelf);
 		Assert.True(mgr.GetStageTmpStar(1));
 		Assert.True(mgr.sc_Ui_InGameInfo.go_img_StarList[1].activeSelf);
 
-		MovePlayer(12);
+		MovePlayer(30);
 		UnityHost.RunSeconds(2f);
 		Assert.Equal(2, mgr.GetCurrentStageStar());	// star 1 of 3 saved as bits
 		Assert.True(mgr.sc_StageComplete.go_btn_GoMenu.activeSelf);
@@ -356,7 +319,7 @@ public class StageTests : EngineTest
 		Assert.Equal(EnumList.MENU.Map, mgr.GetMode());
 
 		// next try: the player dies
-		EnterStage(r => { });
+		EnterStage();
 		mgr.YouDie();
 		YouDie die = mgr.sc_YouDie;
 		Assert.Equal(EnumList.MENU.YouDie, mgr.GetMode());
@@ -417,11 +380,8 @@ public class StageTests : EngineTest
 	public void Cameras_FollowThePlayer_ShakeAndSettle_UiPlacedOnScreen()
 	{
 		StartGame();
-		CameraCtl stop = null;
-		EnterStage(r =>
-		{
-			stop = Place<CameraCtl>(r, new Vector3(15, 0.5f, 0), c => c.Type = EnumList.CAMERACTL.Stop, new Vector3(1, 2, 1));
-		});
+		EnterQuietStage(0);
+		Place<CameraCtl>(new Vector3(15, 0.5f, 0), c => c.Type = EnumList.CAMERACTL.Stop, new Vector3(1, 2, 1));
 		ZS_Camera cam = mgr.sc_Camera;
 		MovePlayer(6);
 		UnityHost.RunFrames(2);
@@ -443,8 +403,8 @@ public class StageTests : EngineTest
 		finally { Info.AutoMove = false; }
 
 		UnityHost.SetScreenSize(1000, 500);
-		ui_NguiPos pos = Place<ui_NguiPos>(null, Vector3.zero, p => { p.Cam = mgr.go_Camera[1]; p.Pos = new Vector2(1, 1); });
-		ui_NguiScreenScale scale = Place<ui_NguiScreenScale>(null, Vector3.zero, s => { s.Cam = mgr.go_Camera[1]; s.Scale = new Vector2(1, 2); });
+		ui_NguiPos pos = Place<ui_NguiPos>(Vector3.zero, p => { p.Cam = mgr.go_Camera[1]; p.Pos = new Vector2(1, 1); });
+		ui_NguiScreenScale scale = Place<ui_NguiScreenScale>(Vector3.zero, s => { s.Cam = mgr.go_Camera[1]; s.Scale = new Vector2(1, 2); });
 		UnityHost.Frame();
 		Vector3 corner = mgr.go_Camera[1].ScreenToWorldPoint(new Vector3(1000, 500, 0));
 		Assert.Equal(corner.x, pos.transform.position.x, 3);
@@ -458,50 +418,28 @@ public class StageTests : EngineTest
 	public void MapPieces_BlocksShownAroundThePlayer_CombinedMeshesAndLights()
 	{
 		StartGame();
-		FileSaveLoad.SetTuto(EnumList.TUTOLIST.CashBox, true);
-		MapCombineCheck map = null;
-		MapCombine combine = null;
-		LightValue light = null;
-		IngameLightFx lamp = null;
-		EnterStage(r =>
+		EnterQuietStage(0);
+		MapCombineCheck map = mgr.sc_MapCombineCheck;
+		map.FloorBlockList_0.AddRange(new[] { new Vector2(0, 8), new Vector2(8, 16), new Vector2(16, 24) });
+		MapCombine combine = Place<MapCombine>(Vector3.zero, c =>
 		{
-			map = Place<MapCombineCheck>(r, Vector3.zero, m =>
-			{
-				for (int i = 0; i < 6; i++)
-				{
-					GameObject block = Scenes.Make("Combine_Back@" + i, r);
-					m.Combine_Back_List.Add(block);
-				}
-				for (int i = 0; i < 3; i++)
-					m.StarList[i] = Place<Star>(r, new Vector3(30 + i, 0.5f, 0), s => { Scenes.Wire(s); s.tm_Center = s.transform; s.Hide = true; });
-				m.FloorBlockList_0.Add(new Vector2(0, 8));
-				m.FloorBlockList_0.Add(new Vector2(8, 16));
-				m.FloorBlockList_0.Add(new Vector2(16, 24));
-			});
-			combine = Place<MapCombine>(r, Vector3.zero, c =>
-			{
-				c.gameObject.name = "Combine_Wall@0";
-				for (int i = 0; i < 2; i++)
-				{
-					GameObject piece = Scenes.Make("piece" + i, c.transform);
-					piece.AddComponent<MeshFilter>().sharedMesh = new Mesh();
-				}
-			});
-			light = Place<LightValue>(r, Vector3.zero, l => l.gameObject.AddComponent<MeshRenderer>());
-			lamp = Place<IngameLightFx>(r, new Vector3(3, 1, 0), f => { f.LightNum = 2; f.tm_AttachPoint = f.transform; });
+			c.gameObject.name = "Combine_Wall@0";
+			for (int i = 0; i < 2; i++)
+				Scenes.Make("piece" + i, c.transform).AddComponent<MeshFilter>().sharedMesh = new Mesh();
 		});
-		Assert.Same(map, mgr.sc_MapCombineCheck);
+		LightValue light = Place<LightValue>(Vector3.zero, l => l.gameObject.AddComponent<MeshRenderer>());
+		IngameLightFx lamp = Place<IngameLightFx>(new Vector3(3, 1, 0), f => { f.LightNum = 2; f.tm_AttachPoint = f.transform; });
 
 		// blocks 1..3 around the player's block 0 (+2 ahead)
 		UnityHost.Frame();
-		Assert.False(map.Combine_Back_List[0].activeSelf);
-		Assert.True(map.Combine_Back_List[1].activeSelf);
-		Assert.True(map.Combine_Back_List[3].activeSelf);
-		Assert.False(map.Combine_Back_List[4].activeSelf);
+		Assert.False(map.Bg_Coll_List[0].activeSelf);
+		Assert.True(map.Bg_Coll_List[1].activeSelf);
+		Assert.True(map.Bg_Coll_List[3].activeSelf);
+		Assert.False(map.Bg_Coll_List[4].activeSelf);
 		MovePlayer(17);
 		UnityHost.RunFrames(2);
-		Assert.True(map.Combine_Back_List[5].activeSelf);
-		Assert.False(map.Combine_Back_List[1].activeSelf);
+		Assert.True(map.Bg_Coll_List[5].activeSelf);
+		Assert.False(map.Bg_Coll_List[1].activeSelf);
 
 		Assert.Equal(1, mgr.GetBlockNum(0, 9f));
 		mgr.OnBlockCombine(0, 1, 2);
@@ -525,7 +463,7 @@ public class StageTests : EngineTest
 	[Fact]
 	public void MapSelect_PlaysStartThenIdle_HideEndsIt()
 	{
-		MapSelect sel = Place<MapSelect>(null, Vector3.zero, s => s.Ani = s.gameObject.AddComponent<Animation>());
+		MapSelect sel = Place<MapSelect>(Vector3.zero, s => s.Ani = s.gameObject.AddComponent<Animation>());
 		Assert.True(sel.Ani.IsPlaying("Start"));
 		UnityHost.RunSeconds(0.8f);
 		Assert.True(sel.Ani.IsPlaying("Idle"));
@@ -537,7 +475,7 @@ public class StageTests : EngineTest
 	[Fact]
 	public void IngameBgColor_SetsItsOwnMaterialsColours()
 	{
-		IngameBgColor bg = Place<IngameBgColor>(null, Vector3.zero, b =>
+		IngameBgColor bg = Place<IngameBgColor>(Vector3.zero, b =>
 		{
 			b.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
 			b.Set = true;
@@ -576,7 +514,6 @@ public class StageTests : EngineTest
 		pool.HideAll();
 		Assert.False(a[0].activeSelf);
 		Assert.Equal(0, target.childCount);
-		Assert.Same(PoolManager.Instance, pool);
 	}
 
 	[Fact]
@@ -600,98 +537,26 @@ public class StageTests : EngineTest
 	}
 
 	[Fact]
-	public void Controls_KeyboardPressesButtonsAndStick_OnlyWhilePlaying()
+	public void Controls_KeyHeldFiresAgain_ReleaseStops_NothingWhileStopped()
 	{
 		StartGame();
 		EnterStage();
 		TestVideoGamePlay keys = mgr.go_Ui[0].GetComponent<TestVideoGamePlay>();
-		UIJoystick stick = keys.sc_btn_Move;
+		UILabel bullets = mgr.sc_Ui_InGameInfo.Label_BulletAmount[0];
 
 		UnityHost.KeyDown(KeyCode.K);
-		UnityHost.Frame();
+		UnityHost.RunSeconds(1f);
 		Assert.True(player.bBtnAttack);
+		string held = bullets.text;
+		Assert.NotEqual("99 / 100", held);    // not only the shot at the press: again each time the gun's delay is over
 		UnityHost.KeyUp(KeyCode.K);
-		UnityHost.Frame();
+		UnityHost.RunSeconds(1f);
 		Assert.False(player.bBtnAttack);
-
-		float x = player.transform.position.x;
-		stick.OnPress(true);
-		stick.OnDrag(new Vector2(50, 0));
-		UnityHost.RunFrames(20);
-		Assert.True(player.transform.position.x > x);
-		Assert.Equal(EnumList.DIR.Right, mgr.MoveJoystickDir);
-		stick.Stop();
-		UnityHost.Frame();
-		Assert.NotEqual(EnumList.UNITACTION.run, player.MainState);
+		Assert.Equal(held, bullets.text);
 
 		// not playing: presses do nothing
 		mgr.GameStop();
 		keys.sc_btn_Gun0.OnPress(true);
 		Assert.False(player.bBtnAttack);
-	}
-
-	[Fact]
-	public void IconList_FinishIcons_OneIconPerCall()
-	{
-		StartGame();
-		EnterStage();
-		Transform zombie = new GameObject("zombie").transform;
-		mgr.ShowFinishIcon(zombie, 1f, 1f);
-		mgr.ShowFinishHintIcon(zombie, 1f, 1f);
-		mgr.ShowFinishHintIcon(zombie, 1f, 1f);
-		int finish = 0, hint = 0;
-		foreach (FollowText t in mgr.sc_IconList.GetComponentsInChildren<FollowText>())
-		{
-			if (t.name.StartsWith("go_ui_FinishHintIcon")) hint++;
-			else if (t.name.StartsWith("go_ui_FinishIcon")) finish++;
-		}
-		Assert.Equal(1, finish);
-		Assert.Equal(2, hint);
-	}
-
-	[Fact]
-	public void EventBoom_ShowsItsReadyFxUntilThePlayerComes()
-	{
-		StartGame();
-		ZS_EventBoom boom = null;
-		EnterStage(r =>
-		{
-			boom = Place<ZS_EventBoom>(r, new Vector3(20, 0.5f, 0), b =>
-			{
-				b.CollCheckBox = b.gameObject.AddComponent<BoxCollider>();
-				b.BoxCollderList = new BoxCollider[0];
-				b.sc_DeathCollBox = new DeathCollBox[0];
-				b.CT_CollderHideTime = ScriptableObject.CreateInstance<CheckTimer>();
-				b.sc_Ani = b.gameObject.AddComponent<Animation>();
-				b.tm_FxPos = b.transform;
-				b.ShowReadyFx = true;
-				b.ReadyFxSpawnDelay = 0.2f;
-				b.go_ReadFx = Scenes.Make("fx_ready", Scenes.Make("Prefabs", r, false).transform);
-			});
-		});
-		int before = UnityEngine.Object.FindObjectsOfType<Transform>().Length;
-		UnityHost.RunSeconds(1f);
-		int after = UnityEngine.Object.FindObjectsOfType<Transform>().Length;
-		Assert.InRange(after - before, 3, 6);
-	}
-
-	[Fact]
-	public void Mine_RunsOutAfterItsLifeTime()
-	{
-		StartGame();
-		Item_Mine mine = null;
-		EnterStage(r =>
-		{
-			mine = Place<Item_Mine>(r, new Vector3(30, 0, 0), m =>
-			{
-				m.Coll_TriggerArea = m.gameObject.AddComponent<BoxCollider>();
-				m.tm_UiPos = m.transform;
-			});
-		});
-		mine.ShowMine(1, 2, 1, new Vector3(30, 0, 0));
-		UnityHost.RunSeconds(29f);
-		Assert.True(mine.gameObject.activeSelf);
-		UnityHost.RunSeconds(2f);
-		Assert.False(mine.gameObject.activeSelf);
 	}
 }

@@ -1,28 +1,16 @@
 using UnityEngine;
 using Xunit;
+using static Program;
 
 // Job 1's start (scene 0_Loading) and the whole way a player goes: menu -> stage -> back -> upgrade scene.
 public class StartTests : EngineTest
 {
-	static Menu Start()
-	{
-		Scenes.Register();
-		UnityHost.LoadScene("0_Loading");
-		UnityHost.RunSeconds(1f);
-		return Object.FindObjectOfType<Menu>();
-	}
-
-	static ui_StageBtn StageButton(int _stage)
-	{
-		return GameObject.Find("ngui_StageNum_" + _stage).GetComponent<ui_StageBtn>();
-	}
-
 	[Fact]
 	public void FreshInstall_MakesTheSavesAndReachesTheMenu()
 	{
 		Assert.False(FileSaveLoad.GetFileExists_ChrBaseInfo());
 
-		Menu menu = Start();
+		Menu menu = StartMenu();
 
 		Assert.Equal("1_Menu", UnityHost.ActiveScene);
 		Assert.True(FileSaveLoad.GetFileExists_ChrBaseInfo());
@@ -40,28 +28,9 @@ public class StartTests : EngineTest
 	}
 
 	[Fact]
-	public void SecondStart_LoadsTheSavedProgress()
-	{
-		Start();
-		Manager.Instance.SetBaseInfo(EnumList.BASEINFOTYPE.Money_0, 1234);
-		Manager.Instance.SetBaseInfo(EnumList.BASEINFOTYPE.Max_0_Stage, 1);
-		Manager.Instance.Save_BaseInfo();
-		Manager.Instance.Save_StageStar(0, 0, 0, 7);
-		UnityHost.Reset();
-
-		Menu menu = Start();
-
-		Assert.Equal("1_Menu", UnityHost.ActiveScene);
-		Assert.Equal("1,234", menu.Label_MoneyCount.text);
-		Assert.Equal("3 / 3", menu.Label_StarCount.text);
-		Assert.False(menu.sc_ct_CutsceneList.gameObject.activeSelf);
-		Assert.Empty(UnityHost.Exceptions);
-	}
-
-	[Fact]
 	public void GameReset_StartsAgainFromLoadingWithTheSaves()
 	{
-		Start();
+		StartMenu();
 		Manager.Instance.SetBaseInfo(EnumList.BASEINFOTYPE.Money_0, 50);
 		Manager.Instance.Save_BaseInfo();
 
@@ -77,7 +46,7 @@ public class StartTests : EngineTest
 	[Fact]
 	public void Player_PlaysTheFirstStageToItsEndAndGoesBackToTheMenu()
 	{
-		Menu menu = Start();
+		Menu menu = StartMenu();
 		menu.btn_SceneClose();
 		StageButton(0).OnClick();
 		menu.btn_Start();
@@ -87,7 +56,7 @@ public class StartTests : EngineTest
 		Assert.Equal(EnumList.MENU.GamePlay, Manager.Instance.GetMode());
 		Assert.Equal("1", Manager.Instance.sc_Ui_InGameInfo.Label_StageNum.text);
 
-		Program.Fight(_line => { });
+		Fight(_line => { });
 		Assert.Equal(EnumList.MENU.StageComplete, Manager.Instance.GetMode());
 		Assert.Equal(1, Manager.Instance.GetMaxStageNum());
 

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Program;
 using Object = UnityEngine.Object;
 
 // Jobs 3 (store through InAppPurchaser and the billing stand-in), 4 (review prompt, rewarded ad) and 19 (receipt check).
@@ -12,14 +13,6 @@ public class StoreTests : EngineTest
 	{
 		BillingService.Reset();
 		Scenes.Register();
-	}
-
-	static Menu StartMenu()
-	{
-		UnityHost.LoadScene("0_Loading");
-		UnityHost.RunSeconds(1f);
-		Assert.Equal("1_Menu", UnityHost.ActiveScene);
-		return Object.FindObjectOfType<Menu>();
 	}
 
 	static int Base(EnumList.BASEINFOTYPE _type) { return Manager.Instance.GetBaseInfo(_type); }
@@ -149,7 +142,7 @@ public class StoreTests : EngineTest
 		SetBase(EnumList.BASEINFOTYPE.CashCount, _cash);
 		csKey.AddVideoTime(Info.AD_VideoTime_MoneyMul + 1);
 		menu.btn_SceneClose();
-		GameObject.Find("ngui_StageNum_0").GetComponent<ui_StageBtn>().OnClick();
+		StageButton(0).OnClick();
 		menu.btn_Start();
 		UnityHost.RunSeconds(1f);
 		Manager.Instance.AddObtainMoney(EnumList.BASEINFOTYPE.Money_0, 100);
@@ -225,15 +218,11 @@ public class StoreTests : EngineTest
 	}
 
 	[Fact]
-	public void ReceiptCheck_StandInServerSaysNotVerified()
+	public void ReceiptCheck_LogsTheServersVerdict()
 	{
 		Assert.Contains("Receipt : X", ReceiptLog(false));
-		Assert.Empty(UnityHost.Exceptions);
-	}
-
-	[Fact]
-	public void ReceiptCheck_VerifiedWhenTheTestSetsTheServer()
-	{
+		UnityHost.Reset();
 		Assert.Contains("Receipt : O", ReceiptLog(true));
+		Assert.Empty(UnityHost.Exceptions);
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Program;
 
 // Jobs 6, 8-11: the player, zombies, npcs and the dummy weapon test, in small worlds built the way a stage holds them.
 public class UnitTests : EngineTest
@@ -10,19 +11,10 @@ public class UnitTests : EngineTest
 
 	// ---- the world -------------------------------------------------------------------------
 
-	// the game from 0_Loading to its menu (example/Scenes)
-	static void StartGame()
-	{
-		Scenes.Register();
-		UnityHost.LoadScene("0_Loading");
-		UnityHost.RunSeconds(1f);
-		Assert.Equal("1_Menu", UnityHost.ActiveScene);
-	}
-
-	// then a stage of floors (BoxColliders on "BG") that _build fills
+	// the game from 0_Loading to its menu, then a stage of floors (BoxColliders on "BG") that _build fills
 	void Play(Vector3 _start, Action<Transform> _build)
 	{
-		StartGame();
+		StartMenu();
 		mgr = Manager.Instance;
 		player = mgr.sc_Player;
 		UnityHost.RegisterScene("UnitTest", () =>
@@ -39,14 +31,9 @@ public class UnitTests : EngineTest
 		Assert.True(mgr.isGamePlay());
 	}
 
-	static GameObject Box(Transform _root, string _name, Vector3 _center, Vector3 _size, string _tag = "BG_COLL")
+	static void Box(Transform _root, string _name, Vector3 _center, Vector3 _size, string _tag = "BG_COLL")
 	{
-		GameObject go = Scenes.Make(_name, _root);
-		go.transform.position = _center;
-		go.layer = LayerMask.NameToLayer("BG");
-		go.tag = _tag;
-		go.AddComponent<BoxCollider>().size = _size;
-		return go;
+		Scenes.Box(_name, _root, _center, _size, "BG").tag = _tag;
 	}
 
 	static UnitZombie Zombie(Transform _root, Vector3 _pos)
@@ -54,23 +41,9 @@ public class UnitTests : EngineTest
 		return Scenes.Zombie<UnitZombie>("Zombie_001", _root, _pos);
 	}
 
-	static UnitNpc Npc(Transform _root, Vector3 _pos)
+	static void Press(KeyCode _key)
 	{
-		UnitNpc npc = Scenes.Chr<UnitNpc>("Npc", _root);
-		npc.transform.position = _pos;
-		npc.tag = "Human";
-		UnitNpcInfo info = npc.gameObject.AddComponent<UnitNpcInfo>();
-		info.Attack = info.Hammer = info.Jump = info.Climb = true;
-		info.EquipItem = new[] { 2 };
-		return npc;
-	}
-
-	static void Press(KeyCode _key, float _seconds = 0.05f)
-	{
-		UnityHost.KeyDown(_key);
-		UnityHost.RunSeconds(_seconds);
-		UnityHost.KeyUp(_key);
-		UnityHost.Frame();
+		Hold(_key, 0.05f);
 	}
 
 	float X { get { return player.transform.position.x; } }
@@ -238,6 +211,21 @@ public class UnitTests : EngineTest
 	}
 
 	[Fact]
+	public void Item_MineLaidWhereThePlayerStands_GoesAfterItsLifeTime()
+	{
+		Play(new Vector3(2f, 0f, 0f), root => { });
+		player.SetItemStat((int)EnumList.ITEM.Die, new float[] { 3, 4, 5, 1 });
+		Press(KeyCode.J);
+		Item_Mine mine = UnityEngine.Object.FindObjectOfType<Item_Mine>();
+		Assert.Equal(2f, mine.transform.position.x, 2);
+		UnityHost.RunSeconds(28f);
+		Assert.True(mine.gameObject.activeSelf);
+		UnityHost.RunSeconds(2f);
+		Assert.False(mine.gameObject.activeSelf);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
 	public void Damage_ArmorDefSubtracted_HudShowsHp_DeathGoesToYouDie()
 	{
 		Play(new Vector3(2f, 0f, 0f), root => { });
@@ -310,7 +298,7 @@ public class UnitTests : EngineTest
 	// the stage's spawns, events and damage kinds (example/Scenes.Spawns), on Stage_<n> with its placed zombies asleep
 	void PlayStage(int _n, int _lv = 0)
 	{
-		StartGame();
+		StartMenu();
 		mgr = Manager.Instance;
 		player = mgr.sc_Player;
 		mgr.SetBaseInfo(EnumList.BASEINFOTYPE.Max_0_Stage, 1);          // past the tutorials
@@ -366,6 +354,8 @@ public class UnitTests : EngineTest
 		UnitZombie cutter = Kind(EnumList.ZOMBIEATTACK.JumpCutter), boom = Kind(EnumList.ZOMBIEATTACK.Boom), jump = Kind(EnumList.ZOMBIEATTACK.Jump);
 		boom.SetUnitPos(new Vector3(27f, 0f, 0f));                        // two in its death box (25.5 - 28.5)
 		BoxCollider barricade = GameObject.Find("Barricade").GetComponent<BoxCollider>();
+		UnityHost.RunSeconds(0.6f);
+		Assert.NotNull(GameObject.Find("fx_gas(Clone)"));                  // its gas while it waits
 
 		player.SetUnitPos(new Vector3(23.5f, 0f, 0f));                    // into its area: it blows a second later
 		UnityHost.RunSeconds(0.8f);
@@ -448,14 +438,12 @@ public class UnitTests : EngineTest
 		UnitZombie zombie = null;
 		Play(new Vector3(2f, 0f, 0f), root =>
 		{
-			npc = Npc(root, new Vector3(3f, 0f, 0f));
+			npc = Scenes.Npc(root, new Vector3(3f, 0f, 0f), false);
+			npc.MoveType = EnumList.DIR.Right;                              // its own way, not the stages' following
 			zombie = Zombie(root, new Vector3(7.5f, 0f, 0f));
 		});
-		IngameEventList on = ScriptableObject.CreateInstance<IngameEventList>();
-		on.EventList = new[] { EnumList.EVENTLIST.NpcOn };
-		on.HitTime = new[] { 0f };
-		mgr.OnIngameEvent(npc.gameObject, on, 0);
-		UnityHost.Frame();
+		mgr.OnIngameEvent(npc.gameObject, Scenes.Events(EnumList.EVENTLIST.NpcOn), 0);
+		UnityHost.RunSeconds(0.2f);
 		Assert.True(mgr.GetNpcActive());
 		Assert.Equal(1, mgr.GetNpcCount(EnumList.NPCTYPE.Human));
 		Assert.True(npc.Hp > 0);
@@ -472,16 +460,13 @@ public class UnitTests : EngineTest
 	public void Npc_Damage_LessItsDef_DiesAndLeavesTheList()
 	{
 		UnitNpc npc = null;
-		Play(new Vector3(3f, 0f, 0f), root => npc = Npc(root, new Vector3(1f, 0f, 0f)));
+		Play(new Vector3(3f, 0f, 0f), root => npc = Scenes.Npc(root, new Vector3(1f, 0f, 0f), false));
 		npc.SetArmorStat(0, new float[] { 20, 4, 0 });
 		mgr.NpcDamage(EnumList.NPCTYPE.Human, 0, 10, EnumList.DIR.Left);
 		Assert.Equal(20, npc.CurrentHp);                                  // not yet active: no damage
 
-		IngameEventList on = ScriptableObject.CreateInstance<IngameEventList>();
-		on.EventList = new[] { EnumList.EVENTLIST.NpcOn };
-		on.HitTime = new[] { 0f };
-		mgr.OnIngameEvent(npc.gameObject, on, 0);
-		UnityHost.RunFrames(2);
+		mgr.OnIngameEvent(npc.gameObject, Scenes.Events(EnumList.EVENTLIST.NpcOn), 0);
+		UnityHost.RunSeconds(0.2f);
 		mgr.NpcDamage(EnumList.NPCTYPE.Human, 0, 10, EnumList.DIR.Left);
 		Assert.Equal(14, npc.CurrentHp);
 		mgr.NpcDamage(EnumList.NPCTYPE.Human, 0, 30, EnumList.DIR.Left);
@@ -497,7 +482,7 @@ public class UnitTests : EngineTest
 	[Fact]
 	public void WeaponTest_TheDummyShootsTheDummyZombie_AndHammersIt()
 	{
-		StartGame();
+		StartMenu();
 		UnityEngine.Object.FindObjectOfType<Menu>().btn_Upgread();
 		UnityHost.RunFrames(2);
 		up_Dummy dummy = UnityEngine.Object.FindObjectOfType<up_Dummy>();

@@ -6,17 +6,7 @@ public static class NGUITools
 	static AudioSource mSound;
 	static AudioSource mBgm;
 
-	public static AudioSource PlaySound(AudioClip clip)
-	{
-		return PlaySound(clip, 1f, 1f);
-	}
-
-	public static AudioSource PlaySound(AudioClip clip, float volume)
-	{
-		return PlaySound(clip, volume, 1f);
-	}
-
-	public static AudioSource PlaySound(AudioClip clip, float volume, float pitch)
+	public static AudioSource PlaySound(AudioClip clip, float volume = 1f, float pitch = 1f)
 	{
 		if (clip == null || volume <= 0.01f) return null;
 		AudioSource source = GetSource(ref mSound, "NGUI Sound");
@@ -59,7 +49,5 @@ public static class NGUITools
 
 public class RealTime : MonoBehaviour
 {
-	public static float time { get { return Time.realtimeSinceStartup; } }
-
 	public static float deltaTime { get { return Time.unscaledDeltaTime; } }
 }

@@ -3,13 +3,9 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public float delay = 0f;
 	public float duration = 1f;
-	public bool ignoreTimeScale = true;
 
 	float mFactor;
-	float mDelayLeft;
-	bool mStarted;
 
 	public float tweenFactor
 	{
@@ -17,31 +13,15 @@ public abstract class UITweener : MonoBehaviour
 		set { mFactor = Mathf.Clamp01(value); }
 	}
 
+	// on unscaled time, as NGUI's default ignoreTimeScale
 	protected void Update()
 	{
-		float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
-		if (!mStarted)
-		{
-			mStarted = true;
-			mDelayLeft = delay;
-		}
-		if (mDelayLeft > 0f)
-		{
-			mDelayLeft -= delta;
-			return;
-		}
-		mFactor = (duration > 0f) ? Mathf.Clamp01(mFactor + delta / duration) : 1f;
-		bool finished = mFactor >= 1f;
-		OnUpdate(mFactor, finished);
-		if (finished) enabled = false;
+		mFactor = (duration > 0f) ? Mathf.Clamp01(mFactor + RealTime.deltaTime / duration) : 1f;
+		OnUpdate(mFactor);
+		if (mFactor >= 1f) enabled = false;
 	}
 
-	protected void OnDisable()
-	{
-		mStarted = false;
-	}
-
-	protected abstract void OnUpdate(float factor, bool isFinished);
+	protected abstract void OnUpdate(float factor);
 }
 
 public class TweenPosition : UITweener
@@ -49,7 +29,7 @@ public class TweenPosition : UITweener
 	public Vector3 from;
 	public Vector3 to;
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		transform.localPosition = from * (1f - factor) + to * factor;
 	}
@@ -60,7 +40,7 @@ public class TweenScale : UITweener
 	public Vector3 from = Vector3.one;
 	public Vector3 to = Vector3.one;
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		transform.localScale = from * (1f - factor) + to * factor;
 	}
@@ -71,7 +51,7 @@ public class TweenRotation : UITweener
 	public Vector3 from;
 	public Vector3 to;
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		transform.localRotation = Quaternion.Euler(from * (1f - factor) + to * factor);
 	}
@@ -82,7 +62,7 @@ public class TweenColor : UITweener
 	public Color from = Color.white;
 	public Color to = Color.white;
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		UIWidget widget = GetComponent<UIWidget>();
 		if (widget != null) widget.color = Color.Lerp(from, to, factor);
@@ -94,7 +74,7 @@ public class TweenAlpha : UITweener
 	public float from = 1f;
 	public float to = 1f;
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		UIRect rect = GetComponent<UIRect>();
 		if (rect != null) rect.alpha = Mathf.Lerp(from, to, factor);

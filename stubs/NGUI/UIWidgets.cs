@@ -23,20 +23,17 @@ public class UIWidget : UIRect
 	}
 }
 
-public abstract class UIBasicSprite : UIWidget
+public class UISprite : UIWidget
 {
 	float mFillAmount = 1f;
+
+	public string spriteName;
 
 	public float fillAmount
 	{
 		get { return mFillAmount; }
 		set { mFillAmount = Mathf.Clamp01(value); }
 	}
-}
-
-public class UISprite : UIBasicSprite
-{
-	public string spriteName;
 }
 
 public class UILabel : UIWidget
@@ -56,11 +53,7 @@ public class UIPanel : UIRect
 	}
 }
 
-public class UIWidgetContainer : MonoBehaviour
-{
-}
-
-public class UIButtonColor : UIWidgetContainer
+public class UIButtonColor : MonoBehaviour
 {
 	Color mDefaultColor = Color.white;
 

@@ -1,63 +1,47 @@
-// Unity engine stand-in: legacy Animation, Animator, curves, clips and audio; they record what is played, nothing moves or sounds.
+// Unity engine stand-in: legacy Animation, Animator, curves, clips and audio; Animation and AudioSource record what is played, nothing moves or sounds.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public class Motion : Object { }
-
-	public sealed class AnimationClip : Motion {
+	public sealed class AnimationClip : Object {
 		// stand-in: settable so scene builders can give clips a length
 		public float length { get; set; }
-		public bool legacy { get; set; }
 	}
 
 	// lists, not dictionaries, so Instantiate gives each copy its own
-	public class Animation : Behaviour, IEnumerable {
+	public class Animation : Behaviour {
 		List<string> names = new List<string>();
 		List<AnimationClip> clips = new List<AnimationClip>();
 		float startTime;
-		// the clip last played (stand-in: readable by tests), null after Stop
-		public string playingClip { get; private set; }
-		public AnimationClip clip;
+		string playing;	// the clip last played, null after Stop
 
 		public void AddClip(AnimationClip clip, string newName) {
 			int i = names.IndexOf(newName);
 			if (i >= 0) clips[i] = clip; else { names.Add(newName); clips.Add(clip); }
-			if (this.clip == null) this.clip = clip;
 		}
 		public AnimationClip GetClip(string name) { int i = names.IndexOf(name); return i >= 0 ? clips[i] : null; }
-		public int GetClipCount() { return clips.Count; }
-		public bool Play() { return clip != null && Play(clip.name); }
 		// unknown clips are recorded too and play until stopped (no length to run out)
-		public bool Play(string animation) { playingClip = animation; startTime = Time.time; return names.Contains(animation); }
-		public void Stop() { playingClip = null; }
-		public bool IsPlaying(string name) { return isPlaying && playingClip == name; }
-		public bool isPlaying {
-			get {
-				AnimationClip c = playingClip == null ? null : GetClip(playingClip);
-				return playingClip != null && (c == null || Time.time - startTime < c.length);
-			}
+		public bool Play(string animation) { playing = animation; startTime = Time.time; return names.Contains(animation); }
+		public void Stop() { playing = null; }
+		public bool IsPlaying(string name) {
+			AnimationClip c = GetClip(name);
+			return playing == name && name != null && (c == null || Time.time - startTime < c.length);
 		}
-		public IEnumerator GetEnumerator() { return clips.GetEnumerator(); }
 	}
 
 	// Hermite interpolation between keys, as Unity evaluates curves; clamped outside the keys
 	public struct Keyframe {
 		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
 		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
 	}
 
 	public class AnimationCurve {
 		public Keyframe[] keys;
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time)); }
-		public int length { get { return keys.Length; } }
 		public static AnimationCurve Linear(float t0, float v0, float t1, float v1) {
 			float s = t1 == t0 ? 0 : (v1 - v0) / (t1 - t0);
 			return new AnimationCurve(new Keyframe(t0, v0, 0, s), new Keyframe(t1, v1, s, 0));
 		}
-		public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) { return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)); }
 		public float Evaluate(float time) {
 			if (keys.Length == 0) return 0;
 			if (time <= keys[0].time) return keys[0].value;
@@ -82,24 +66,12 @@ namespace UnityEngine {
 		}
 	}
 
+	// nothing reads the state back, so playing and weights are taken and dropped
 	public class Animator : Behaviour {
-		List<string> states = new List<string>();
-		List<float> weights = new List<float> { 1 };
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-		public float speed = 1;
-		// the state last played or cross-faded to on a layer (stand-in: readable by tests)
-		public string GetState(int layer) { return layer < states.Count ? states[layer] : null; }
-		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) {
-			layer = Math.Max(layer, 0);
-			while (states.Count <= layer) states.Add(null);
-			states[layer] = stateName;
-		}
-		public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { Play(stateName, layer, normalizedTime); }
-		public void SetLayerWeight(int layerIndex, float weight) {
-			while (weights.Count <= layerIndex) weights.Add(0);
-			weights[layerIndex] = weight;
-		}
-		public float GetLayerWeight(int layerIndex) { return layerIndex < weights.Count ? weights[layerIndex] : 0; }
+		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
+		public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
+		public void SetLayerWeight(int layerIndex, float weight) { }
 		public void StopPlayback() { }
 	}
 
@@ -108,21 +80,15 @@ namespace UnityEngine {
 		public float length { get; set; }
 	}
 
-	public class AudioListener : Behaviour {
-		public static float volume = 1;
-		public static bool pause;
-	}
-
 	// plays on the frame loop's real-time clock; one-shots are recorded (stand-in: readable by tests)
 	public sealed class AudioSource : Behaviour {
 		float startTime;
 		bool playing;
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop;
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();
 		public void Play() { playing = clip != null; startTime = Time.realtimeSinceStartup; }
-		public void Stop() { playing = false; }
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1) { if (clip != null) oneShots.Add(clip); }
 		public bool isPlaying { get { return playing && (loop || Time.realtimeSinceStartup - startTime < clip.length); } }
 	}

@@ -11,10 +11,7 @@ namespace UnityEngine {
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
@@ -31,12 +28,9 @@ namespace UnityEngine {
 				else if (running) UnityHost.Disable(this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledField && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour {
-		public static void print(object message) { Console.WriteLine(message); }
-
 		// runs the routine to its first yield at once; refused on an inactive object, as in Unity
 		public Coroutine StartCoroutine(IEnumerator routine) {
 			if (!gameObject.activeInHierarchy) {
@@ -52,7 +46,5 @@ namespace UnityEngine {
 			foreach (Coroutine c in UnityHost.coroutines)
 				if (c.owner == this && c.routine == routine) c.done = true;
 		}
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopAllCoroutines() { UnityHost.StopCoroutines(this); }
 	}
 }

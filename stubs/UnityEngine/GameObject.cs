@@ -11,9 +11,6 @@ namespace UnityEngine {
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false) {
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool prefab) {
 			this.name = name;
 			this.prefab = prefab;
@@ -51,10 +48,7 @@ namespace UnityEngine {
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component GetComponent(Type type) { return components.Find(type.IsInstanceOfType); }
-		public Component GetComponent(string type) { return components.Find(c => c.GetType().Name == type); }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component[] GetComponents(Type type) { return components.Where(type.IsInstanceOfType).ToArray(); }
-		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
 			var list = new List<T>();
@@ -90,8 +84,6 @@ namespace UnityEngine {
 			return null;
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return UnityHost.live.Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 
 		// moved under a prefab (or back out), a subtree leaves (or joins) the live scene
 		internal void SetPrefab(bool value) {

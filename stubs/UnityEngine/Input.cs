@@ -20,17 +20,10 @@ namespace UnityEngine {
 		internal static void Reset() { held.Clear(); EndFrame(); mousePosition = Vector3.zero; }
 	}
 
+	// the keys the game reads, with Unity's values
 	public enum KeyCode {
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Pause = 19, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127,
-		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9, KeypadEnter = 271,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-		Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6,
-		JoystickButton0 = 330, JoystickButton1, JoystickButton2, JoystickButton3, JoystickButton4, JoystickButton5,
-		JoystickButton6, JoystickButton7, JoystickButton8, JoystickButton9, JoystickButton10, JoystickButton11
+		Alpha1 = 49, Alpha2 = 50,
+		A = 97, D = 100, E = 101, I = 105, J = 106, K = 107, L = 108, O = 111, R = 114, S = 115, W = 119, X = 120, Z = 122,
+		Mouse0 = 323, JoystickButton0 = 330, JoystickButton1 = 331
 	}
 }

@@ -8,10 +8,8 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine {
 	public class Object {
-		static int lastId;
 		static readonly Type[] engineTypes = { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform), typeof(GameObject) };
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
-		int id;
 		string _name;
 		internal bool destroyed;
 
@@ -19,8 +17,6 @@ namespace UnityEngine {
 			get { Component c = this as Component; return c != null && c.gameObject != null ? c.gameObject.name : _name; }
 			set { Component c = this as Component; if (c != null && c.gameObject != null) c.gameObject.name = value; else _name = value; }
 		}
-		public int GetInstanceID() { if (id == 0) id = ++lastId; return id; }
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object o) { return (o == null || o is Object) && this == (Object)o; }
 		public override int GetHashCode() { return RuntimeHelpers.GetHashCode(this); }
 
@@ -46,19 +42,10 @@ namespace UnityEngine {
 		public static Object[] FindObjectsOfType(Type type) { return UnityHost.FindAll(type).ToArray(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return UnityHost.FindAll(typeof(T)).Cast<T>().ToArray(); }
 
-		public static Object Instantiate(Object original) { return Clone(original, null, false, null, default(Quaternion)); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, null, default(Quaternion)); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace, null, default(Quaternion)); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, false, position, rotation); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, false, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
 		// copies the object (a GameObject with its children and components); references inside the copy point at the copies
-		static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion rotation) {
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -77,11 +64,8 @@ namespace UnityEngine {
 				CopyFields(c, copy, map);
 				if (c is Behaviour) ((Behaviour)copy).enabledField = ((Behaviour)c).enabledField;
 			}
-			if (parent != null) go.transform.Reparent(parent, worldStays);
-			if (position != null) {
-				go.transform.position = position.Value;
-				go.transform.rotation = rotation;
-			}
+			go.transform.position = position;
+			go.transform.rotation = rotation;
 			UnityHost.Activate(go);
 			return (Object)map[original];
 		}

@@ -4,7 +4,6 @@ using System;
 namespace UnityEngine {
 	public class Collider : Component {
 		public bool enabled = true;
-		public bool isTrigger;
 		// world-space axis-aligned box; false when this collider has none
 		internal virtual bool WorldBox(out Vector3 min, out Vector3 max) { min = max = Vector3.zero; return false; }
 	}
@@ -24,7 +23,7 @@ namespace UnityEngine {
 	}
 
 	public class Physics {
-		public const int DefaultRaycastLayers = ~(1 << 2), AllLayers = -1, IgnoreRaycastLayer = 1 << 2;
+		public const int DefaultRaycastLayers = ~(1 << 2);
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
 			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
@@ -55,56 +54,35 @@ namespace UnityEngine {
 				}
 				if (miss || axis < 0 || tIn < 0 || tIn > maxDistance || tIn >= best) continue;
 				best = tIn;
-				Vector3 n = Vector3.zero;
-				n[axis] = d[axis] > 0 ? -1 : 1;
-				hitInfo = new RaycastHit { point = origin + d * tIn, normal = n, distance = tIn, collider = col };
+				hitInfo = new RaycastHit { point = origin + d * tIn, distance = tIn, collider = col };
 			}
 			return hitInfo.collider != null;
 		}
 	}
 
-	// projection from the transform's position and rotation; viewport z = distance along the view direction
+	// orthographic projection from the transform's position and rotation; viewport z = distance along the view direction
 	public class Camera : Behaviour {
-		public bool orthographic = true;
-		public float orthographicSize = 5f, fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
-		public int cullingMask = -1;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0);
+		public float orthographicSize = 5f;
 
-		public static Camera main {
-			get {
-				foreach (Camera c in FindObjectsOfType<Camera>())
-					if (c.enabled && c.gameObject.activeInHierarchy && c.CompareTag("MainCamera")) return c;
-				return null;
-			}
-		}
-		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
-		public float aspect { get { return Screen.width / (float)Screen.height; } }
 
-		// half extents of the view at distance z
-		Vector2 Half(float z) {
-			float h = orthographic ? orthographicSize : (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z;
-			return new Vector2(h * aspect, h);
-		}
+		// half extents of the view
+		Vector2 Half() { return new Vector2(orthographicSize * Screen.width / Screen.height, orthographicSize); }
 		public Vector3 WorldToViewportPoint(Vector3 p) {
 			Vector3 v = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-			Vector2 h = Half(v.z);
+			Vector2 h = Half();
 			return new Vector3(v.x / (2 * h.x) + 0.5f, v.y / (2 * h.y) + 0.5f, v.z);
 		}
 		public Vector3 ViewportToWorldPoint(Vector3 p) {
-			Vector2 h = Half(p.z);
+			Vector2 h = Half();
 			return transform.position + transform.rotation * new Vector3((p.x - 0.5f) * 2 * h.x, (p.y - 0.5f) * 2 * h.y, p.z);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p) {
-			Vector3 v = WorldToViewportPoint(p);
-			return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
-		}
 		public Vector3 ScreenToWorldPoint(Vector3 p) {
-			return ViewportToWorldPoint(new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z));
+			return ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / pixelHeight, p.z));
 		}
+		// from Unity's default near plane (0.3) along the view direction
 		public Ray ScreenPointToRay(Vector3 p) {
-			Vector3 o = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
-			return new Ray(o, orthographic ? transform.rotation * Vector3.forward : o - transform.position);
+			return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0.3f)), transform.rotation * Vector3.forward);
 		}
 	}
 }

@@ -8,19 +8,6 @@ using System.Reflection;
 using System.Text.Json;
 
 namespace UnityEngine {
-	static class RestHooks {
-		[System.Runtime.CompilerServices.ModuleInitializer]
-		internal static void Init() {
-			UnityHost.OnReset += () => {
-				PlayerPrefs.Unload();
-				Resources.UnloadAll();
-				Application.OpenedURLs.Clear();
-				Application.isPlaying = true;
-				Analytics.Analytics.Events.Clear();
-			};
-		}
-	}
-
 	public class ScriptableObject : Object {
 		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
 		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
@@ -108,65 +95,37 @@ namespace UnityEngine {
 				return l;
 			}
 			object o = t == typeof(Color) ? new Color(0, 0, 0, 1) : Activator.CreateInstance(t, true);
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
-				JsonElement v;
-				if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsNotSerialized && e.TryGetProperty(f.Name, out v)) f.SetValue(o, Convert(v, f.FieldType));
-			}
+			Fill(o, e);
 			return o;
 		}
 	}
 
-	// kept in <DEADRAIN_DATA_PATH>/PlayerPrefs.json; loaded on first use (again after a reset or when the folder setting changes)
+	// kept in <DEADRAIN_DATA_PATH>/PlayerPrefs.json, ints only (what csKey stores); loaded on first use (again after a reset or when the folder setting changes)
 	public sealed class PlayerPrefs {
-		static Dictionary<string, object> prefs;
+		static Dictionary<string, int> prefs;
 		static string loadedFrom;
 		internal static void Unload() { prefs = null; }
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
-		static Dictionary<string, object> Prefs {
+		static Dictionary<string, int> Prefs {
 			get {
 				string file = FilePath;
 				if (prefs != null && file == loadedFrom) return prefs;
-				prefs = new Dictionary<string, object>();
 				loadedFrom = file;
-				if (File.Exists(file))
-					foreach (KeyValuePair<string, string[]> kv in JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(file))) {
-						string v = kv.Value[1];
-						prefs[kv.Key] = kv.Value[0] == "int" ? int.Parse(v, CultureInfo.InvariantCulture) : kv.Value[0] == "float" ? (object)float.Parse(v, CultureInfo.InvariantCulture) : v;
-					}
-				return prefs;
+				return prefs = File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, int>>(File.ReadAllText(file)) : new Dictionary<string, int>();
 			}
 		}
 
-		static void Set(string key, object value) { Prefs[key] = value; Save(); }
-		static T Get<T>(string key, T def) { object v; return Prefs.TryGetValue(key, out v) && v is T ? (T)v : def; }
-
-		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static void SetString(string key, string value) { Set(key, value); }
-		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
-		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
+		public static void SetInt(string key, int value) { Prefs[key] = value; Save(); }
+		public static int GetInt(string key, int defaultValue = 0) { int v; return Prefs.TryGetValue(key, out v) ? v : defaultValue; }
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
-		public static void DeleteAll() { Prefs.Clear(); Save(); }
-
-		public static void Save() {
-			Dictionary<string, string[]> d = new Dictionary<string, string[]>();
-			foreach (KeyValuePair<string, object> kv in Prefs)
-				d[kv.Key] = new[] { kv.Value is int ? "int" : kv.Value is float ? "float" : "string", System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture) };
-			File.WriteAllText(FilePath, JsonSerializer.Serialize(d));
-		}
+		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Prefs)); }
 	}
-
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
 
 	public sealed class Application {
 		// stand-in: settable so editor-mode code paths can be exercised; back to true on reset
 		public static bool isPlaying { get; set; } = true;
-		public static int targetFrameRate = -1;
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static readonly List<string> OpenedURLs = new List<string>();
 		public static void OpenURL(string url) { OpenedURLs.Add(url); }
 
@@ -183,7 +142,6 @@ namespace UnityEngine {
 
 	public sealed class Debug {
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void ClearDeveloperConsole() { }
 	}
@@ -200,12 +158,11 @@ namespace UnityEngine {
 }
 
 namespace UnityEngine.Analytics {
-	public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, TooManyItems, SizeLimitReached, TooManyRequests, InvalidData, UnsupportedPlatform }
+	public enum AnalyticsResult { Ok }
 
 	public static class Analytics {
 		// every custom event sent, with a copy of its data
 		public static readonly List<KeyValuePair<string, Dictionary<string, object>>> Events = new List<KeyValuePair<string, Dictionary<string, object>>>();
-		public static AnalyticsResult CustomEvent(string customEventName) { return CustomEvent(customEventName, null); }
 		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData) {
 			Events.Add(new KeyValuePair<string, Dictionary<string, object>>(customEventName,
 				eventData == null ? new Dictionary<string, object>() : new Dictionary<string, object>(eventData)));

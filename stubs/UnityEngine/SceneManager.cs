@@ -2,6 +2,5 @@
 namespace UnityEngine.SceneManagement {
 	public class SceneManager {
 		public static void LoadScene(string sceneName) { UnityHost.LoadScene(sceneName); }
-		public static void LoadScene(int sceneBuildIndex) { UnityHost.LoadScene(UnityHost.SceneAt(sceneBuildIndex)); }
 	}
 }

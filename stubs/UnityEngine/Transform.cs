@@ -1,9 +1,8 @@
 // Unity engine stand-in: Transform (parent and children, local and world position, rotation and scale).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		internal Vector3 lp, ls = Vector3.one;
 		internal Quaternion lr = Quaternion.identity;
 		internal Transform p;
@@ -23,18 +22,13 @@ namespace UnityEngine {
 			get { return p == null ? lr : p.rotation * lr; }
 			set { lr = p == null ? value : Quaternion.Inverse(p.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return p == null ? ls : Vector3.Scale(p.lossyScale, ls); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Matrix4x4 localToWorldMatrix {
 			get {
 				Matrix4x4 m = Matrix4x4.TRS(lp, lr, ls);
 				return p == null ? m : p.localToWorldMatrix * m;
 			}
 		}
-		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
 		public Vector3 TransformPoint(Vector3 v) {
 			v = lp + lr * Vector3.Scale(ls, v);
@@ -47,7 +41,6 @@ namespace UnityEngine {
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 		public Vector3 TransformDirection(Vector3 v) { return rotation * v; }
-		public Vector3 InverseTransformDirection(Vector3 v) { return Quaternion.Inverse(rotation) * v; }
 		public void Translate(Vector3 v) { position += rotation * v; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 eulers) { lr = lr * Quaternion.Euler(eulers); }
@@ -88,6 +81,5 @@ namespace UnityEngine {
 			}
 			return t;
 		}
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 }

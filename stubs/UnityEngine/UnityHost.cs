@@ -5,22 +5,17 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("NGUI")]
-
 namespace UnityEngine {
 	internal enum Msg { Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy }
 
 	public static class UnityHost {
 		// every exception a script's message or coroutine threw (also written to stderr), cleared by Reset
 		public static readonly List<Exception> Exceptions = new List<Exception>();
-		// other stand-ins clear their state here (subscribe from a module initializer or static constructor)
-		internal static event Action OnReset;
 
 		internal static readonly List<GameObject> live = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, double>> pendingDestroy = new List<KeyValuePair<Object, double>>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static readonly List<string> sceneOrder = new List<string>();
 		static readonly Dictionary<Type, MethodInfo[]> methods = new Dictionary<Type, MethodInfo[]>();
 		static string activeScene = "", pendingScene;
 		static bool building, inFrame;
@@ -42,14 +37,15 @@ namespace UnityEngine {
 			Time.Reset();
 			Input.Reset();
 			SetScreenSize(1280, 720);
-			if (OnReset != null) OnReset();
+			PlayerPrefs.Unload();
+			Resources.UnloadAll();
+			Application.OpenedURLs.Clear();
+			Application.isPlaying = true;
+			Analytics.Analytics.Events.Clear();
+			Advertisements.Advertisement.initialized = false;
 		}
 
-		public static void RegisterScene(string name, Action build) {
-			if (!scenes.ContainsKey(name)) sceneOrder.Add(name);
-			scenes[name] = build;
-		}
-		internal static string SceneAt(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : "#" + index; }
+		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
 		public static void LoadScene(string name) {
 			if (name == null || !scenes.ContainsKey(name)) throw new ArgumentException("Scene '" + name + "' couldn't be loaded: it is not registered with UnityHost.RegisterScene");
@@ -63,7 +59,6 @@ namespace UnityEngine {
 				if (go.transform.p == null && !go.keep) DestroyNow(go, false);
 			live.RemoveAll(g => g.destroyed);
 			activeScene = name;
-			Time.LevelLoaded();
 			building = true;
 			try {
 				scenes[name]();

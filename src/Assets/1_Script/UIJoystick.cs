@@ -3,7 +3,6 @@ using UnityEngine;
 // The move stick (NGUI sends OnPress/OnDrag): while held further than DeadZone left or right of its centre it moves the
 // player through Manager.btn_Move every frame; Stop releases it and the player stops.
 public class UIJoystick : MonoBehaviour {
-	public Transform tm_Thumb;
 	public float DeadZone = 10f;
 	public float Radius = 100f;
 	bool bPress = false;
@@ -25,13 +24,7 @@ public class UIJoystick : MonoBehaviour {
 
 	public void OnDrag(Vector2 _delta)
 	{
-		DragX += _delta.x;
-		if(DragX > Radius)
-			DragX = Radius;
-		else if(DragX < -Radius)
-			DragX = -Radius;
-		if(tm_Thumb != null)
-			tm_Thumb.localPosition = new Vector3(DragX, 0f, 0f);
+		DragX = Mathf.Clamp(DragX + _delta.x, -Radius, Radius);
 	}
 
 	void Update()
@@ -58,8 +51,6 @@ public class UIJoystick : MonoBehaviour {
 		bPress = false;
 		bMove = false;
 		DragX = 0f;
-		if(tm_Thumb != null)
-			tm_Thumb.localPosition = Vector3.zero;
 		Manager.Instance.btn_PlayerIdle();
 		Manager.Instance.MoveJostickDir_Init();
 	}

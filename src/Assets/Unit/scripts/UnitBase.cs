@@ -67,11 +67,6 @@ public class UnitBase : MonoBehaviour
         }
     }
 
-    protected virtual void Awake()
-    {
-        if (sc_UnitAnimation == null) sc_UnitAnimation = GetComponentInChildren<UnitAnimation>();
-    }
-
     protected void Start()
     {
         run_Floor_Check();
@@ -312,10 +307,7 @@ public class UnitBase : MonoBehaviour
 
     protected void PlayAni(EnumList.ANIMATIONLIST _ani)
     {
-        if (sc_UnitAnimation != null)
-        {
-            sc_UnitAnimation.Play(_ani, 0, 0.1f);
-        }
+        sc_UnitAnimation.Play(_ani);
     }
 
     protected IEnumerator IE_MainStateChange(EnumList.UNITACTION _state, float _delay)
@@ -433,7 +425,7 @@ public class UnitBase : MonoBehaviour
 
     protected void MJ_StopCoroutine(IEnumerator _co)
     {
-        if (_co != null) StopCoroutine(_co);
+        OnStopCoroutine(_co);
     }
 
     protected void OnStopCoroutine(IEnumerator _co)

@@ -27,6 +27,7 @@ public class UnitPlayer : UnitBase
     protected int[] CurrentBulletCount = new int[2];
     protected int CurrentMagazine;
     protected bool bGunLoad;
+    int BtnAttackSlot = -1; //누르고 있는 총 버튼
 
     protected EnumList.ARMORTYPE ArmorType = EnumList.ARMORTYPE.None;
     protected int AutoHeal;
@@ -49,10 +50,8 @@ public class UnitPlayer : UnitBase
 
     EnumList.NPCTYPE AttackTag = EnumList.NPCTYPE.Enemy;
 
-    protected override void Awake()
+    void Awake()
     {
-        base.Awake();
-        if (tm_AimPoint == null) tm_AimPoint = Info.GetFindTm("tm_AimPoint", Tm);
         if (tm_AimPoint == null) tm_AimPoint = Tm;
     }
 
@@ -67,6 +66,9 @@ public class UnitPlayer : UnitBase
         run_DamageMove();
         PositionUpdate();
         run_Armor();
+
+        // the gun button held (bBtnAttack until Manager.AttackStop): it fires again when its delay is over
+        if (bBtnAttack && BtnAttackSlot >= 0 && !isAttack()) Attack(BtnAttackSlot, Dir);
     }
 
     bool isPlayer()
@@ -173,7 +175,7 @@ public class UnitPlayer : UnitBase
 
     public void SetLayerWeight(int _weight)
     {
-        if (sc_UnitAnimation != null) sc_UnitAnimation.SetLayerWeight(_weight);
+        sc_UnitAnimation.SetLayerWeight(_weight);
     }
     #endregion
 
@@ -320,6 +322,7 @@ public class UnitPlayer : UnitBase
 
     public void Attack(int _slot, EnumList.DIR _dir)
     {
+        BtnAttackSlot = _slot;
         if (!isMoveState() || isAttack() || bGunLoad) return;
         if (_dir != EnumList.DIR.Left && _dir != EnumList.DIR.Right) _dir = Dir;
 
@@ -330,18 +333,18 @@ public class UnitPlayer : UnitBase
         }
 
         CurrentBulletCount[_slot]--;
-        if (co_Attack != null) OnStopCoroutine(co_Attack);
+        OnStopCoroutine(co_Attack);
 
         if (MainState == EnumList.UNITACTION.idle)
         {
             SetDIr(_dir);
             SetAttackState(true, 0);
-            if (sc_UnitAnimation != null) sc_UnitAnimation.Play(EnumList.ANIMATIONLIST.idle_attack01, 0, 0);
+            sc_UnitAnimation.Play(EnumList.ANIMATIONLIST.idle_attack01, 0, 0);
         }
         else
         {
             SetAttackState(true, 1);
-            if (sc_UnitAnimation != null) sc_UnitAnimation.PlayAttack(_dir == Dir ? "attack01" : "attackback01");
+            sc_UnitAnimation.PlayAttack(_dir == Dir ? "attack01" : "attackback01");
         }
         ShowAttackFx(_dir, GunNum[_slot].ToString());
         OnGunHit(_slot, _dir);
@@ -478,12 +481,12 @@ public class UnitPlayer : UnitBase
     #region Hammer
     public void OnHammer()
     {
+        BtnAttackSlot = -1;
         if (!isGround() || il) return;
 
         il = true;
         MoveStop();
-        SetDIr(Dir);
-        if (co_Attack != null) OnStopCoroutine(co_Attack);
+        OnStopCoroutine(co_Attack);
         ho = true;
         int num = Random.Range(0, 3);
         PlayAni(num == 0 ? EnumList.ANIMATIONLIST.hammer01 : (num == 1 ? EnumList.ANIMATIONLIST.hammer02 : EnumList.ANIMATIONLIST.hammer03));
@@ -573,6 +576,7 @@ public class UnitPlayer : UnitBase
     #region Item
     public void OnItem()
     {
+        BtnAttackSlot = -1;
         if (!bItemReady || !isMoveState()) return;
 
         bItemReady = false;

@@ -3,11 +3,15 @@ using UnityEngine;
 public class InAppPurchaser : MonoBehaviour {
 	static InAppPurchaser instance_ = null;
 
-	public static InAppPurchaser Instance {
-		get {
-			if(instance_ == null) {
+	public static InAppPurchaser Instance
+	{
+		get
+		{
+			if(instance_ == null)
+			{
 				instance_ = FindObjectOfType(typeof(InAppPurchaser)) as InAppPurchaser;
-				if(instance_ == null) {
+				if(instance_ == null)
+				{
 					GameObject go = new GameObject("7_InAppPurchaser");
 					instance_ = go.AddComponent(typeof(InAppPurchaser)) as InAppPurchaser;
 				}
@@ -26,17 +30,21 @@ public class InAppPurchaser : MonoBehaviour {
 
 	Delegate_Void_SetInt dg_PurchaseEvent = null;
 
-	void Awake() {
+	void Awake()
+	{
 		DontDestroyOnLoad(gameObject);
 	}
 
-	public void SetPurchaseEvent(Delegate_Void_SetInt _event) {
+	public void SetPurchaseEvent(Delegate_Void_SetInt _event)
+	{
 		dg_PurchaseEvent = _event;
 	}
 
-	public void BuyProductID(string _productId) {
+	public void BuyProductID(string _productId)
+	{
 		int _num = System.Array.IndexOf(ProductIDs, _productId);
-		if(_num < 0 || !BillingService.Buy(_productId, _num != UnlockNum)) {
+		if(!BillingService.Buy(_productId, _num != UnlockNum))
+		{
 			OnPurchaseEvent(-1);	// unpaid
 			return;
 		}
@@ -44,21 +52,26 @@ public class InAppPurchaser : MonoBehaviour {
 		OnPurchaseEvent(_num);
 	}
 
-	public void RestorePurchase() {
+	public void RestorePurchase()
+	{
 		string[] _owned = BillingService.Restore();
-		if(_owned.Length == 0) {
+		if(_owned.Length == 0)
+		{
 			OnPurchaseEvent(-1);
 			return;
 		}
-		for(int i = 0; i < _owned.Length; i++) {
+		for(int i = 0; i < _owned.Length; i++)
+		{
 			int _num = System.Array.IndexOf(ProductIDs, _owned[i]);
 			GiveProduct(_num);
 			OnPurchaseEvent(_num);
 		}
 	}
 
-	void GiveProduct(int _num) {
-		switch(_num) {
+	void GiveProduct(int _num)
+	{
+		switch(_num)
+		{
 		case 0:
 		case 1:
 			Manager.Instance.SetBaseInfo(EnumList.BASEINFOTYPE.Money_0, MoneyValue[_num], true);
@@ -77,7 +90,8 @@ public class InAppPurchaser : MonoBehaviour {
 	}
 
 	// the product's number when paid, -1 when not
-	void OnPurchaseEvent(int _num) {
+	void OnPurchaseEvent(int _num)
+	{
 		if(dg_PurchaseEvent != null)
 			dg_PurchaseEvent(_num);
 	}

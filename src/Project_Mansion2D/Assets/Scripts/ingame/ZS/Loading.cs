@@ -3,14 +3,16 @@ using UnityEngine.SceneManagement;
 
 // scene 0_Loading: first-run saves, loaded into Manager before its Start saves, then 1_Menu once the pool is made
 public class Loading : MonoBehaviour {
-	void Awake () {
+	void Awake ()
+	{
 		FileSaveLoad.CreateSaveDir ();
 		InGameInfo sc_InGameInfo = Manager.Instance.sc_InGameInfo;
 		if (!FileSaveLoad.GetFileExists_ChrBaseInfo ())
 			sc_InGameInfo.Save_BaseInfo ();
 		if (!FileSaveLoad.GetFileExists_TutoInfo (0))
 			FileSaveLoad.Save_TutoInfo (0, FileSaveLoad.GetSaveString (new int[10]));
-		for (int chr = 0; chr < Info.ChrCount; ++chr) {
+		for (int chr = 0; chr < Info.ChrCount; ++chr)
+		{
 			// gun 0, armor 0 and hammer 0 owned (level 0); no second gun, no item
 			if (!FileSaveLoad.GetFileExists_ItemInfo (chr))
 				FileSaveLoad.Save_EquipInfo (chr, FileSaveLoad.GetSaveString (new int[] { 0, -1, 0, 0, -1 }));
@@ -28,7 +30,8 @@ public class Loading : MonoBehaviour {
 		Manager.Instance.Load_StageStar ();
 	}
 
-	void Update () {
+	void Update ()
+	{
 		if (!Manager.Instance.ObjectPoolCreateEnd ())
 			return;
 		enabled = false;

@@ -4,7 +4,6 @@ using UnityEngine;
 public class Money : MonoBehaviour {
 	public float MoveTime = 0.6f;
 	public float ArcHeight = 1f;
-	public int Value = 1;
 
 	Vector3 StartPos;
 	float Timer = 0f;
@@ -41,10 +40,7 @@ public class Money : MonoBehaviour {
 	// as IconList.OnMoneyAddOne: twice the money once every stage level is open
 	void OnPay()
 	{
-		int n = Value;
-		if(Manager.Instance.GetAllStageLv())
-			n = Value * 2;
-
+		int n = Manager.Instance.GetAllStageLv() ? 2 : 1;
 		Manager.Instance.SetBaseInfo(EnumList.BASEINFOTYPE.Money_0, n, true);
 		Manager.Instance.AddObtainMoney(EnumList.BASEINFOTYPE.Money_0, n);
 		Manager.Instance.ui_IngameMoneyUpdate();
