@@ -33,6 +33,15 @@ public static class Program
 
 		if (Manager.Instance.GetMode() == EnumList.MENU.StageComplete)
 			Manager.Instance.sc_StageComplete.btn_GoMenu();
+		else if (Manager.Instance.GetMode() == EnumList.MENU.GamePlay)
+		{
+			// still on the way: the pause button, then its exit
+			InGamePause pause = Manager.Instance.sc_InGamePause;
+			pause.gameObject.SetActive(true);
+			pause.btn_Open_Game();
+			Show("pause", 0.5f);
+			pause.btn_Exit_Game();
+		}
 		else
 			Manager.Instance.sc_YouDie.btn_GoMenu();
 		Show("back to the menu", 2f);
@@ -43,17 +52,28 @@ public static class Program
 	}
 
 	// the player's way through a stage: run right (D); a zombie near: face it and shoot (S), every third attack the
-	// hammer (E); until the stage ends or the player dies
+	// hammer (E); a tutorial page open: its close button; stopped at a door: the key button; until the stage ends or
+	// the player dies
 	public static void Fight(Action<string> _log)
 	{
 		UnitPlayer player = Manager.Instance.sc_Player;
 		for (int i = 0; i < 120 && Manager.Instance.GetMode() == EnumList.MENU.GamePlay; i++)
 		{
 			float x = player.Tm.position.x;
-			UnitZombie zombie = Manager.Instance.ZombieList.FirstOrDefault(z => z.gameObject.activeSelf && z.CurrentHp > 0 && Mathf.Abs(z.Tm.position.x - x) < 4f);
+			Vector3 eye = player.Tm.position + new Vector3(0f, 0.5f, 0f);
+			UnitZombie zombie = Manager.Instance.ZombieList.FirstOrDefault(z => z.gameObject.activeSelf && z.CurrentHp > 0 && Mathf.Abs(z.Tm.position.x - x) < 4f
+				&& !Physics.Raycast(eye, new Vector3(z.Tm.position.x < x ? -1f : 1f, 0f, 0f), out _, Mathf.Abs(z.Tm.position.x - x), Info.CollType_Bg));   // not behind a wall
 			if (zombie == null)
 			{
+				CloseTuto(Manager.Instance.sc_Tuto);
 				Hold(KeyCode.D, 0.5f);
+				Ctl_Button key = Object.FindObjectsOfType<Ctl_Button>().FirstOrDefault(b => b.BtnType == Ctl_Button.BTNTYPE.Key);
+				if (player.Tm.position.x - x < 0.1f && key != null)
+				{
+					key.OnPress(true);
+					UnityHost.Frame();
+					key.OnPress(false);
+				}
 				continue;
 			}
 			EnumList.DIR dir = zombie.Tm.position.x < x ? EnumList.DIR.Left : EnumList.DIR.Right;
@@ -63,6 +83,17 @@ public static class Program
 			_log("   " + (i % 3 == 2 ? "hammer" : "shoot ") + " " + dir + ": player x " + player.Tm.position.x.ToString("0.0")
 				+ " hp " + player.CurrentHp + ", zombie x " + zombie.Tm.position.x.ToString("0.0") + " hp " + zombie.CurrentHp);
 		}
+	}
+
+	static void CloseTuto(Tuto _tuto)
+	{
+		int page = Array.FindIndex(_tuto.go_TutoList, t => t.activeSelf);
+		if (page == 0)
+			_tuto.btn_CloseTuto_0();
+		else if (page == 1)
+			_tuto.btn_CloseTuto_1();
+		else if (page > 1)
+			_tuto.btn_CloseTuto_2();
 	}
 
 	public static ui_StageBtn StageButton(int _stage)
