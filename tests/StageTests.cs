@@ -477,7 +477,7 @@ public class StageTests : EngineTest
 	{
 		IngameBgColor bg = Place<IngameBgColor>(Vector3.zero, b =>
 		{
-			b.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material((Shader)null);
+			b.gameObject.AddComponent<MeshRenderer>().sharedMaterial = Resources.Load<Material>("FBX/Materials/Color_bg_Obj");
 			b.Set = true;
 			b.MainColor = Color.red;
 			b.FogColor = Color.blue;

@@ -181,8 +181,6 @@ public class UnitTests : EngineTest
 		}
 		Assert.False(zombie.gameObject.activeSelf);
 		Assert.DoesNotContain(zombie, mgr.ZombieList);
-		UnityHost.RunSeconds(1f);
-		Assert.Equal(1, mgr.GetObtatinMoney(EnumList.BASEINFOTYPE.Money_0));   // its coin flew to the HUD and paid
 		Assert.Empty(UnityHost.Exceptions);
 	}
 

@@ -1,5 +1,4 @@
 // Unity engine stand-in: legacy Animation, Animator, curves, clips and audio; Animation and AudioSource record what is played, nothing moves or sounds.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -29,29 +28,14 @@ namespace UnityEngine {
 		}
 	}
 
-	// Hermite interpolation between keys, as Unity evaluates curves; clamped outside the keys
-	public struct Keyframe {
-		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
-	}
-
+	// the game's curves are AnimationCurve.Linear: two keys, straight between them, clamped outside
 	public class AnimationCurve {
-		public Keyframe[] keys;
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time)); }
+		float t0, v0, t1, v1;
 		public static AnimationCurve Linear(float t0, float v0, float t1, float v1) {
-			float s = t1 == t0 ? 0 : (v1 - v0) / (t1 - t0);
-			return new AnimationCurve(new Keyframe(t0, v0, 0, s), new Keyframe(t1, v1, s, 0));
+			return new AnimationCurve { t0 = t0, v0 = v0, t1 = t1, v1 = v1 };
 		}
 		public float Evaluate(float time) {
-			if (keys.Length == 0) return 0;
-			if (time <= keys[0].time) return keys[0].value;
-			Keyframe last = keys[keys.Length - 1];
-			if (time >= last.time) return last.value;
-			int i = 1;
-			while (keys[i].time < time) i++;
-			Keyframe a = keys[i - 1], b = keys[i];
-			float dt = b.time - a.time, t = (time - a.time) / dt, t2 = t * t, t3 = t2 * t;
-			return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * a.outTangent * dt + (-2 * t3 + 3 * t2) * b.value + (t3 - t2) * b.inTangent * dt;
+			return time <= t0 || t1 == t0 ? v0 : time >= t1 ? v1 : v0 + (v1 - v0) * (time - t0) / (t1 - t0);
 		}
 	}
 

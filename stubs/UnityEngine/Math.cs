@@ -69,20 +69,6 @@ namespace UnityEngine {
 			double h = angle * Mathf.Deg2Rad * 0.5; float s = (float)Math.Sin(h);
 			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
 		}
-		public Vector3 eulerAngles {
-			get {
-				Vector3 f = this * Vector3.forward, u = this * Vector3.up, r = this * Vector3.right;
-				float ex = (float)Math.Asin(Mathf.Clamp(-f.y, -1, 1)), ey, ez;
-				if (Math.Abs(f.y) < 0.9999f) {
-					ey = (float)Math.Atan2(f.x, f.z); ez = (float)Math.Atan2(r.y, u.y);
-				} else {
-					ey = (float)Math.Atan2(-r.z, r.x); ez = 0;
-				}
-				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-			}
-			set { this = Euler(value); }
-		}
-		static float Wrap(float a) { a %= 360; if (a < 0) a += 360; return a >= 359.9999f ? 0 : a; }
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 		public static Quaternion operator *(Quaternion a, Quaternion b) {
 			return new Quaternion(a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y, a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,

@@ -5,17 +5,13 @@ namespace UnityEngine {
 	public class Material : Object {
 		readonly Dictionary<string, object> props = new Dictionary<string, object>();
 		internal Material() { }
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { name = source.name; shader = source.shader; props = new Dictionary<string, object>(source.props); }
-		public Shader shader;
+		public Material(Material source) { name = source.name; props = new Dictionary<string, object>(source.props); }
 		public void SetColor(string name, Color value) { props[name] = value; }
 		public Color GetColor(string name) { object v; return props.TryGetValue(name, out v) && v is Color ? (Color)v : Color.white; }
 		public void SetFloat(string name, float value) { props[name] = value; }
 		public float GetFloat(string name) { object v; return props.TryGetValue(name, out v) && v is float ? (float)v : 0; }
 		public void SetInt(string name, int value) { props[name] = value; }
 	}
-
-	public sealed class Shader : Object { }
 
 	public class Renderer : Component {
 		Material shared, instance;
@@ -52,9 +48,7 @@ namespace UnityEngine {
 	}
 
 	public sealed class ParticleSystem : Component {
-		// stand-in: seconds simulated since the last restart
-		public float time { get; private set; }
-		public void Simulate(float t, bool withChildren, bool restart = true, bool fixedTimeStep = true) { time = restart ? t : time + t; }
+		public void Simulate(float t, bool withChildren, bool restart = true, bool fixedTimeStep = true) { }
 	}
 
 	public sealed class Gizmos {

@@ -70,7 +70,7 @@ namespace UnityEngine {
 		static void Fill(object target, JsonElement obj) {
 			for (Type t = target.GetType(); t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
+					if (f.IsNotSerialized || f.IsInitOnly || !f.IsPublic) continue;
 					JsonElement v;
 					if (obj.TryGetProperty(f.Name, out v)) f.SetValue(target, Convert(v, f.FieldType));
 				}

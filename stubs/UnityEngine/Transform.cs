@@ -13,7 +13,6 @@ namespace UnityEngine {
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }
 		public Quaternion localRotation { get { return lr; } set { lr = value; } }
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
-		public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 		public Vector3 position {
 			get { return p == null ? lp : p.TransformPoint(lp); }
 			set { lp = p == null ? value : p.InverseTransformPoint(value); }
