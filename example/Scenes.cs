@@ -62,9 +62,9 @@ public static class Scenes
 			"img_Btn_GunImg", Info.EquipCount, "img_Btn_Color", Info.EquipCount, "tm_fx_BulletList", 4);
 		m.tm_MoneyPos = m.sc_Ui_InGameInfo.Label_MoneyCount.transform;
 		m.sc_IconList = Icons(play);
-		m.go_Ui = new[] { Controls(play) };
 		m.sc_StageComplete = EndScreen(play);
 		m.sc_YouDie = Wire(Panel("YouDie", play, false).AddComponent<YouDie>());
+		m.go_Ui = new[] { Controls(play), m.sc_StageComplete.gameObject, m.sc_YouDie.gameObject };
 		m.sc_InGamePause = Wire(Panel("InGamePause", play, false).AddComponent<InGamePause>(), 2);
 		m.sc_Tuto = Wire(Add<Tuto>("Tuto", play), 3);    // the stages' tutorials (Trigger_Tuto) and the prologue
 		foreach (GameObject go in m.sc_Tuto.go_TutoList)
@@ -89,36 +89,46 @@ public static class Scenes
 		menu.sc_TouchCamera = Add<TouchCamera>("TouchCamera", root);
 		menu.sc_TouchCamera.transform.position = new Vector3(4f, 0f, -10f);
 		menu.MenuRay_Camera = Cam("MenuRay_Camera", menu.sc_TouchCamera.transform, 0f);
+		menu.MenuRay_Camera.transform.localPosition = new Vector3(0f, 10f, 0f);    // above the board, looking down
+		menu.MenuRay_Camera.transform.localRotation = Quaternion.Euler(90f, 0f, 0f);
 		menu.sc_TouchCamera.sc_Camera = menu.MenuRay_Camera;
-		menu.sc_TouchCamera.sc_Menu_TweenPos = new Menu_TweenPos[0];
 		menu.go_Camera = menu.sc_TouchCamera.gameObject;
-		menu.tm_MenuCamera = menu.sc_TouchCamera.transform;
 		menu.MenuUi_Camera = Cam("MenuUi_Camera", root, 0f);
+		menu.tm_MenuCamera = menu.MenuUi_Camera.transform;
 
 		GameObject btn = Prefab("ui_StageBtn", root);
 		btn.AddComponent<FollowText>();
 		Wire(btn.AddComponent<ui_StageBtn>(), Info.StageLvCount);
-		Transform board = Make("Map", root).transform;
+		// the board (the drag's MENU_MAP) under the marks, within the camera's x 4..65 and z -14..-8
+		Transform board = Box("Map", root, new Vector3(34.5f, -0.5f, -11f), new Vector3(80f, 0.2f, 20f), "Default").transform;
+		board.tag = "MENU_MAP";
 		menu.MeshStageNum = new Menu_MeshStageNum[StageCount];
 		for (int i = 0; i < StageCount; i++)
-			menu.MeshStageNum[i] = Mark("MeshStage@" + i, board, new Vector3(4f + i * 1.5f, 0f, 0f), Menu_MeshStageNum.TYPE.Stage, btn, ui);
+			menu.MeshStageNum[i] = Mark("MeshStage@" + i, board, new Vector3(4f + i * 1.5f, 0f, -10f), Menu_MeshStageNum.TYPE.Stage, btn, ui);
 		menu.MeshCutsceneNum = new Menu_MeshStageNum[CutsceneStages.Length];
 		for (int i = 0; i < CutsceneStages.Length; i++)
 		{
-			menu.MeshCutsceneNum[i] = Mark("MeshCutscene@" + i, board, new Vector3(3.25f + CutsceneStages[i] * 1.5f, 0f, 1f), Menu_MeshStageNum.TYPE.Cutscene, btn, ui);
+			menu.MeshCutsceneNum[i] = Mark("MeshCutscene@" + i, board, new Vector3(3.25f + CutsceneStages[i] * 1.5f, 0f, -9f), Menu_MeshStageNum.TYPE.Cutscene, btn, ui);
 			menu.MeshCutsceneNum[i].Cutscene_StageUnLockNum = CutsceneStages[i];
+			menu.MeshCutsceneNum[i].gameObject.AddComponent<ui_StageBtn>().StageUnLockNum = CutsceneStages[i];    // btn_SelectCutscene reads it
 		}
 
 		menu.sc_ui_MapInfo = Wire(Panel("ui_MapInfo", ui).AddComponent<ui_MapInfo>(), 3, "go_ui_Level", Info.StageLvCount,
 			"go_img_Select", Info.StageLvCount, "Label_CM", Info.StageLvCount, "img_Bg", Info.StageLvCount);
 		foreach (GameObject go in menu.sc_ui_MapInfo.go_ui_Level)
 			go.AddComponent<UIButton>();
+		At(menu.sc_ui_MapInfo.go_ui_Level, "Level@");
+		At(menu.sc_ui_MapInfo.go_img_LockOff, "LockOff@");
 		menu.sc_ct_CutsceneList = Wire(Panel("ct_CutsceneList", root, false).AddComponent<ct_CutsceneList>(), CutsceneStages.Length);
 		menu.sc_gacha_Menu = Wire(Panel("gacha_Menu", root, false).AddComponent<gacha_Menu>());
 		menu.sc_gacha_Menu.sc_gacha_ShowItemBar = Wire(Add<gacha_ShowItemBar>("gacha_ShowItemBar", menu.sc_gacha_Menu.transform), 2);
 		menu.sc_Store_Main = Wire(Panel("Store_Main", root, false).AddComponent<Store_Main>());
+		menu.sc_Store_Main.go_Loading.SetActive(false);
+		Make("btn_Buy@4", menu.sc_Store_Main.go_BuyList[0].transform);    // the unlock, sold once
+		for (int i = 0; i < 4; i++)
+			Make("btn_Buy@" + i, menu.sc_Store_Main.go_BuyList[3].transform);    // money and cash, always on sale
 		menu.sc_Menu_Review = Wire(Panel("Menu_Review", root, false).AddComponent<Menu_Review>());
-		menu.sc_MoveMoneyCtl = Wire(Add<MoveMoneyCtl>("MoveMoneyCtl", ui), 3);
+		menu.sc_MoveMoneyCtl = Wire(Add<MoveMoneyCtl>("MoveMoneyCtl", ui), 10);    // the unlock's BonusMoney * 10, one BonusMoney a coin
 		menu.StageScrollView = Add<UIPanel>("StageScrollView", ui);
 		menu.tm_ct_Ui = Make("tm_ct_Ui", root).transform;
 		Wire(menu, 1, "go_btn_Cutscene", 3, "go_TutoList", 6, "BlurList", 2);
@@ -127,6 +137,13 @@ public static class Scenes
 			go.AddComponent<UIPanel>();
 			go.SetActive(false);
 		}
+		menu.go_TutoList[3].name = "Tuto_LockOff@0";    // the unlock tutorial's page unlocks level 0's next
+		menu.go_TutoList[4].name = "Tuto_SelectStage@0";
+		menu.go_TutoList[5].name = "Tuto_SelectStage@1";
+		menu.go_alram_Gacha.SetActive(false);
+		// the panels that slide away while the map is dragged: the level box down, the item box right
+		menu.sc_TouchCamera.sc_Menu_TweenPos = new[] { Slide(menu.sc_ui_MapInfo.gameObject, new Vector3(0f, -300f, 0f)),
+			Slide(menu.go_GetItemBox, new Vector3(300f, 0f, 0f)) };
 		Wake(root);
 	}
 
@@ -170,7 +187,12 @@ public static class Scenes
 			Box("btn", up.tm_UpgreadTypeBtnList[i], Vector3.zero, Vector3.one, "UI").AddComponent<UIButton>();
 		}
 		up.sc_IconList = Icons(ui);
-		up.sc_up_Reset = Wire(Panel("up_Reset", ui, false).AddComponent<up_Reset>(), Info.InvenTypeCount - 1);   // the types past the guns
+		up.sc_up_Reset = Wire(Panel("up_Reset", ui, false).AddComponent<up_Reset>(), Info.InvenTypeCount - 1, "img_Btn_Bg", 2);   // the types past the guns
+		At(up.sc_up_Reset.img_CheckList, "Check@");
+		At(up.sc_up_Reset.img_Btn_Bg, "Reset@");    // 0 the video, 1 cash
+		At(up.sc_up_Reset.go_TutoList, "Tuto_Check@");
+		foreach (GameObject go in up.sc_up_Reset.go_TutoList)
+			go.SetActive(false);
 		up.sc_up_DamagePlotter = Wire(Add<up_DamagePlotter>("up_DamagePlotter", ui), 3);
 		up.sc_Up_Dummy = Add<up_Dummy>("up_Dummy", root);
 		up.sc_Up_Dummy.sc_Up_Manager = up;
@@ -684,7 +706,10 @@ public static class Scenes
 		sc.go_Star = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 			sc.go_Star[i] = Make("img_Star", Make("Star" + i, sc.transform).transform);
-		return Wire(sc, 2);
+		Wire(sc, 2);
+		for (int i = 0; i < 2; i++)
+			Make("btn_MoneyMul@" + i, sc.go_MoneyMul.transform);    // 0 the video, 1 ten cash
+		return sc;
 	}
 
 	static Ctl_Button CtlButton(string _name, Transform _parent, Ctl_Button.BTNTYPE _type)
@@ -694,11 +719,21 @@ public static class Scenes
 		return b;
 	}
 
+	// a panel that Menu_TweenPos slides from where it is to _end and back
+	static Menu_TweenPos Slide(GameObject _go, Vector3 _end)
+	{
+		Menu_TweenPos tween = _go.AddComponent<Menu_TweenPos>();
+		tween.StartPos = _go.transform.localPosition;
+		tween.EndPos = _end;
+		return tween;
+	}
+
 	static Menu_MeshStageNum Mark(string _name, Transform _parent, Vector3 _pos, Menu_MeshStageNum.TYPE _type, GameObject _btn, Transform _ui)
 	{
 		GameObject go = Make(_name, _parent);
 		go.transform.position = _pos;
 		go.tag = _type == Menu_MeshStageNum.TYPE.Stage ? "MENU_STAGENUM" : "MENU_CUTSCENENUM";
+		go.AddComponent<BoxCollider>().size = new Vector3(1f, 0.2f, 0.8f);    // what the mouse ray hits
 		Menu_MeshStageNum mark = go.AddComponent<Menu_MeshStageNum>();
 		mark.Type = _type;
 		mark.go_Spawn_StageNum = _btn;
@@ -729,6 +764,13 @@ public static class Scenes
 		GameObject go = Make(_name, _parent, _active);
 		go.AddComponent<UIPanel>();
 		return go;
+	}
+
+	// names a list's objects "<_name><index>", as the buttons that read the number after '@'
+	static void At(UnityEngine.Object[] _list, string _name)
+	{
+		for (int i = 0; i < _list.Length; i++)
+			_list[i].name = _name + i;
 	}
 
 	static Transform Root(string _name)

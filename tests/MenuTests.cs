@@ -51,7 +51,6 @@ public class MenuTests : EngineTest
 	static int Base(EnumList.BASEINFOTYPE _type) { return Manager.Instance.GetBaseInfo(_type); }
 	static int SavedBase(EnumList.BASEINFOTYPE _type) { return Info.GetStringToArray(FileSaveLoad.Load_ChrBaseInfo())[(int)_type]; }
 	static ui_StageBtn CutsceneBtn(int _n) { return GameObject.Find("ngui_CutScene_" + _n).GetComponent<ui_StageBtn>(); }
-	static GameObject Named(string _name) { return new GameObject(_name); }   // the NGUI button a handler reads the number of
 
 	static List<int[]> Inventory()
 	{
@@ -107,19 +106,19 @@ public class MenuTests : EngineTest
 		Saved(5, 0, 100, 0);
 		Stars(0, 8, 7);    // stage 0: level 0 cleared and unlocked; stage 1: its stars, not unlocked
 		Open();
-		M.btn_SelectLevel(Named("Level@1"));
+		M.btn_SelectLevel(M.sc_ui_MapInfo.go_ui_Level[1]);
 		Assert.Equal(1, Base(EnumList.BASEINFOTYPE.StageLv_0));
 		Assert.True(M.sc_ui_MapInfo.go_img_Select[1].activeSelf);
-		M.btn_SelectLevel(Named("Level@2"));
+		M.btn_SelectLevel(M.sc_ui_MapInfo.go_ui_Level[2]);
 		Assert.Equal(1, Base(EnumList.BASEINFOTYPE.StageLv_0));
 
 		StageButton(1).OnClick();
 		Assert.Equal(0, Base(EnumList.BASEINFOTYPE.StageLv_0));
 		Assert.True(M.sc_ui_MapInfo.go_img_LockOff[0].activeSelf);
-		M.btn_SelectLevel(Named("Level@1"));
+		M.btn_SelectLevel(M.sc_ui_MapInfo.go_ui_Level[1]);
 		Assert.Equal(0, Base(EnumList.BASEINFOTYPE.StageLv_0));
 
-		M.btn_LockOff(Named("LockOff@0"));
+		M.btn_LockOff(M.sc_ui_MapInfo.go_img_LockOff[0]);
 		Assert.Equal(100 + Info.BonusMoney * 10, Base(EnumList.BASEINFOTYPE.Money_0));
 		Assert.Equal(8, Manager.Instance.GetStageStar(0, 0, 1));
 		Assert.Equal("8", FileSaveLoad.Load_StageStar(0, 0, 0).Split('/')[1]);
@@ -164,7 +163,7 @@ public class MenuTests : EngineTest
 
 		M.btn_SceneClose();
 		Assert.True(M.go_TutoList[4].activeSelf);
-		M.Tuto_SelectStage(Named("btn_TutoStage@0"));
+		M.Tuto_SelectStage(M.go_TutoList[4]);
 		Assert.True(M.go_TutoList[1].activeSelf);
 		Assert.True(M.sc_ui_MapInfo.gameObject.activeSelf);
 		Assert.True(FileSaveLoad.GetTuto(EnumList.TUTOLIST.StageSelect0));
@@ -269,8 +268,8 @@ public class MenuTests : EngineTest
 
 		U.btn_StarReset();
 		Assert.Equal("3", U.sc_up_Reset.Label_UseStarList[1].text);
-		U.sc_up_Reset.btn_Check(Named("Check@1"));
-		U.sc_up_Reset.btn_Reset(Named("Reset@1"));
+		U.sc_up_Reset.btn_Check(U.sc_up_Reset.img_CheckList[1].gameObject);
+		U.sc_up_Reset.btn_Reset(U.sc_up_Reset.img_Btn_Bg[1].gameObject);
 		Assert.False(U.sc_up_Reset.gameObject.activeSelf);
 		Assert.Equal(10, Base(EnumList.BASEINFOTYPE.CashCount));
 		Assert.Equal("0/0/0/0/0", FileSaveLoad.Load_Inventory(0, 2, 0));

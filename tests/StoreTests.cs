@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Program;
@@ -29,10 +30,10 @@ public class StoreTests : EngineTest
 		return Info.GetStringToArray(FileSaveLoad.Load_ChrBaseInfo())[(int)_type];
 	}
 
-	// a store button is named "...@<product number>"
+	// the store's button of product _n (its name's number after '@')
 	static void Buy(Store_Main _store, int _n)
 	{
-		_store.btn_Buy(new GameObject("btn_Buy@" + _n));
+		_store.btn_Buy(_store.GetComponentsInChildren<Transform>(true).First(t => t.name == "btn_Buy@" + _n).gameObject);
 		UnityHost.Frame();
 	}
 
@@ -162,7 +163,7 @@ public class StoreTests : EngineTest
 		int money = Base(EnumList.BASEINFOTYPE.Money_0);
 		Assert.False(sc.go_VideoLock.activeSelf);
 
-		sc.btn_MoneyMul(new GameObject("btn_MoneyMul@0"));
+		sc.btn_MoneyMul(sc.go_MoneyMul.transform.Find("btn_MoneyMul@0").gameObject);
 		Assert.Equal(money, Base(EnumList.BASEINFOTYPE.Money_0));   // the ad is playing
 		UnityHost.Frame();
 		Assert.Equal(money + 400, Saved(EnumList.BASEINFOTYPE.Money_0));
@@ -181,7 +182,7 @@ public class StoreTests : EngineTest
 		StageComplete sc = CompleteStage(_cash);
 		int money = Base(EnumList.BASEINFOTYPE.Money_0);
 
-		sc.btn_MoneyMul(new GameObject("btn_MoneyMul@1"));
+		sc.btn_MoneyMul(sc.go_MoneyMul.transform.Find("btn_MoneyMul@1").gameObject);
 
 		Assert.Equal(_cashAfter, Base(EnumList.BASEINFOTYPE.CashCount));
 		Assert.Equal(money + _paid, Saved(EnumList.BASEINFOTYPE.Money_0));
