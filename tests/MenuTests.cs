@@ -101,9 +101,10 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
-	public void Levels_OpenAfterThePreviousOne_LockOffPaysBonusMoney()
+	public void Levels_OpenAfterThePreviousOne_LockOffPaysBonusMoney_EnoughForAnItemBox()
 	{
-		Saved(5, 0, 100, 0);
+		int money = Info.Gacha_1_Price - Info.BonusMoney * 10;
+		Saved(5, 0, money, 0);
 		Stars(0, 8, 7);    // stage 0: level 0 cleared and unlocked; stage 1: its stars, not unlocked
 		Open();
 		M.btn_SelectLevel(M.sc_ui_MapInfo.go_ui_Level[1]);
@@ -118,13 +119,59 @@ public class MenuTests : EngineTest
 		M.btn_SelectLevel(M.sc_ui_MapInfo.go_ui_Level[1]);
 		Assert.Equal(0, Base(EnumList.BASEINFOTYPE.StageLv_0));
 
+		Assert.False(M.go_alram_Gacha.activeSelf);
 		M.btn_LockOff(M.sc_ui_MapInfo.go_img_LockOff[0]);
-		Assert.Equal(100 + Info.BonusMoney * 10, Base(EnumList.BASEINFOTYPE.Money_0));
+		Assert.Equal(Info.Gacha_1_Price, Base(EnumList.BASEINFOTYPE.Money_0));
+		Assert.Equal(10, M.sc_MoveMoneyCtl.sc_ui_MoveMoneyList.Count(c => c.gameObject.activeSelf));
 		Assert.Equal(8, Manager.Instance.GetStageStar(0, 0, 1));
 		Assert.Equal("8", FileSaveLoad.Load_StageStar(0, 0, 0).Split('/')[1]);
 		Assert.Equal(1, Base(EnumList.BASEINFOTYPE.StageLv_0));
 		Assert.False(M.sc_ui_MapInfo.go_img_Lock[0].activeSelf);
 		Assert.False(M.sc_ui_MapInfo.go_img_LockOff[0].activeSelf);
+
+		UnityHost.RunSeconds(1.5f);    // the coins land, one BonusMoney each
+		Assert.Equal("3,000", M.Label_MoneyCount.text);
+		Assert.True(M.go_alram_Gacha.activeSelf);
+		Assert.Equal(M.MeshStageNum[1].transform.position.x, M.sc_TouchCamera.transform.position.x, 3);    // the shake left the map
+		M.btn_GetItemBox();
+		Assert.Equal(0, SavedBase(EnumList.BASEINFOTYPE.Money_0));
+		Assert.True(M.sc_gacha_Menu.gameObject.activeSelf);
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	static Vector3 OnScreen(Camera _camera, Transform _tm)
+	{
+		Vector3 v = _camera.WorldToViewportPoint(_tm.position);
+		return new Vector3(v.x * Screen.width, v.y * Screen.height, 0f);
+	}
+
+	[Fact]
+	public void Map_ClickedMarkSelectsItsStage_DragMovesTheCamera_PanelsSlideAway()
+	{
+		Saved(5, 0, 0, 0);
+		Open();
+		UnityHost.MouseDown(OnScreen(M.MenuRay_Camera, M.MeshStageNum[3].transform));
+		UnityHost.Frame();
+		UnityHost.MouseUp();
+		UnityHost.RunSeconds(1f);
+		Assert.Equal(3, Manager.Instance.GetCurrentStageNum());
+		Assert.Equal(M.MeshStageNum[3].transform.position.x, M.sc_TouchCamera.transform.position.x, 3);
+
+		UnityHost.MouseDown(new Vector3(640f, 100f, 0f));    // the board below the marks
+		UnityHost.Frame();
+		UnityHost.MouseMove(new Vector3(440f, 100f, 0f));
+		UnityHost.RunSeconds(0.3f);
+		Assert.True(M.sc_TouchCamera.transform.position.x > M.MeshStageNum[3].transform.position.x + 1f);
+		Assert.True(M.sc_ui_MapInfo.transform.localPosition.y < 0f);
+		UnityHost.MouseUp();
+		UnityHost.RunSeconds(1.5f);
+		Assert.Equal(Vector3.zero, M.sc_ui_MapInfo.transform.localPosition);
+
+		UnityHost.MouseDown(OnScreen(M.MenuRay_Camera, M.MeshCutsceneNum[0].transform));
+		UnityHost.Frame();
+		UnityHost.MouseUp();
+		Assert.True(M.sc_ct_CutsceneList.go_CutsceneList[0].activeSelf);
+		Assert.Equal(0, Manager.Instance.GetCurrentStageNum());
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
@@ -159,6 +206,7 @@ public class MenuTests : EngineTest
 		Assert.True(M.sc_ct_CutsceneList.go_CutsceneList[0].activeSelf);
 		Assert.False(M.sc_ui_MapInfo.gameObject.activeSelf);
 		Assert.False(M.go_GetItemBox.activeSelf);
+		Assert.False(M.go_alram_Gacha.activeSelf);
 		Assert.Equal(1, Manager.Instance.GetMaxCutsceneNum());
 
 		M.btn_SceneClose();

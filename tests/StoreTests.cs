@@ -45,6 +45,7 @@ public class StoreTests : EngineTest
 		SetBase(EnumList.BASEINFOTYPE.CashCount, 7);
 		menu.btn_StoreOpen();
 		Store_Main store = menu.sc_Store_Main;
+		Assert.False(store.go_Loading.activeSelf);
 
 		for (int n = 0; n < 5; n++)
 		{
@@ -57,6 +58,8 @@ public class StoreTests : EngineTest
 		Assert.Equal(0, Saved(EnumList.BASEINFOTYPE.AllStageLv));
 		Assert.Equal("1,500", store.Label_Money.text);
 		Assert.Equal("7", store.Label_Cash.text);
+		menu.btn_StoreClose();
+		Assert.False(store.gameObject.activeSelf);
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
@@ -171,6 +174,9 @@ public class StoreTests : EngineTest
 		UnityHost.RunSeconds(1.5f);
 		Assert.Equal("500", sc.Label_GetMoney.text);
 		Assert.True(sc.go_btn_GoMenu.activeSelf);
+		sc.btn_GoMenu();
+		UnityHost.Frame();
+		Assert.False(sc.gameObject.activeSelf);    // hidden with the play UI, not left open over the next stage
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
