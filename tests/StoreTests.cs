@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Program;
@@ -29,10 +30,10 @@ public class StoreTests : EngineTest
 		return Info.GetStringToArray(FileSaveLoad.Load_ChrBaseInfo())[(int)_type];
 	}
 
-	// a store button is named "...@<product number>"
+	// the store's button of product _n (its name's number after '@')
 	static void Buy(Store_Main _store, int _n)
 	{
-		_store.btn_Buy(new GameObject("btn_Buy@" + _n));
+		_store.btn_Buy(_store.GetComponentsInChildren<Transform>(true).First(t => t.name == "btn_Buy@" + _n).gameObject);
 		UnityHost.Frame();
 	}
 
@@ -44,6 +45,7 @@ public class StoreTests : EngineTest
 		SetBase(EnumList.BASEINFOTYPE.CashCount, 7);
 		menu.btn_StoreOpen();
 		Store_Main store = menu.sc_Store_Main;
+		Assert.False(store.go_Loading.activeSelf);
 
 		for (int n = 0; n < 5; n++)
 		{
@@ -56,6 +58,8 @@ public class StoreTests : EngineTest
 		Assert.Equal(0, Saved(EnumList.BASEINFOTYPE.AllStageLv));
 		Assert.Equal("1,500", store.Label_Money.text);
 		Assert.Equal("7", store.Label_Cash.text);
+		menu.btn_StoreClose();
+		Assert.False(store.gameObject.activeSelf);
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
@@ -162,7 +166,7 @@ public class StoreTests : EngineTest
 		int money = Base(EnumList.BASEINFOTYPE.Money_0);
 		Assert.False(sc.go_VideoLock.activeSelf);
 
-		sc.btn_MoneyMul(new GameObject("btn_MoneyMul@0"));
+		sc.btn_MoneyMul(sc.go_MoneyMul.transform.Find("btn_MoneyMul@0").gameObject);
 		Assert.Equal(money, Base(EnumList.BASEINFOTYPE.Money_0));   // the ad is playing
 		UnityHost.Frame();
 		Assert.Equal(money + 400, Saved(EnumList.BASEINFOTYPE.Money_0));
@@ -170,6 +174,9 @@ public class StoreTests : EngineTest
 		UnityHost.RunSeconds(1.5f);
 		Assert.Equal("500", sc.Label_GetMoney.text);
 		Assert.True(sc.go_btn_GoMenu.activeSelf);
+		sc.btn_GoMenu();
+		UnityHost.Frame();
+		Assert.False(sc.gameObject.activeSelf);    // hidden with the play UI, not left open over the next stage
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
@@ -181,7 +188,7 @@ public class StoreTests : EngineTest
 		StageComplete sc = CompleteStage(_cash);
 		int money = Base(EnumList.BASEINFOTYPE.Money_0);
 
-		sc.btn_MoneyMul(new GameObject("btn_MoneyMul@1"));
+		sc.btn_MoneyMul(sc.go_MoneyMul.transform.Find("btn_MoneyMul@1").gameObject);
 
 		Assert.Equal(_cashAfter, Base(EnumList.BASEINFOTYPE.CashCount));
 		Assert.Equal(money + _paid, Saved(EnumList.BASEINFOTYPE.Money_0));
