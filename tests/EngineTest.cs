@@ -31,6 +31,11 @@ public abstract class EngineTest : IDisposable
 		return Object.FindObjectOfType<Menu>();
 	}
 
+	protected static int Base(EnumList.BASEINFOTYPE _type) { return Manager.Instance.GetBaseInfo(_type); }
+
+	// what the save file holds
+	protected static int Saved(EnumList.BASEINFOTYPE _type) { return Info.GetStringToArray(FileSaveLoad.Load_ChrBaseInfo())[(int)_type]; }
+
 	public void Dispose()
 	{
 		UnityHost.Reset();

@@ -48,8 +48,6 @@ public class MenuTests : EngineTest
 		U = Object.FindObjectOfType<up_Manager>();
 	}
 
-	static int Base(EnumList.BASEINFOTYPE _type) { return Manager.Instance.GetBaseInfo(_type); }
-	static int SavedBase(EnumList.BASEINFOTYPE _type) { return Info.GetStringToArray(FileSaveLoad.Load_ChrBaseInfo())[(int)_type]; }
 	static ui_StageBtn CutsceneBtn(int _n) { return GameObject.Find("ngui_CutScene_" + _n).GetComponent<ui_StageBtn>(); }
 
 	static List<int[]> Inventory()
@@ -96,7 +94,7 @@ public class MenuTests : EngineTest
 		M.btn_Start();
 		UnityHost.Frame();
 		Assert.Equal("Stage_4", UnityHost.ActiveScene);
-		Assert.Equal(4, SavedBase(EnumList.BASEINFOTYPE.Current_0_Stage));
+		Assert.Equal(4, Saved(EnumList.BASEINFOTYPE.Current_0_Stage));
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
@@ -134,7 +132,7 @@ public class MenuTests : EngineTest
 		Assert.True(M.go_alram_Gacha.activeSelf);
 		Assert.Equal(M.MeshStageNum[1].transform.position.x, M.sc_TouchCamera.transform.position.x, 3);    // the shake left the map
 		M.btn_GetItemBox();
-		Assert.Equal(0, SavedBase(EnumList.BASEINFOTYPE.Money_0));
+		Assert.Equal(0, Saved(EnumList.BASEINFOTYPE.Money_0));
 		Assert.True(M.sc_gacha_Menu.gameObject.activeSelf);
 		Assert.Empty(UnityHost.Exceptions);
 	}
@@ -188,7 +186,7 @@ public class MenuTests : EngineTest
 		CutsceneBtn(1).OnClick();
 		Assert.True(M.sc_ct_CutsceneList.go_CutsceneList[1].activeSelf);
 		Assert.False(M.go_ui_Menu.activeSelf);
-		Assert.Equal(2, SavedBase(EnumList.BASEINFOTYPE.CtNum_0));
+		Assert.Equal(2, Saved(EnumList.BASEINFOTYPE.CtNum_0));
 
 		M.btn_SceneClose();
 		Assert.False(M.sc_ct_CutsceneList.gameObject.activeSelf);
@@ -231,7 +229,7 @@ public class MenuTests : EngineTest
 		var before = Inventory();
 
 		M.btn_GetItemBox();
-		Assert.Equal(money - Info.Gacha_1_Price, SavedBase(EnumList.BASEINFOTYPE.Money_0));
+		Assert.Equal(money - Info.Gacha_1_Price, Saved(EnumList.BASEINFOTYPE.Money_0));
 		Assert.True(M.sc_gacha_Menu.gameObject.activeSelf);
 		Assert.False(M.go_ui_Menu.activeSelf);
 		int[] item = Changed(before);
@@ -270,7 +268,7 @@ public class MenuTests : EngineTest
 		Assert.True(popup.gameObject.activeSelf);
 		Assert.Equal("5", popup.Label_Price.text);
 		popup.btn_Buy();
-		Assert.Equal(2, SavedBase(EnumList.BASEINFOTYPE.CashCount));
+		Assert.Equal(2, Saved(EnumList.BASEINFOTYPE.CashCount));
 		int[] after = Manager.Instance.GetInventory(0, drawn[0], drawn[1]);
 		Assert.True(after[1] == 2 || after[0] == 3);    // one more exp, or the level it completed
 

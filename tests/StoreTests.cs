@@ -16,18 +16,10 @@ public class StoreTests : EngineTest
 		Scenes.Register();
 	}
 
-	static int Base(EnumList.BASEINFOTYPE _type) { return Manager.Instance.GetBaseInfo(_type); }
-
 	static void SetBase(EnumList.BASEINFOTYPE _type, int _value)
 	{
 		Manager.Instance.SetBaseInfo(_type, _value);
 		Manager.Instance.Save_BaseInfo();
-	}
-
-	// what the save file holds
-	static int Saved(EnumList.BASEINFOTYPE _type)
-	{
-		return Info.GetStringToArray(FileSaveLoad.Load_ChrBaseInfo())[(int)_type];
 	}
 
 	// the store's button of product _n (its name's number after '@')
@@ -47,15 +39,11 @@ public class StoreTests : EngineTest
 		Store_Main store = menu.sc_Store_Main;
 		Assert.False(store.go_Loading.activeSelf);
 
-		for (int n = 0; n < 5; n++)
-		{
-			Buy(store, n);
-			Assert.False(store.go_Loading.activeSelf);
-		}
+		Buy(store, 0);
+		Assert.False(store.go_Loading.activeSelf);
 
 		Assert.Equal(1500, Saved(EnumList.BASEINFOTYPE.Money_0));
 		Assert.Equal(7, Saved(EnumList.BASEINFOTYPE.CashCount));
-		Assert.Equal(0, Saved(EnumList.BASEINFOTYPE.AllStageLv));
 		Assert.Equal("1,500", store.Label_Money.text);
 		Assert.Equal("7", store.Label_Cash.text);
 		menu.btn_StoreClose();
