@@ -47,6 +47,10 @@ public static class Scenes
 		m.sc_ChrList = Add<ChrList>("ChrList", root);
 		UnitPlayer player = Chr<UnitPlayer>("Chr_0", m.sc_ChrList.transform);
 		m.sc_ChrList.sc_UnitPlayerList = new[] { player };
+		// the run clip's two footsteps call Sound_Foot on the model, as the animation's events do
+		player.sc_UnitAnimation.AnimationList[Array.IndexOf(ClipNames, "run0")] = new AnimationClip { name = "run0", length = 0.5f, events = new[] {
+			new AnimationEvent { functionName = "OnSoundFoot", time = 0.1f }, new AnimationEvent { functionName = "OnSoundFoot", time = 0.35f } } };
+		player.sc_UnitAnimation.gameObject.AddComponent<Sound_Foot>().SoundActive = true;
 		m.sc_ItemAttach = new[] { player.GetComponent<ItemAttach>() };
 		m.sc_Camera.Link = player.transform;
 

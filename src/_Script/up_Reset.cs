@@ -264,6 +264,7 @@ public class up_Reset : MonoBehaviour
             if (bVideoTime == true)
                 return;
 
+            Manager.Instance.SaveAddVideTime();
             csKey.ZeroVideoTime(csKey.VIDETIMELIST.StartReset);
             UnityAdsHelper.Instance.SetRewardEvent(OnReset);
             UnityAdsHelper.Instance.ShowRewardedAd();

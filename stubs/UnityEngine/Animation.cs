@@ -1,11 +1,19 @@
 // Unity engine stand-in: legacy Animation, Animator, curves, clips and audio; Animation and AudioSource record what is played, nothing moves or sounds.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine {
 	public sealed class AnimationClip : Object {
 		// stand-in: settable so scene builders can give clips a length
 		public float length { get; set; }
+		public AnimationEvent[] events { get; set; }
+	}
+
+	// a method called by name on the Animator's object when its clip's time passes time (seconds)
+	public sealed class AnimationEvent {
+		public string functionName { get; set; }
+		public float time { get; set; }
 	}
 
 	// lists, not dictionaries, so Instantiate gives each copy its own
@@ -66,11 +74,35 @@ namespace UnityEngine {
 		}
 	}
 
-	// nothing reads the state back, so playing and weights are taken and dropped
+	// layer 0's state runs on the frame loop and sends its clip's events (a state plays the override clip of its name,
+	// looping); other layers and weights are taken and dropped, as nothing reads them back
 	public class Animator : Behaviour {
+		string state;
+		float time;
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
-		public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
+		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) {
+			if (layer > 0) return;
+			state = stateName;
+			AnimationClip c = Clip();
+			time = c == null ? 0 : Math.Max(0, normalizedTime) * c.length;
+		}
+		public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { Play(stateName, layer, normalizedTime); }
+		AnimationClip Clip() { AnimatorOverrideController o = runtimeAnimatorController as AnimatorOverrideController; return o == null || state == null ? null : o[state]; }
+		// each pass of the clip sends each event once, as SendMessage does (to every script on the object)
+		internal void Advance(float dt) {
+			AnimationClip c = Clip();
+			float from = time;
+			time += dt;
+			if (c == null || c.events == null || c.length <= 0) return;
+			for (float pass = (float)Math.Floor(from / c.length) * c.length; pass < time; pass += c.length)
+				foreach (AnimationEvent e in c.events)
+					if (pass + e.time >= from && pass + e.time < time)
+						foreach (Component m in gameObject.components.ToArray()) {
+							MethodInfo f = m is MonoBehaviour ? m.GetType().GetMethod(e.functionName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) : null;
+							try { if (f != null) f.Invoke(m, BindingFlags.DoNotWrapExceptions, null, null, null); }
+							catch (Exception ex) { UnityHost.Log(ex, m, e.functionName); }
+						}
+		}
 		public void SetLayerWeight(int layerIndex, float weight) { }
 		public void StopPlayback() { }
 	}

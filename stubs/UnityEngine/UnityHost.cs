@@ -81,6 +81,9 @@ namespace UnityEngine {
 				if (Time.timeScale > 0) Call(Msg.FixedUpdate);
 				Call(Msg.Update);
 				Resume(false);
+				foreach (GameObject go in live.ToArray())
+					foreach (Animator a in go.components.OfType<Animator>().ToArray())
+						if (a.running) a.Advance(Time.deltaTime);
 				Call(Msg.LateUpdate);
 				Resume(true);
 				DestroyDue();

@@ -192,10 +192,10 @@ public class Sound : MonoBehaviour {
 
     public void Bgm(BGMLIST _sound)
     {
+        BgmSound = _sound;
+
         if(!GetBgmActive())
             return;
-
-        BgmSound = _sound;
 
         NGUITools.PlayBgm(BGMClip[(int)_sound] , 1f,1f);
     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 // The player (and the npcs and the upgrade scene's dummy): moving, jumping, ladders, guns with bullets and magazines,
 // the hammer, items, armor. Weapon slots of Power_Min/Power_Max: 0,1 = guns, 2 = hammer, 3 = item.
@@ -247,6 +248,7 @@ public class UnitPlayer : UnitBase
         if (go_fx_Move != null) go_fx_Move.SetActive(false);
         FallSpeed = JumpSpeed;
         MainStateChange(EnumList.UNITACTION.jump, EnumList.ANIMATIONLIST.baseAni);
+        if (isPlayer()) Sound.Instance.Play(Sound.SOUNDMENU.Jump);
     }
 
     //오르기 중이면 놓고 떨어진다
@@ -323,7 +325,7 @@ public class UnitPlayer : UnitBase
     public void Attack(int _slot, EnumList.DIR _dir)
     {
         BtnAttackSlot = _slot;
-        if (!isMoveState() || isAttack() || bGunLoad) return;
+        if (!isMoveState() || isAttack() || bGunLoad || BulletCount[_slot] <= 0) return;
         if (_dir != EnumList.DIR.Left && _dir != EnumList.DIR.Right) _dir = Dir;
 
         if (CurrentBulletCount[_slot] <= 0)
@@ -356,6 +358,7 @@ public class UnitPlayer : UnitBase
         {
             Manager.Instance.Bullet_Update(_slot, CurrentBulletCount[_slot]);
             Manager.Instance.ShowIconBulletCount(Tm, Size.y, CurrentBulletCount[_slot], BulletCount[_slot]);
+            Sound.Instance.Play(Sound.SOUNDMENU.Weapon0_Cast + GunNum[_slot]);
         }
 
         if (CurrentBulletCount[_slot] <= 0) OnGunLoad(_slot);
@@ -369,9 +372,9 @@ public class UnitPlayer : UnitBase
         Vector3 pos = UnitPos;
         pos.y = tm_AimPoint.position.y;
         if (pos.y <= UnitPos.y) pos.y = UnitPos.y + FrontRayList[2];
-        if (Physics.Raycast(pos, new Vector3(ray, 0, 0), out RayHit, dist, Info.CollType_Bg))
+        if (Physics.Raycast(pos, new Vector3(ray, 0, 0), out RayHit, dist + Size.x * 0.5f, Info.CollType_Bg))
         {
-            dist = Mathf.Abs(RayHit.point.x - UnitPos.x);
+            dist = Mathf.Abs(RayHit.point.x - UnitPos.x) - Size.x * 0.5f;
         }
 
         bool all = GunNum[_slot] == 2 || GunNum[_slot] == 4;
@@ -382,7 +385,7 @@ public class UnitPlayer : UnitBase
         {
             if (list[i] == null || !list[i].gameObject.activeSelf || !list[i].isLife() || list[i].FloorNum != FloorNum) continue;
 
-            float d = (list[i].Tm.position.x - UnitPos.x) * ray;
+            float d = GetReach(list[i].Tm.position.x, list[i].Size.x, ray);
             if (d < 0 || d > dist) continue;
 
             if (all) GunDamage(list[i], _slot);
@@ -393,25 +396,39 @@ public class UnitPlayer : UnitBase
             }
         }
 
-        int npcNum = -1;
-        if (AttackTag == EnumList.NPCTYPE.Enemy)
+        UnitPlayer person = null;
+        UnitPlayer[] people = GetTargetPeople();
+        for (int i = 0; i < people.Length; i++)
         {
-            for (int i = 0; i < Manager.Instance.GetNpcCount(EnumList.NPCTYPE.Enemy); i++)
-            {
-                if (Manager.Instance.GetNpcFloorNum(EnumList.NPCTYPE.Enemy, i) != FloorNum) continue;
+            if (people[i].FloorNum != FloorNum) continue;
 
-                float d = (Manager.Instance.GetNpcPosX(EnumList.NPCTYPE.Enemy, i) - UnitPos.x) * ray;
-                if (d >= 0 && d <= best)
-                {
-                    best = d;
-                    npcNum = i;
-                    target = null;
-                }
+            float d = GetReach(people[i].Tm.position.x, people[i].Size.x, ray);
+            if (d >= 0 && d <= best)
+            {
+                best = d;
+                person = people[i];
+                target = null;
             }
         }
 
         if (target != null) GunDamage(target, _slot);
-        if (npcNum >= 0) Manager.Instance.NpcDamage(EnumList.NPCTYPE.Enemy, npcNum, GetPower(_slot), _dir);
+        if (person != null) person.Damage(GetPower(_slot), _dir);
+    }
+
+    //앞면에서 너비 _sizeX 인 상대의 가까운 면까지 (0 = 닿음), 뒤에 있으면 -1
+    float GetReach(float _x, float _sizeX, int _ray)
+    {
+        float d = (_x - UnitPos.x) * _ray;
+        return d < -0.1f ? -1 : Mathf.Max(0, d - (Size.x + _sizeX) * 0.5f);
+    }
+
+    //때릴 사람: Enemy 면 적 npc, All 이면 플레이어와 사람 npc
+    UnitPlayer[] GetTargetPeople()
+    {
+        if (AttackTag == EnumList.NPCTYPE.Enemy) return Manager.Instance.sc_NpcEnemyList.ToArray();
+        List<UnitPlayer> list = new List<UnitPlayer>(Manager.Instance.sc_NpcList.ToArray());
+        list.Add(Manager.Instance.sc_Player);
+        return list.ToArray();
     }
 
     void GunDamage(UnitZombie _zombie, int _slot)
@@ -463,6 +480,7 @@ public class UnitPlayer : UnitBase
             CurrentBulletCount[i] = Mathf.Min(BulletCount[i], CurrentBulletCount[i] + (int)Mathf.Ceil(BulletCount[i] * _percent * 0.01f));
             if (isPlayer()) Manager.Instance.Bullet_Update(i, CurrentBulletCount[i]);
         }
+        if (isPlayer()) Sound.Instance.Play(Sound.SOUNDMENU.AddBullet);
     }
 
     protected void ShowAttackFx(EnumList.DIR _dir, string _name)
@@ -494,7 +512,11 @@ public class UnitPlayer : UnitBase
         MJ_StartCoroutine(co_Attack);
         MJ_StartCoroutine(IE_Hammer());
 
-        if (isPlayer()) Manager.Instance.ui_OnHammerTimer();
+        if (isPlayer())
+        {
+            Manager.Instance.ui_OnHammerTimer();
+            Sound.Instance.Play(Sound.SOUNDMENU.HammerAttack);
+        }
     }
 
     IEnumerator IE_Hammer()
@@ -514,21 +536,19 @@ public class UnitPlayer : UnitBase
         {
             if (list[i] == null || !list[i].gameObject.activeSelf || !list[i].isLife() || list[i].FloorNum != FloorNum) continue;
 
-            float d = (list[i].Tm.position.x - UnitPos.x) * ray;
-            if (d < -0.1f || d > HammerReach) continue;
+            float d = GetReach(list[i].Tm.position.x, list[i].Size.x, ray);
+            if (d < 0 || d > HammerReach) continue;
 
             HammerAttack(list[i], GetPower(2));
         }
 
-        if (AttackTag == EnumList.NPCTYPE.Enemy)
+        UnitPlayer[] people = GetTargetPeople();
+        for (int i = 0; i < people.Length; i++)
         {
-            for (int i = Manager.Instance.GetNpcCount(EnumList.NPCTYPE.Enemy) - 1; i >= 0; i--)
+            float d = GetReach(people[i].Tm.position.x, people[i].Size.x, ray);
+            if (people[i].FloorNum == FloorNum && d >= 0 && d <= HammerReach)
             {
-                float d = (Manager.Instance.GetNpcPosX(EnumList.NPCTYPE.Enemy, i) - UnitPos.x) * ray;
-                if (Manager.Instance.GetNpcFloorNum(EnumList.NPCTYPE.Enemy, i) == FloorNum && d >= -0.1f && d <= HammerReach)
-                {
-                    Manager.Instance.NpcDamage(EnumList.NPCTYPE.Enemy, i, GetPower(2), Dir);
-                }
+                people[i].Damage(GetPower(2), Dir);
             }
         }
 
@@ -647,7 +667,11 @@ public class UnitPlayer : UnitBase
         if (MainState == EnumList.UNITACTION.death || _n <= 0 || CurrentHp >= Hp) return;
 
         CurrentHp = Mathf.Min(Hp, CurrentHp + _n);
-        if (isPlayer()) Manager.Instance.Hp_Update(CurrentHp);
+        if (isPlayer())
+        {
+            Manager.Instance.Hp_Update(CurrentHp);
+            Sound.Instance.Play(Sound.SOUNDMENU.Heal);
+        }
     }
 
     //_targetDir: 밀려나는 방향
@@ -665,6 +689,7 @@ public class UnitPlayer : UnitBase
             Manager.Instance.Hp_Update(CurrentHp);
             Manager.Instance.ShowDamageBg();
             Manager.Instance.OnHpShake();
+            Sound.Instance.Play(Sound.SOUNDMENU.Damage_Pc);
         }
 
         if (CurrentHp <= 0)
@@ -693,6 +718,7 @@ public class UnitPlayer : UnitBase
     {
         base.Death();
         MoveStop();
+        if (isPlayer()) Sound.Instance.Play(Sound.SOUNDMENU.Death_Pc);
         PlayAni(EnumList.ANIMATIONLIST.death01);
         co_Death = IE_Death();
         MJ_StartCoroutine(co_Death);

@@ -43,12 +43,15 @@ public class InAppPurchaser : MonoBehaviour {
 	public void BuyProductID(string _productId)
 	{
 		int _num = System.Array.IndexOf(ProductIDs, _productId);
-		if(!BillingService.Buy(_productId, _num != UnlockNum))
+		string _signature;
+		string _receipt = BillingService.Buy(_productId, _num != UnlockNum, out _signature);
+		if(_receipt == null)
 		{
 			OnPurchaseEvent(-1);	// unpaid
 			return;
 		}
 		GiveProduct(_num);
+		Web.Instance.Receipt(_receipt, _signature, _productId);
 		OnPurchaseEvent(_num);
 	}
 

@@ -142,7 +142,7 @@ public class StageComplete : MonoBehaviour {
 	void ShowObtainMoney()
 	{
 		MoneyTime += Time.deltaTime;
-		if (MoneyTime <= 1f) {
+		if (MoneyTime - Time.deltaTime <= 1f) {
 			Label_GetMoney.text = ((int)Mathf.Lerp( 0f, ( float )EndMoney, MoneyTime )).ToString();
 		}
 	}
@@ -264,7 +264,6 @@ public class StageComplete : MonoBehaviour {
 			break;
 		}
 
-		bMoneyMul = false;
 		go_fx_Money.SetActive (true);
 		go_fx_BtnMoneyMul.SetActive (true);
 		go_fx_BtnMoneyMul.transform.position = _go.transform.position;

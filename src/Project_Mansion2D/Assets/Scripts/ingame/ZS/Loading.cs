@@ -8,7 +8,11 @@ public class Loading : MonoBehaviour {
 		FileSaveLoad.CreateSaveDir ();
 		InGameInfo sc_InGameInfo = Manager.Instance.sc_InGameInfo;
 		if (!FileSaveLoad.GetFileExists_ChrBaseInfo ())
+		{
 			sc_InGameInfo.Save_BaseInfo ();
+			Sound.Instance.SaveBgmActive (true);
+			Sound.Instance.SaveSoundActive (true);
+		}
 		if (!FileSaveLoad.GetFileExists_TutoInfo (0))
 			FileSaveLoad.Save_TutoInfo (0, FileSaveLoad.GetSaveString (new int[10]));
 		for (int chr = 0; chr < Info.ChrCount; ++chr)
