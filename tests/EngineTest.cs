@@ -31,6 +31,13 @@ public abstract class EngineTest : IDisposable
 		return Object.FindObjectOfType<Menu>();
 	}
 
+	// a sound effect played through NGUITools since the start
+	protected static bool Played(Sound.SOUNDMENU _sound)
+	{
+		GameObject fx = GameObject.Find("NGUI Sound");
+		return fx != null && fx.GetComponent<AudioSource>().oneShots.Contains(Sound.Instance.AudioClip[(int)_sound]);
+	}
+
 	public void Dispose()
 	{
 		UnityHost.Reset();

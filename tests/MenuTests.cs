@@ -143,6 +143,10 @@ public class MenuTests : EngineTest
 		Assert.True(M.sc_ct_CutsceneList.go_CutsceneList[1].activeSelf);
 		Assert.False(M.go_ui_Menu.activeSelf);
 		Assert.Equal(2, SavedBase(EnumList.BASEINFOTYPE.CtNum_0));
+		Assert.False(M.go_btn_Cutscene[1].activeSelf);
+		UnityHost.RunSeconds(M.sc_ct_CutsceneList.ShowTime);   // played: its close button
+		Assert.True(M.go_btn_Cutscene[1].activeSelf);
+		Assert.False(M.go_btn_Cutscene[2].activeSelf);
 
 		M.btn_SceneClose();
 		Assert.False(M.sc_ct_CutsceneList.gameObject.activeSelf);
@@ -279,15 +283,22 @@ public class MenuTests : EngineTest
 	}
 
 	[Fact]
-	public void StarReset_CountsEachInventoryTypeOverItsOwnItems()
+	public void StarReset_CountsEachInventoryTypeOverItsOwnItems_TheAdRestartsItsTimer()
 	{
 		Saved(3, 0, 0, 0);
 		Item(4, 2, 0, 0, 2, 0, 0);    // the last item: 5 + 10 stars
 		Item(3, 4, 0, 0, 0, 1, 0);    // the last hammer: 2 stars
+		csKey.AddVideoTime(Info.AD_VideoTime_Reset);    // play time enough for the ad
 		OpenUpgread();
 
 		U.btn_StarReset();
 		Assert.Equal(new[] { "0", "0", "2", "15" }, U.sc_up_Reset.Label_UseStarList.Select(l => l.text));
+		UnityHost.RunSeconds(3f);
+		U.sc_up_Reset.btn_Check(Named("Check@3"));
+		U.sc_up_Reset.btn_Reset(Named("Reset@0"));
+		UnityHost.Frame();
+		Assert.False(U.sc_up_Reset.gameObject.activeSelf);    // reset after the ad
+		Assert.True(csKey.GetVideoTime(csKey.VIDETIMELIST.StartReset) + Manager.Instance.GetAddVideoTime() < 1f);   // the next ad waits its full time
 		Assert.Empty(UnityHost.Exceptions);
 	}
 }

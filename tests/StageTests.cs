@@ -374,6 +374,42 @@ public class StageTests : EngineTest
 		Assert.Equal("42", dmg.transform.GetChild(0).GetComponent<UILabel>().text);
 	}
 
+	// ---- job 18: sound ---------------------------------------------------------------------
+
+	void OpenPause()
+	{
+		mgr.sc_InGamePause.gameObject.SetActive(true);
+		mgr.sc_InGamePause.btn_Open_Game();
+	}
+
+	[Fact]
+	public void Sound_OnAtAFreshStart_MusicBackOnInThePause_FootstepsOnFloorAndWater()
+	{
+		StartGame();
+		Assert.Equal(1f, GameObject.Find("NGUI Bgm").GetComponent<AudioSource>().volume);
+		EnterQuietStage(1);
+		Hold(KeyCode.D, 0.5f);
+		Assert.True(Played(Sound.SOUNDMENU.run_Pc));
+		MovePlayer(16, 1.5f);
+		UnityHost.RunFrames(8);
+		Hold(KeyCode.D, 0.3f);
+		Assert.True(Played(Sound.SOUNDMENU.run_Pc_Water));
+		OpenPause();
+		mgr.sc_InGamePause.btn_Bgm();
+		Assert.Equal(0f, GameObject.Find("NGUI Bgm").GetComponent<AudioSource>().volume);
+
+		// started again with music off, then turned on in the pause: the stage's music plays
+		UnityHost.Reset();
+		StartGame();
+		EnterStage();
+		OpenPause();
+		mgr.sc_InGamePause.btn_Bgm();
+		AudioSource bgm = GameObject.Find("NGUI Bgm").GetComponent<AudioSource>();
+		Assert.Equal(1f, bgm.volume);
+		Assert.Same(Sound.Instance.BGMClip[(int)Sound.BGMLIST.GamePlay], bgm.clip);
+		NoErrors();
+	}
+
 	// ---- job 15: cameras ----------------------------------------------------------------------
 
 	[Fact]

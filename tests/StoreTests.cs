@@ -9,10 +9,15 @@ using Object = UnityEngine.Object;
 // Jobs 3 (store through InAppPurchaser and the billing stand-in), 4 (review prompt, rewarded ad) and 19 (receipt check).
 public class StoreTests : EngineTest
 {
+	// paid purchases post their receipts here
+	static readonly ReceiptServer Server = new ReceiptServer(0);
+
 	public StoreTests()
 	{
 		BillingService.Reset();
 		Scenes.Register();
+		Server.Verified = false;
+		Environment.SetEnvironmentVariable("DEADRAIN_RECEIPT_URL", Server.Url);
 	}
 
 	static int Base(EnumList.BASEINFOTYPE _type) { return Manager.Instance.GetBaseInfo(_type); }
@@ -176,7 +181,7 @@ public class StoreTests : EngineTest
 	[Theory]
 	[InlineData(7, 7, 0)]
 	[InlineData(12, 2, 400)]
-	public void CashMultiplier_TakesTenCash_NeverBelowZero(int _cash, int _cashAfter, int _paid)
+	public void CashMultiplier_TakesTenCash_CountsUp_NeverBelowZero(int _cash, int _cashAfter, int _paid)
 	{
 		StageComplete sc = CompleteStage(_cash);
 		int money = Base(EnumList.BASEINFOTYPE.Money_0);
@@ -185,44 +190,44 @@ public class StoreTests : EngineTest
 
 		Assert.Equal(_cashAfter, Base(EnumList.BASEINFOTYPE.CashCount));
 		Assert.Equal(money + _paid, Saved(EnumList.BASEINFOTYPE.Money_0));
+		UnityHost.RunSeconds(1.5f);
+		Assert.Equal((100 + _paid).ToString(), sc.Label_GetMoney.text);   // counted to its end, the menu button back
+		Assert.True(sc.go_btn_GoMenu.activeSelf);
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
-	// Web posts its receipt at Start; the stand-in server answers; Web logs the verdict
-	static string ReceiptLog(bool _verified)
+	// _post makes Web post; the stand-in server answers; Web logs each verdict (_count of them)
+	static string ReceiptLog(bool _verified, Action _post, int _count)
 	{
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();
-		using (ReceiptServer server = new ReceiptServer(0))
+		Server.Verified = _verified;
+		try
 		{
-			server.Verified = _verified;
-			Environment.SetEnvironmentVariable("DEADRAIN_RECEIPT_URL", server.Url);
-			try
+			Console.SetOut(log);
+			_post();
+			Stopwatch wall = Stopwatch.StartNew();
+			while (log.ToString().Split("Receipt :").Length <= _count && wall.Elapsed.TotalSeconds < 10)
 			{
-				Console.SetOut(log);
-				Assert.NotNull(Web.Instance);
-				Stopwatch wall = Stopwatch.StartNew();
-				while (!log.ToString().Contains("Receipt") && wall.Elapsed.TotalSeconds < 10)
-				{
-					UnityHost.Frame();
-					System.Threading.Thread.Sleep(5);
-				}
+				UnityHost.Frame();
+				System.Threading.Thread.Sleep(5);
 			}
-			finally
-			{
-				Console.SetOut(console);
-				Environment.SetEnvironmentVariable("DEADRAIN_RECEIPT_URL", null);
-			}
+		}
+		finally
+		{
+			Console.SetOut(console);
 		}
 		return log.ToString();
 	}
 
 	[Fact]
-	public void ReceiptCheck_LogsTheServersVerdict()
+	public void ReceiptCheck_LogsTheServersVerdict_APaidPurchasePostsItsReceipt()
 	{
-		Assert.Contains("Receipt : X", ReceiptLog(false));
+		Assert.Contains("Receipt : X", ReceiptLog(false, () => Assert.NotNull(Web.Instance), 1));
 		UnityHost.Reset();
-		Assert.Contains("Receipt : O", ReceiptLog(true));
+		// Web's own sample at its Start, and the purchase's receipt
+		string log = ReceiptLog(true, () => { Menu menu = StartMenu(); BillingService.AnswerPaid = true; Buy(menu.sc_Store_Main, 2); }, 2);
+		Assert.Equal(3, log.Split("Receipt : O").Length);
 		Assert.Empty(UnityHost.Exceptions);
 	}
 }

@@ -143,10 +143,12 @@ public class UnitTests : EngineTest
 		}
 		Assert.Equal("0 / 3", hud.Label_BulletAmount[0].text);
 		Assert.Equal(zombie.Hp - 3, zombie.CurrentHp);
+		Assert.True(Played(Sound.SOUNDMENU.Weapon0_Cast));
 
 		Press(KeyCode.S);                                                 // reloading: no shot
 		UnityHost.RunSeconds(1.6f);
 		Assert.Equal("3 / 3", hud.Label_BulletAmount[0].text);
+		Press(KeyCode.R);                                                 // no second gun: nothing spent
 		UISprite[] mags = hud.img_MagazineList;                          // 3 magazines, 2 left
 		Assert.True(mags[2].gameObject.activeSelf && !mags[3].gameObject.activeSelf);
 		Assert.True(mags[0].color == mags[1].color && mags[1].color != mags[2].color);
@@ -167,6 +169,7 @@ public class UnitTests : EngineTest
 		Press(KeyCode.E);
 		UnityHost.RunSeconds(0.4f);
 		Assert.Equal(zombie.Hp - 4, zombie.CurrentHp);
+		Assert.True(Played(Sound.SOUNDMENU.HammerAttack));
 		Assert.Equal(EnumList.UNITACTION.stop, zombie.MainState);         // knocked back, then stunned
 		Assert.True(zombie.transform.position.x > x + 0.2f);
 		UnityHost.RunSeconds(2f);
@@ -275,8 +278,22 @@ public class UnitTests : EngineTest
 		Assert.True(chaser.transform.position.x < 3.1f);
 		Assert.Equal(EnumList.DIR.Left, chaser.Dir);
 		Assert.True(player.CurrentHp < hp);
+		Assert.True(Played(Sound.SOUNDMENU.Damage_Pc));
 		Assert.Equal(player.CurrentHp + " / " + player.Hp, mgr.sc_Ui_InGameInfo.Label_HpAmount.text);
 		Assert.Equal(9f, upstairs.transform.position.x, 2);
+
+		// the hammer reaches the zombie hitting the player; gun 5 (range 0) the one touching it
+		player.SetHammerStat(0, new float[] { 4, 4, 0, 0, 5 });
+		player.SetArmorStat(0, new float[] { 100, 100, 0 });             // its hits no longer push the player
+		UnityHost.RunSeconds(1f);
+		chaser.SetUnitPos(player.transform.position + new Vector3(1.2f, 0f, 0f));   // where a stage's zombies hit from
+		Press(KeyCode.E);
+		UnityHost.RunSeconds(0.4f);
+		Assert.Equal(chaser.Hp - 4, chaser.CurrentHp);
+		player.SetGunStat(0, 5, new float[] { 1, 1, 0.1f, 3, 0 });
+		chaser.SetUnitPos(player.transform.position + new Vector3(0.35f, 0f, 0f));
+		Press(KeyCode.S);
+		Assert.Equal(chaser.Hp - 5, chaser.CurrentHp);
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
@@ -453,6 +470,25 @@ public class UnitTests : EngineTest
 		UnityHost.RunSeconds(5f);
 		Assert.False(zombie.gameObject.activeSelf);
 		Assert.True(npc.isLife());
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void Npc_EnemyShootingAZombie_HitsThePlayerBehindIt()
+	{
+		UnitNpc enemy = null;
+		UnitZombie zombie = null;
+		Play(new Vector3(7f, 0f, 0f), root =>
+		{
+			enemy = Scenes.Npc(root, new Vector3(3.5f, 0f, 0f), true);
+			zombie = Zombie(root, new Vector3(4.5f, 0f, 0f));
+		});
+		zombie.CurrentHp = 1000;
+		mgr.OnIngameEvent(enemy.gameObject, Scenes.Events(EnumList.EVENTLIST.NpcOn), 0);
+		int hp = player.CurrentHp;
+		UnityHost.RunSeconds(1f);
+		Assert.True(zombie.CurrentHp < 1000);
+		Assert.True(player.CurrentHp < hp);                               // its shotgun hits zombies and people
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
