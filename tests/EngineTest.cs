@@ -36,6 +36,13 @@ public abstract class EngineTest : IDisposable
 	// what the save file holds
 	protected static int Saved(EnumList.BASEINFOTYPE _type) { return Info.GetStringToArray(FileSaveLoad.Load_ChrBaseInfo())[(int)_type]; }
 
+	// a sound effect played through NGUITools since the start
+	protected static bool Played(Sound.SOUNDMENU _sound)
+	{
+		GameObject fx = GameObject.Find("NGUI Sound");
+		return fx != null && fx.GetComponent<AudioSource>().oneShots.Contains(Sound.Instance.AudioClip[(int)_sound]);
+	}
+
 	public void Dispose()
 	{
 		UnityHost.Reset();
