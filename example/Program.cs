@@ -37,7 +37,6 @@ public static class Program
 		{
 			// still on the way: the pause button, then its exit
 			InGamePause pause = Manager.Instance.sc_InGamePause;
-			pause.gameObject.SetActive(true);
 			pause.btn_Open_Game();
 			Show("pause", 0.5f);
 			pause.btn_Exit_Game();
@@ -61,7 +60,7 @@ public static class Program
 		{
 			float x = player.Tm.position.x;
 			Vector3 eye = player.Tm.position + new Vector3(0f, 0.5f, 0f);
-			UnitZombie zombie = Manager.Instance.ZombieList.FirstOrDefault(z => z.gameObject.activeSelf && z.CurrentHp > 0 && Mathf.Abs(z.Tm.position.x - x) < 4f
+			UnitZombie zombie = Manager.Instance.ZombieList.FirstOrDefault(z => z.gameObject.activeSelf && z.CurrentHp > 0 && z.FloorNum == player.FloorNum && Mathf.Abs(z.Tm.position.x - x) < 4f
 				&& !Physics.Raycast(eye, new Vector3(z.Tm.position.x < x ? -1f : 1f, 0f, 0f), out _, Mathf.Abs(z.Tm.position.x - x), Info.CollType_Bg));   // not behind a wall
 			if (zombie == null)
 			{

@@ -42,6 +42,7 @@ public static class Scenes
 		m.sc_Camera.tm_ShakeCamera = Make("tm_ShakeCamera", m.sc_Camera.transform).transform;
 		m.sc_Camera.AttachCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
 		m.go_Camera = new[] { Cam("GameCamera", m.sc_Camera.tm_ShakeCamera, -10f), Cam("UiCamera", root, 0f) };
+		m.go_Camera[1].orthographicSize = Screen.height * 0.5f;    // NGUI's UIRoot: a UI unit a pixel
 		m.go_EffectCamera = new[] { Make("EffectCamera", root) };
 
 		m.sc_ChrList = Add<ChrList>("ChrList", root);
@@ -61,11 +62,16 @@ public static class Scenes
 			"img_MagazineList", 5, "go_img_StarList", 3, "tm_BulletFxPos", 4, "Label_FadeOut_Lv", 2, "Label_FadeOut_Stage", 2,
 			"img_Btn_GunImg", Info.EquipCount, "img_Btn_Color", Info.EquipCount, "tm_fx_BulletList", 4);
 		m.tm_MoneyPos = m.sc_Ui_InGameInfo.Label_MoneyCount.transform;
+		Fade(m.sc_Ui_InGameInfo.go_img_DamageBg, 0.5f, true);
 		m.sc_IconList = Icons(play);
 		m.go_Ui = new[] { Controls(play) };
+		m.sc_Ui_InGameInfo.go_BtnAttack_2 = new[] { m.go_Ui[0].transform.Find("btn_Gun1").gameObject };
+		m.sc_Ui_InGameInfo.go_BtnItem = m.go_Ui[0].transform.Find("btn_Item").gameObject;
 		m.sc_StageComplete = EndScreen(play);
 		m.sc_YouDie = Wire(Panel("YouDie", play, false).AddComponent<YouDie>());
-		m.sc_InGamePause = Wire(Panel("InGamePause", play, false).AddComponent<InGamePause>(), 2);
+		m.sc_InGamePause = Add<InGamePause>("InGamePause", play);    // go_UiRoot: the HUD, or the pause menu
+		m.sc_InGamePause.go_UiRoot = new[] { m.sc_Ui_InGameInfo.gameObject, Panel("PauseMenu", play, false) };
+		Wire(m.sc_InGamePause, 2);
 		m.sc_Tuto = Wire(Add<Tuto>("Tuto", play), 3);    // the stages' tutorials (Trigger_Tuto) and the prologue
 		foreach (GameObject go in m.sc_Tuto.go_TutoList)
 			go.SetActive(false);
@@ -199,7 +205,7 @@ public static class Scenes
 			star.StarNum = i;
 		}
 		for (int i = 0; i < 1 + _n % 3; i++)
-			Zombie<UnitZombie>("Zombie_001", root, new Vector3(10f + i * 5f, 0f, 0f));
+			Zombie<UnitZombie>("Zombie_001", root, new Vector3(i < 2 ? 10f + i * 5f : 22f, 0f, 0f));    // the third behind the door
 		Box("StageEnd", root, new Vector3(StageLength, 0.5f, 0f), new Vector3(2f, 2f, 2f), "Ignore Raycast").AddComponent<StageEnd>();
 		Add<UnityAdsHelper>("6_Ads", root);
 		Spawns(root, _n);
@@ -326,17 +332,19 @@ public static class Scenes
 
 	// a stage's trigger areas and objects, placed along it as Layout says: a part, its x, its floor, the stages it is on.
 	// Floor 0 is the player's way: the first stage (the start's, walked straight through) has nothing there that stops
-	// the player; later stages a tutorial and a locked door (the Key is by the way, or an npc's). The upper floors hold
-	// what would stop it: a crate to push up to a wall, water, an electric area and its switch, a wall the Heal key opens.
+	// the player; later stages a tutorial and a locked door (the Key is by the way, or an npc's). A ladder left of the
+	// start climbs to the upper floors (btn_Down lets go of it at floor 1), which hold what would stop the player: water
+	// and a crate to push up to a wall; the switch of an electric area that a zombie comes through, the Heal key, its wall.
 	static readonly int[] NpcStages = { 15, 18, 24, 25, 32, 33, 39 };
 	static bool Plain(int _n) { return Array.IndexOf(NpcStages, _n) < 0; }
 	static bool All(int _n) { return true; }
 	static readonly (string part, float x, int floor, Func<int, bool> on)[] Layout = {
 		("Bubble", 3f, 0, Plain), ("Tuto", 4f, 0, n => n >= 1 && n <= 3), ("KeyArea", 8f, 0, Plain), ("CashBox", 13f, 0, All),
-		("HiddenCash", 16f, 0, All), ("Door", 20f, 0, n => n > 0),
+		("HiddenCash", 16f, 0, All), ("HiddenCash", 8f, 2, All), ("Door", 20f, 0, n => n > 0),
 		("NpcJoin", 8f, 0, n => n == 15 || n == 33), ("NpcHelp", 8f, 0, n => n == 18 || n == 24 || n == 39),
-		("NpcFollow", 3f, 0, n => n == 25 || n == 32), ("NpcKeyArea", 12f, 0, n => n == 25 || n == 32), ("NpcEnemy", 26f, 0, n => n == 32),
-		("Crate", 6f, 1, All), ("Water", 16f, 1, All), ("Shock", 20f, 1, All), ("Switch", 24f, 1, All), ("Wall", 26f, 2, All) };
+		("NpcFollow", 3f, 0, n => n == 25 || n == 32), ("NpcKeyArea", 12f, 0, n => n == 25 || n == 32), ("NpcEnemy", 8f, 0, n => n == 32),
+		("Climb", -0.3f, 0, All), ("Water", 3f, 1, All), ("Crate", 6f, 1, All), ("Switch", 4f, 2, All), ("Shock", 17f, 2, All),
+		("Zombie", 21f, 2, All), ("HealKey", 23f, 2, All), ("Wall", 26f, 2, All) };
 
 	// each under the map block of its x (MapCombineCheck wakes a block as the player nears it), but the npcs that walk
 	static void Triggers(Transform _root, int _n)
@@ -345,6 +353,25 @@ public static class Scenes
 		foreach (var p in Layout)
 			if (p.on(_n))
 				Part(p.part == "NpcFollow" || p.part == "NpcEnemy" ? _root : Block(map, p.x), p.part, new Vector3(p.x, p.floor * Info.FloorHeight, 0f));
+		// what the editor bakes: the hidden cash boxes (CashBox_Check), each floor's stretches between its walls (OnBlockCheck)
+		map.CashBoxList.AddRange(_root.GetComponentsInChildren<Trigger_CashBox>(true));
+		map.FloorBlockList_0 = _n == 0 ? Blocks() : _n % 3 == 2 ? Blocks(19.75f, 25.8f) : Blocks(19.75f);   // the door, the barricade
+		map.FloorBlockList_1 = Blocks(8.9f);    // the crate's wall
+		map.FloorBlockList_2 = Blocks(26.9f);   // the Heal wall
+	}
+
+	// OnBlockCheck's list: from x 0 to each wall's near face (+0.2), on from just past it (+0.1)
+	static List<Vector2> Blocks(params float[] _faces)
+	{
+		List<Vector2> list = new List<Vector2>();
+		float start = 0f;
+		foreach (float face in _faces)
+		{
+			list.Add(new Vector2(start, face + 0.2f));
+			start = face + 0.1f;
+		}
+		list.Add(new Vector2(start, 100.2f));
+		return list;
 	}
 
 	static void Part(Transform _root, string _part, Vector3 _pos)
@@ -355,7 +382,11 @@ public static class Scenes
 			case "Tuto": Tuto(_root, _pos, 2); break;    // shown until stage 4 is reached
 			case "KeyArea": KeyArea(_root, _pos, Events(EnumList.EVENTLIST.ItemKey_Key)); break;
 			case "CashBox": LifeBox(_root, _pos, Events(EnumList.EVENTLIST.CashBox)); break;
-			case "HiddenCash": Area<Trigger_CashBox>(_root, _pos, Vector3.one); break;
+			case "HiddenCash":    // a cash box MapCombineCheck shows or hides
+				Trigger_CashBox hidden = Make("Trigger_CashBox", _root).AddComponent<Trigger_CashBox>();
+				hidden.transform.position = _pos;
+				LifeBox(hidden.transform, _pos, Events(EnumList.EVENTLIST.CashBox));
+				break;
 			case "Door": Door(_root, _pos); break;
 			case "NpcJoin": NpcEvent(_root, _pos, null); break;
 			case "NpcHelp": NpcEvent(_root, _pos, Show(10f, "event0", 0f)); break;
@@ -370,6 +401,13 @@ public static class Scenes
 			case "Shock": Shock(_root, _pos); break;
 			case "Switch": LifeBox(_root, _pos, Events(EnumList.EVENTLIST.ItemKey_Electric)); break;
 			case "Wall": Wall(_root, _pos, _pos + new Vector3(6f, 0f, 0f)); break;
+			case "Climb": Box("Climb", _root, _pos + new Vector3(0f, Info.FloorHeight, 0f), new Vector3(0.4f, 2f * Info.FloorHeight, 1f), "BG").tag = "CLIMB"; break;
+			case "HealKey": KeyArea(_root, _pos, Events(EnumList.EVENTLIST.ItemKey_Heal)); break;
+			case "Zombie":
+				ZombiePoint point = Wire(Add<ZombiePoint>("ZombiePoint", _root));
+				point.transform.position = _pos;
+				point.ZombieNum = 1;
+				break;
 		}
 	}
 
@@ -548,6 +586,11 @@ public static class Scenes
 	public static T Chr<T>(string _name, Transform _parent) where T : UnitPlayer
 	{
 		GameObject go = Make(_name, _parent);
+		go.layer = LayerMask.NameToLayer("Ignore Raycast");    // the body UnitNpc's rays find people by
+		go.tag = "Human";
+		BoxCollider body = go.AddComponent<BoxCollider>();
+		body.center = new Vector3(0f, 0.5f, 0f);
+		body.size = new Vector3(0.4f, 1f, 1f);
 		foreach (string name in new[] { "tm_GunAttach", "tm_HammerAttach", "Bip001 R Hand" })
 			Make(name, go.transform);
 		go.AddComponent<ItemAttach>().Type = typeof(T) == typeof(DummyPlayer) ? ItemAttach.TYPE.Dummy : ItemAttach.TYPE.Chr;
@@ -622,9 +665,12 @@ public static class Scenes
 		list.AddRange(ZombiePrefabs(prefabs));
 		// the effects: blanks that hide themselves after a second, as the game's effect prefabs do
 		foreach (string name in new[] { "fx_damage01", "fx_GetChr", "fx_money_Hit02", "fx_Cash_Hit01", "fx_FireDamage_01",
-			"fx_ElectricDamage_01", "fx_ElectricDamage_02", "fx_stun01", "fx_gun", "fx_Heal01", "fx_Boom",
+			"fx_ElectricDamage_01", "fx_ElectricDamage_02", "fx_stun01", "fx_Heal01", "fx_Boom", "fx_death01", "fx_death02",
 			"fx_spawn01", "fx_damage", "fx_open", "fx_Work", "fx_ElectricDamage", "fx_WaterIn" })
 			list.Add(Fade(Make(name, prefabs), 1f).gameObject);
+		for (int i = 0; i < 7; i++)    // a gun's shot, "fx_gun<gun>" (an npc's standing shot "_idle")
+			foreach (string name in new[] { "fx_gun" + i, "fx_gun" + i + "_idle" })
+				list.Add(Fade(Make(name, prefabs), 1f).gameObject);
 		pool.go_PoolList = list.ToArray();
 		pool.PoolCount = 5;
 		return pool;
@@ -829,6 +875,8 @@ public static class Scenes
 			{
 				bool own = t == typeof(FollowText) && (_c is ui_HpBar || Widgets.Contains(_c.GetType()));
 				f.SetValue(_c, own ? (_c.GetComponent<FollowText>() ?? _c.gameObject.AddComponent<FollowText>()) : Blank(_c, f.Name, t));
+				if (own && (_c is SpeechBubble || _c is ui_IngameBulletCount))    // shown over a unit
+					((FollowText)f.GetValue(_c)).Type = EnumList.FOLLOWTYPE.Target;
 			}
 		}
 		return _c;

@@ -148,7 +148,7 @@ public class StageTests : EngineTest
 		mgr.SetBaseInfo(EnumList.BASEINFOTYPE.Max_0_Stage, 1);
 		EnterQuietStage(1);
 		Trigger_SpeechBubble bubble = Find<Trigger_SpeechBubble>(3);
-		Assert.False(UnityEngine.Object.FindObjectsOfType<Trigger_CashBox>().Any());	// hidden
+		Assert.Single(mgr.sc_MapCombineCheck.CashBoxList, c => c.Show);	// one of the hidden cash boxes
 		MovePlayer(3);
 		UnityHost.RunFrames(3);
 		Assert.False(bubble.gameObject.activeSelf);
@@ -228,20 +228,20 @@ public class StageTests : EngineTest
 	{
 		StartGame();
 		EnterQuietStage(1);
-		MovePlayer(16, 1.5f);
+		MovePlayer(3, 1.5f);
 		UnityHost.RunFrames(8);
-		Trigger_Fx water = Find<Trigger_Fx>(16);	// its map block shown as the player comes
+		Trigger_Fx water = Find<Trigger_Fx>(3);	// its map block shown as the player comes
 		Assert.Equal(Sound.SOUNDMENU.run_Pc_Water, mgr.GetFootSound());
 		Assert.NotNull(GameObject.Find("fx_WaterIn"));
 		Assert.True(water.FxMoveList[0].gameObject.activeSelf);
 		UnityHost.RunSeconds(1.2f);	// standing: the idle ripple
 		Assert.True(water.FxIdleList[0].gameObject.activeSelf);
-		MovePlayer(18, 1.5f);
+		MovePlayer(5, 1.5f);
 		UnityHost.RunFrames(8);
 		Assert.Equal(Sound.SOUNDMENU.run_Pc, mgr.GetFootSound());
 
 		int hp = player.CurrentHp;
-		MovePlayer(20, 1.5f);
+		MovePlayer(17, 3);
 		UnityHost.RunFrames(2);
 		Assert.True(player.CurrentHp < hp);
 		Assert.NotNull(GameObject.Find("fx_ElectricDamage"));
@@ -256,9 +256,9 @@ public class StageTests : EngineTest
 		int cashBefore = mgr.GetBaseInfo(EnumList.BASEINFOTYPE.CashCount);
 		LifeObj cash = Find<LifeObj>(13);
 		cash.Damage(1000);	// far from the camera: no icon shown for it (IconNum -1)
-		MovePlayer(24, 1.5f);
+		MovePlayer(4, 3);
 		UnityHost.RunFrames(2);
-		LifeObj sw = Find<LifeObj>(24);
+		LifeObj sw = Find<LifeObj>(4);
 		GameObject hammerIcon = mgr.sc_IconList.go_Icon_HammerList[0];
 		Assert.True(hammerIcon.activeSelf);	// by the camera: the hammer icon shows
 		sw.Damage(1000);
@@ -420,7 +420,6 @@ public class StageTests : EngineTest
 		StartGame();
 		EnterQuietStage(0);
 		MapCombineCheck map = mgr.sc_MapCombineCheck;
-		map.FloorBlockList_0.AddRange(new[] { new Vector2(0, 8), new Vector2(8, 16), new Vector2(16, 24) });
 		MapCombine combine = Place<MapCombine>(Vector3.zero, c =>
 		{
 			c.gameObject.name = "Combine_Wall@0";
@@ -441,9 +440,9 @@ public class StageTests : EngineTest
 		Assert.True(map.Bg_Coll_List[5].activeSelf);
 		Assert.False(map.Bg_Coll_List[1].activeSelf);
 
-		Assert.Equal(1, mgr.GetBlockNum(0, 9f));
-		mgr.OnBlockCombine(0, 1, 2);
-		Assert.Equal(1, mgr.GetBlockNum(0, 17f));
+		Assert.Equal(1, mgr.GetBlockNum(2, 28f));	// past the Heal wall
+		mgr.OnBlockCombine(2, 0, 1);
+		Assert.Equal(0, mgr.GetBlockNum(2, 28f));
 
 		// the wall pieces became one mesh under the combine object
 		Assert.Equal(1, combine.transform.childCount);

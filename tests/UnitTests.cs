@@ -323,7 +323,7 @@ public class UnitTests : EngineTest
 		Assert.Empty(mgr.ZombieList);
 		player.SetUnitPos(new Vector3(9f, 0f, 0f));                       // the block of the point at x 17 comes into view
 		UnityHost.RunFrames(2);
-		UnitZombie boom = Assert.Single(mgr.ZombieList);
+		UnitZombie boom = Assert.Single(mgr.ZombieList, z => z.FloorNum == 0);    // (floor 2's point too)
 		Assert.Equal(EnumList.ZOMBIEATTACK.Boom, boom.AttackType);
 		Assert.Equal(17f, boom.transform.position.x, 2);
 
@@ -337,11 +337,11 @@ public class UnitTests : EngineTest
 
 		player.SetUnitPos(new Vector3(12f, 0f, 0f));                      // by the door at 14: 1 + the level (Normal) zombies, from 1.1 s
 		UnityHost.RunSeconds(0.9f);
-		Assert.DoesNotContain(mgr.ZombieList, z => z.name == "Zombie_001");
+		Assert.DoesNotContain(mgr.ZombieList, z => z.name == "Zombie_001" && z.FloorNum == 0);
 		UnityHost.RunSeconds(0.4f);
-		Assert.Equal(EnumList.UNITACTION.stop, Assert.Single(mgr.ZombieList, z => z.name == "Zombie_001").MainState);   // rising
+		Assert.Equal(EnumList.UNITACTION.stop, Assert.Single(mgr.ZombieList, z => z.name == "Zombie_001" && z.FloorNum == 0).MainState);   // rising
 		UnityHost.RunSeconds(3f);
-		Assert.Equal(2, mgr.ZombieList.FindAll(z => z.name == "Zombie_001").Count);
+		Assert.Equal(2, mgr.ZombieList.FindAll(z => z.name == "Zombie_001" && z.FloorNum == 0).Count);
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
