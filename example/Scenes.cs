@@ -344,7 +344,7 @@ public static class Scenes
 		("NpcJoin", 8f, 0, n => n == 15 || n == 33), ("NpcHelp", 8f, 0, n => n == 18 || n == 24 || n == 39),
 		("NpcFollow", 3f, 0, n => n == 25 || n == 32), ("NpcKeyArea", 12f, 0, n => n == 25 || n == 32), ("NpcEnemy", 8f, 0, n => n == 32),
 		("Climb", -0.3f, 0, All), ("Water", 3f, 1, All), ("Crate", 6f, 1, All), ("Switch", 4f, 2, All), ("Shock", 17f, 2, All),
-		("Zombie", 21f, 2, All), ("HealKey", 23f, 2, All), ("Wall", 26f, 2, All) };
+		("Zombie", 17f, 2, All), ("HealKey", 23f, 2, All), ("Wall", 26f, 2, All) };
 
 	// each under the map block of its x (MapCombineCheck wakes a block as the player nears it), but the npcs that walk
 	static void Triggers(Transform _root, int _n)
