@@ -148,7 +148,6 @@ public class StageTests : EngineTest
 		mgr.SetBaseInfo(EnumList.BASEINFOTYPE.Max_0_Stage, 1);
 		EnterQuietStage(1);
 		Trigger_SpeechBubble bubble = Find<Trigger_SpeechBubble>(3);
-		Assert.Single(mgr.sc_MapCombineCheck.CashBoxList, c => c.Show);	// one of the hidden cash boxes
 		MovePlayer(3);
 		UnityHost.RunFrames(3);
 		Assert.False(bubble.gameObject.activeSelf);
@@ -254,7 +253,10 @@ public class StageTests : EngineTest
 		StartGame();
 		EnterQuietStage(1);
 		int cashBefore = mgr.GetBaseInfo(EnumList.BASEINFOTYPE.CashCount);
-		LifeObj cash = Find<LifeObj>(13);
+		// of the hidden cash boxes, the cash-box tutorial's is shown, put by the stage end
+		Trigger_CashBox hidden = Assert.Single(mgr.sc_MapCombineCheck.CashBoxList, c => c.Show);
+		Assert.Equal(30.8f, hidden.transform.position.x, 2);
+		LifeObj cash = hidden.GetComponentInChildren<LifeObj>();
 		cash.Damage(1000);	// far from the camera: no icon shown for it (IconNum -1)
 		MovePlayer(4, 3);
 		UnityHost.RunFrames(2);
@@ -290,9 +292,30 @@ public class StageTests : EngineTest
 		Assert.True(b.tm_Dir[0].gameObject.activeSelf);
 		Assert.True(wall.Coll_WallBox.enabled);
 
-		mgr.AddItemKey(EnumList.TRIGGERITEMKEY.Heal, 1);
-		UnityHost.RunFrames(2);
+		MovePlayer(23, 3);	// its key's area
+		UnityHost.RunSeconds(0.3f);
+		Assert.Equal(1, mgr.GetItemKey(EnumList.TRIGGERITEMKEY.Heal));
 		Assert.False(wall.Coll_WallBox.enabled);
+	}
+
+	[Fact]
+	public void Zombies_ShockedInTheElectricArea_WaitBehindTheLockedDoor()
+	{
+		StartGame();
+		mgr.SetBaseInfo(EnumList.BASEINFOTYPE.Max_0_Stage, 4);
+		EnterStage(2);
+		UnitZombie behind = Find<UnitZombie>(22);
+		MovePlayer(10, 3);	// floor 2: its zombie comes out in the shock area
+		UnityHost.RunSeconds(1f);
+		UnitZombie shocked = Assert.Single(mgr.ZombieList, z => z.FloorNum == 2);
+		Assert.Equal(EnumList.UNITACTION.stop, shocked.MainState);
+		Assert.NotNull(GameObject.Find("fx_ElectricDamage_01"));
+
+		MovePlayer(19.4f);	// at the locked door: the zombie past it, in the next block, stays
+		UnityHost.RunSeconds(2f);
+		Assert.NotEqual(player.BlockNum, behind.BlockNum);
+		Assert.Equal(22f, behind.transform.position.x, 2);
+		NoErrors();
 	}
 
 	// ---- job 13: stars, stage complete and death ---------------------------------------------
@@ -343,13 +366,18 @@ public class StageTests : EngineTest
 		EnterStage();
 		ui_InGameInfo hud = mgr.sc_Ui_InGameInfo;
 
-		mgr.sc_InGamePause.gameObject.SetActive(true);
-		mgr.sc_InGamePause.btn_Open_Game();
+		Assert.False(hud.go_BtnAttack_2[0].activeSelf || hud.go_BtnItem.activeSelf);	// no second gun, no item: their buttons hidden
+		mgr.ShowDamageBg();
+		UnityHost.RunSeconds(1f);
+		Assert.False(hud.go_img_DamageBg.activeSelf);
+
+		mgr.sc_InGamePause.btn_Open_Game();	// the HUD's pause button: the pause menu in the HUD's place
 		Assert.Equal(0f, Time.timeScale);
-		Assert.True(mgr.sc_InGamePause.go_UiRoot[1].activeSelf);
+		Assert.True(mgr.sc_InGamePause.go_UiRoot[1].activeInHierarchy);
+		Assert.False(hud.gameObject.activeSelf);
 		mgr.sc_InGamePause.btn_Play();
 		Assert.Equal(1f, Time.timeScale);
-		Assert.False(mgr.sc_InGamePause.gameObject.activeSelf);
+		Assert.True(hud.gameObject.activeSelf);
 
 		mgr.Hp_Init(200);
 		mgr.Hp_Update(50);
@@ -372,6 +400,9 @@ public class StageTests : EngineTest
 		mgr.ShowIconDamage(new Vector3(3, 1, 0), 42);
 		FollowText dmg = Array.Find(mgr.sc_IconList.GetComponentsInChildren<FollowText>(), t => t.name.StartsWith("go_ui_Damage"));
 		Assert.Equal("42", dmg.transform.GetChild(0).GetComponent<UILabel>().text);
+		Vector3 over = mgr.go_Camera[1].WorldToViewportPoint(dmg.transform.position) - mgr.go_Camera[0].WorldToViewportPoint(new Vector3(3, 1, 0));
+		Assert.InRange(over.x * Screen.width, -1f, 1f);	// over its spot, to the pixel
+		Assert.InRange(over.y * Screen.height, -1f, 1f);
 	}
 
 	// ---- job 15: cameras ----------------------------------------------------------------------

@@ -52,37 +52,28 @@ public class UnitTests : EngineTest
 	// ---- job 8: player control ---------------------------------------------------------------
 
 	[Fact]
-	public void PlayerControl_Keyboard_WalksToAWall_ClimbsIt_WalksOffTheUpperFloorAndFallsDown()
+	public void PlayerControl_Keyboard_ClimbsTheStageLadder_LetsGoAtFloor1_ClimbsOnToFloor2()
 	{
-		Play(new Vector3(2f, 0f, 0f), root =>
-		{
-			Box(root, "Ladder", new Vector3(8.5f, 0.75f, 0f), new Vector3(1f, 1.5f, 2f), "CLIMB");
-			Box(root, "Floor1", new Vector3(11f, 1.4f, 0f), new Vector3(6f, 0.2f, 2f));
-		});
-
-		UnityHost.KeyDown(KeyCode.D);
-		UnityHost.RunSeconds(2f);
-		Assert.Equal(EnumList.UNITACTION.run, player.MainState);
-		UnityHost.RunSeconds(3f);
-		Assert.InRange(X, 7.7f, 7.81f);          // stopped at the wall (x 8), half its width before it
+		PlayStage(1);
+		Hold(KeyCode.A, 2f);                     // the ladder left of the start stops the player
+		Assert.InRange(X, 0.05f, 0.15f);
 		Assert.Equal(EnumList.UNITACTION.idle, player.MainState);
-		UnityHost.KeyUp(KeyCode.D);
-		UnityHost.Frame();
 
-		Press(KeyCode.W);                        // jump button at a CLIMB wall: climb it
+		Press(KeyCode.W);                        // jump key at a CLIMB wall: climb it
 		Assert.Equal(EnumList.UNITACTION.climb_ing, player.MainState);
-		UnityHost.RunSeconds(2f);
-		Assert.Equal(EnumList.UNITACTION.idle, player.MainState);
+		UnityHost.RunSeconds(1.1f);
+		Press(KeyCode.S);                        // the gun key lets go: down onto floor 1
+		UnityHost.RunSeconds(0.5f);
 		Assert.Equal(1.5f, Y, 2);
 		Assert.Equal(1, player.FloorNum);
+		Hold(KeyCode.D, 1.6f);                   // into its water
+		Assert.Equal(Sound.SOUNDMENU.run_Pc_Water, mgr.GetFootSound());
 
-		UnityHost.KeyDown(KeyCode.D);            // the upper floor ends at x 14
-		UnityHost.RunSeconds(5f);
-		UnityHost.KeyUp(KeyCode.D);
-		UnityHost.RunSeconds(0.5f);
-		Assert.True(X > 14f);
-		Assert.Equal(0f, Y, 2);
-		Assert.Equal(0, player.FloorNum);
+		Hold(KeyCode.A, 2f);
+		Press(KeyCode.W);
+		UnityHost.RunSeconds(3f);                // up to the ladder's top: floor 2
+		Assert.Equal(3f, Y, 2);
+		Assert.Equal(2, player.FloorNum);
 		Assert.Equal(EnumList.UNITACTION.idle, player.MainState);
 		Assert.Empty(UnityHost.Exceptions);
 	}
@@ -453,6 +444,26 @@ public class UnitTests : EngineTest
 		UnityHost.RunSeconds(5f);
 		Assert.False(zombie.gameObject.activeSelf);
 		Assert.True(npc.isLife());
+		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void NpcEnemy_OfStage33_FindsThePlayerByItsBody_AndShoots()
+	{
+		PlayStage(32);
+		UnitNpc enemy = Array.Find(UnityEngine.Object.FindObjectsOfType<UnitNpc>(), n => n.bEnemy);
+		Hold(KeyCode.D, 2f);                     // past the key area that wakes the npcs: the enemy comes and shoots
+		Transform shots = PoolManager.Instance.tm_Unit;
+		bool shot = false;
+		for (int f = 0; f < 150 && !shot; f++)
+		{
+			UnityHost.Frame();
+			for (int i = 0; i < shots.childCount; i++)
+				shot |= shots.GetChild(i).name.StartsWith("fx_gun2") && shots.GetChild(i).gameObject.activeSelf
+					&& Mathf.Abs(shots.GetChild(i).position.x - enemy.transform.position.x) < 0.05f;
+		}
+		Assert.True(shot);                       // (the stage's zombies put away: its only targets are people)
+		Assert.True(enemy.isLife());
 		Assert.Empty(UnityHost.Exceptions);
 	}
 
