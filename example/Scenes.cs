@@ -334,7 +334,7 @@ public static class Scenes
 	// Floor 0 is the player's way: the first stage (the start's, walked straight through) has nothing there that stops
 	// the player; later stages a tutorial and a locked door (the Key is by the way, or an npc's). A ladder left of the
 	// start climbs to the upper floors (btn_Down lets go of it at floor 1), which hold what would stop the player: water
-	// and a crate to push up to a wall; the switch of an electric area that a zombie comes through, the Heal key, its wall.
+	// and a crate to push up to a wall; the switch of an electric area a zombie comes out in, the Heal key, its wall.
 	static readonly int[] NpcStages = { 15, 18, 24, 25, 32, 33, 39 };
 	static bool Plain(int _n) { return Array.IndexOf(NpcStages, _n) < 0; }
 	static bool All(int _n) { return true; }
