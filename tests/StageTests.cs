@@ -148,7 +148,6 @@ public class StageTests : EngineTest
 		mgr.SetBaseInfo(EnumList.BASEINFOTYPE.Max_0_Stage, 1);
 		EnterQuietStage(1);
 		Trigger_SpeechBubble bubble = Find<Trigger_SpeechBubble>(3);
-		Assert.False(UnityEngine.Object.FindObjectsOfType<Trigger_CashBox>().Any());	// hidden
 		MovePlayer(3);
 		UnityHost.RunFrames(3);
 		Assert.False(bubble.gameObject.activeSelf);
@@ -228,20 +227,20 @@ public class StageTests : EngineTest
 	{
 		StartGame();
 		EnterQuietStage(1);
-		MovePlayer(16, 1.5f);
+		MovePlayer(3, 1.5f);
 		UnityHost.RunFrames(8);
-		Trigger_Fx water = Find<Trigger_Fx>(16);	// its map block shown as the player comes
+		Trigger_Fx water = Find<Trigger_Fx>(3);	// its map block shown as the player comes
 		Assert.Equal(Sound.SOUNDMENU.run_Pc_Water, mgr.GetFootSound());
 		Assert.NotNull(GameObject.Find("fx_WaterIn"));
 		Assert.True(water.FxMoveList[0].gameObject.activeSelf);
 		UnityHost.RunSeconds(1.2f);	// standing: the idle ripple
 		Assert.True(water.FxIdleList[0].gameObject.activeSelf);
-		MovePlayer(18, 1.5f);
+		MovePlayer(5, 1.5f);
 		UnityHost.RunFrames(8);
 		Assert.Equal(Sound.SOUNDMENU.run_Pc, mgr.GetFootSound());
 
 		int hp = player.CurrentHp;
-		MovePlayer(20, 1.5f);
+		MovePlayer(17, 3);
 		UnityHost.RunFrames(2);
 		Assert.True(player.CurrentHp < hp);
 		Assert.NotNull(GameObject.Find("fx_ElectricDamage"));
@@ -254,11 +253,14 @@ public class StageTests : EngineTest
 		StartGame();
 		EnterQuietStage(1);
 		int cashBefore = mgr.GetBaseInfo(EnumList.BASEINFOTYPE.CashCount);
-		LifeObj cash = Find<LifeObj>(13);
+		// of the hidden cash boxes, the cash-box tutorial's is shown, put by the stage end
+		Trigger_CashBox hidden = Assert.Single(mgr.sc_MapCombineCheck.CashBoxList, c => c.Show);
+		Assert.Equal(30.8f, hidden.transform.position.x, 2);
+		LifeObj cash = hidden.GetComponentInChildren<LifeObj>();
 		cash.Damage(1000);	// far from the camera: no icon shown for it (IconNum -1)
-		MovePlayer(24, 1.5f);
+		MovePlayer(4, 3);
 		UnityHost.RunFrames(2);
-		LifeObj sw = Find<LifeObj>(24);
+		LifeObj sw = Find<LifeObj>(4);
 		GameObject hammerIcon = mgr.sc_IconList.go_Icon_HammerList[0];
 		Assert.True(hammerIcon.activeSelf);	// by the camera: the hammer icon shows
 		sw.Damage(1000);
@@ -290,9 +292,30 @@ public class StageTests : EngineTest
 		Assert.True(b.tm_Dir[0].gameObject.activeSelf);
 		Assert.True(wall.Coll_WallBox.enabled);
 
-		mgr.AddItemKey(EnumList.TRIGGERITEMKEY.Heal, 1);
-		UnityHost.RunFrames(2);
+		MovePlayer(23, 3);	// its key's area
+		UnityHost.RunSeconds(0.3f);
+		Assert.Equal(1, mgr.GetItemKey(EnumList.TRIGGERITEMKEY.Heal));
 		Assert.False(wall.Coll_WallBox.enabled);
+	}
+
+	[Fact]
+	public void Zombies_ShockedInTheElectricArea_WaitBehindTheLockedDoor()
+	{
+		StartGame();
+		mgr.SetBaseInfo(EnumList.BASEINFOTYPE.Max_0_Stage, 4);
+		EnterStage(2);
+		UnitZombie behind = Find<UnitZombie>(22);
+		MovePlayer(10, 3);	// floor 2: its zombie comes out in the shock area
+		UnityHost.RunSeconds(1f);
+		UnitZombie shocked = Assert.Single(mgr.ZombieList, z => z.FloorNum == 2);
+		Assert.Equal(EnumList.UNITACTION.stop, shocked.MainState);
+		Assert.NotNull(GameObject.Find("fx_ElectricDamage_01"));
+
+		MovePlayer(19.4f);	// at the locked door: the zombie past it, in the next block, stays
+		UnityHost.RunSeconds(2f);
+		Assert.NotEqual(player.BlockNum, behind.BlockNum);
+		Assert.Equal(22f, behind.transform.position.x, 2);
+		NoErrors();
 	}
 
 	// ---- job 13: stars, stage complete and death ---------------------------------------------
@@ -343,13 +366,18 @@ public class StageTests : EngineTest
 		EnterStage();
 		ui_InGameInfo hud = mgr.sc_Ui_InGameInfo;
 
-		mgr.sc_InGamePause.gameObject.SetActive(true);
-		mgr.sc_InGamePause.btn_Open_Game();
+		Assert.False(hud.go_BtnAttack_2[0].activeSelf || hud.go_BtnItem.activeSelf);	// no second gun, no item: their buttons hidden
+		mgr.ShowDamageBg();
+		UnityHost.RunSeconds(1f);
+		Assert.False(hud.go_img_DamageBg.activeSelf);
+
+		mgr.sc_InGamePause.btn_Open_Game();	// the HUD's pause button: the pause menu in the HUD's place
 		Assert.Equal(0f, Time.timeScale);
-		Assert.True(mgr.sc_InGamePause.go_UiRoot[1].activeSelf);
+		Assert.True(mgr.sc_InGamePause.go_UiRoot[1].activeInHierarchy);
+		Assert.False(hud.gameObject.activeSelf);
 		mgr.sc_InGamePause.btn_Play();
 		Assert.Equal(1f, Time.timeScale);
-		Assert.False(mgr.sc_InGamePause.gameObject.activeSelf);
+		Assert.True(hud.gameObject.activeSelf);
 
 		mgr.Hp_Init(200);
 		mgr.Hp_Update(50);
@@ -372,6 +400,9 @@ public class StageTests : EngineTest
 		mgr.ShowIconDamage(new Vector3(3, 1, 0), 42);
 		FollowText dmg = Array.Find(mgr.sc_IconList.GetComponentsInChildren<FollowText>(), t => t.name.StartsWith("go_ui_Damage"));
 		Assert.Equal("42", dmg.transform.GetChild(0).GetComponent<UILabel>().text);
+		Vector3 over = mgr.go_Camera[1].WorldToViewportPoint(dmg.transform.position) - mgr.go_Camera[0].WorldToViewportPoint(new Vector3(3, 1, 0));
+		Assert.InRange(over.x * Screen.width, -1f, 1f);	// over its spot, to the pixel
+		Assert.InRange(over.y * Screen.height, -1f, 1f);
 	}
 
 	// ---- job 18: sound ---------------------------------------------------------------------
@@ -390,7 +421,7 @@ public class StageTests : EngineTest
 		EnterQuietStage(1);
 		Hold(KeyCode.D, 0.5f);
 		Assert.True(Played(Sound.SOUNDMENU.run_Pc));
-		MovePlayer(16, 1.5f);
+		MovePlayer(3, 1.5f);
 		UnityHost.RunFrames(8);
 		Hold(KeyCode.D, 0.3f);
 		Assert.True(Played(Sound.SOUNDMENU.run_Pc_Water));
@@ -456,7 +487,6 @@ public class StageTests : EngineTest
 		StartGame();
 		EnterQuietStage(0);
 		MapCombineCheck map = mgr.sc_MapCombineCheck;
-		map.FloorBlockList_0.AddRange(new[] { new Vector2(0, 8), new Vector2(8, 16), new Vector2(16, 24) });
 		MapCombine combine = Place<MapCombine>(Vector3.zero, c =>
 		{
 			c.gameObject.name = "Combine_Wall@0";
@@ -477,9 +507,9 @@ public class StageTests : EngineTest
 		Assert.True(map.Bg_Coll_List[5].activeSelf);
 		Assert.False(map.Bg_Coll_List[1].activeSelf);
 
-		Assert.Equal(1, mgr.GetBlockNum(0, 9f));
-		mgr.OnBlockCombine(0, 1, 2);
-		Assert.Equal(1, mgr.GetBlockNum(0, 17f));
+		Assert.Equal(1, mgr.GetBlockNum(2, 28f));	// past the Heal wall
+		mgr.OnBlockCombine(2, 0, 1);
+		Assert.Equal(0, mgr.GetBlockNum(2, 28f));
 
 		// the wall pieces became one mesh under the combine object
 		Assert.Equal(1, combine.transform.childCount);
