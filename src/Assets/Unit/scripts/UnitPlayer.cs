@@ -51,11 +51,6 @@ public class UnitPlayer : UnitBase
 
     EnumList.NPCTYPE AttackTag = EnumList.NPCTYPE.Enemy;
 
-    void Awake()
-    {
-        if (tm_AimPoint == null) tm_AimPoint = Tm;
-    }
-
     protected virtual void Update()
     {
         if (!Manager.Instance.isGamePlay()) return;
@@ -97,7 +92,7 @@ public class UnitPlayer : UnitBase
         bItemReady = ItemNum >= 0;
         SetDIr(EnumList.DIR.Right);
         PlayAni(EnumList.ANIMATIONLIST.idle);
-        if (go_fx_Move != null) go_fx_Move.SetActive(false);
+        go_fx_Move.SetActive(false);
     }
 
     #region Stat
@@ -210,7 +205,7 @@ public class UnitPlayer : UnitBase
         if (ground)
         {
             MainStateChange(EnumList.UNITACTION.run, EnumList.ANIMATIONLIST.baseAni);
-            if (go_fx_Move != null) go_fx_Move.SetActive(true);
+            go_fx_Move.SetActive(true);
         }
         Move(_dir, MoveSpeed_Run);
         return MoveSpeed_Run * Time.deltaTime;
@@ -219,7 +214,7 @@ public class UnitPlayer : UnitBase
     public new void MoveStop()
     {
         base.MoveStop();
-        if (go_fx_Move != null) go_fx_Move.SetActive(false);
+        go_fx_Move.SetActive(false);
     }
 
     bool isMoveState()
@@ -245,7 +240,7 @@ public class UnitPlayer : UnitBase
             return;
         }
 
-        if (go_fx_Move != null) go_fx_Move.SetActive(false);
+        go_fx_Move.SetActive(false);
         FallSpeed = JumpSpeed;
         MainStateChange(EnumList.UNITACTION.jump, EnumList.ANIMATIONLIST.baseAni);
         if (isPlayer()) Sound.Instance.Play(Sound.SOUNDMENU.Jump);
@@ -614,11 +609,11 @@ public class UnitPlayer : UnitBase
                 break;
             case EnumList.ITEM.Bomb:
                 Item_Boom boom = PoolManager.Instance.Show_ObjectPool_Go("Item_Boom", pos).GetComponent<Item_Boom>();
-                if (boom != null) boom.ShowBoom(Dir, Power_Min[3], Power_Max[3], pos, true);
+                boom.ShowBoom(Dir, Power_Min[3], Power_Max[3], pos, true);
                 break;
             case EnumList.ITEM.Die:
                 Item_Mine mine = PoolManager.Instance.Show_ObjectPool_Go("Item_Mine", UnitPos).GetComponent<Item_Mine>();
-                if (mine != null) mine.ShowMine(Power_Min[3], Power_Max[3], ItemEtc, UnitPos);
+                mine.ShowMine(Power_Min[3], Power_Max[3], ItemEtc, UnitPos);
                 break;
         }
     }

@@ -40,9 +40,6 @@ public class PoolManager : MonoBehaviour {
 
 		for(int i=0; i<go_PoolList.Length; ++i)
 		{
-			if(go_PoolList[i] == null)
-				continue;
-
 			PrefabList[go_PoolList[i].name] = go_PoolList[i];
 			for(int n=0; n<PoolCount; ++n)
 				Create(go_PoolList[i].name);
@@ -83,7 +80,6 @@ public class PoolManager : MonoBehaviour {
 		List<GameObject> list;
 		if(PoolList.TryGetValue(_name, out list))
 		{
-			list.RemoveAll(go => go == null);
 			for(int i=0; i<list.Count; ++i)
 			{
 				if(!list[i].activeSelf)
@@ -124,8 +120,6 @@ public class PoolManager : MonoBehaviour {
 		{
 			for(int i=0; i<list.Count; ++i)
 			{
-				if(list[i] == null)
-					continue;
 				list[i].SetActive(false);
 				list[i].transform.parent = tm_Unit;
 			}
