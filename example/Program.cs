@@ -20,10 +20,15 @@ public static class Program
 		Menu menu = Object.FindObjectOfType<Menu>();
 		if (menu.sc_ct_CutsceneList.gameObject.activeSelf)
 		{
+			UnityHost.RunSeconds(menu.sc_ct_CutsceneList.ShowTime);    // the page plays, then its close button shows
 			menu.btn_SceneClose();
 			Show("close the cutscene", 0.5f);
 		}
-		StageButton(Manager.Instance.GetMaxStageNum()).OnClick();
+		GameObject tuto = Array.Find(menu.go_TutoList, t => t.activeSelf && t.name.StartsWith("Tuto_SelectStage@"));
+		if (tuto != null)
+			menu.Tuto_SelectStage(tuto);    // a tutorial page points at the stage: its own button
+		else
+			StageButton(Manager.Instance.GetMaxStageNum()).OnClick();
 		Show("select stage " + (Manager.Instance.GetMaxStageNum() + 1), 1f);
 		menu.btn_Start();
 		Show("start it", 2f);
