@@ -407,11 +407,6 @@ public class StageTests : EngineTest
 
 	// ---- job 18: sound ---------------------------------------------------------------------
 
-	void OpenPause()
-	{
-		mgr.sc_InGamePause.gameObject.SetActive(true);
-		mgr.sc_InGamePause.btn_Open_Game();
-	}
 
 	[Fact]
 	public void Sound_OnAtAFreshStart_MusicBackOnInThePause_FootstepsOnFloorAndWater()
@@ -425,7 +420,7 @@ public class StageTests : EngineTest
 		UnityHost.RunFrames(8);
 		Hold(KeyCode.D, 0.3f);
 		Assert.True(Played(Sound.SOUNDMENU.run_Pc_Water));
-		OpenPause();
+		mgr.sc_InGamePause.btn_Open_Game();
 		mgr.sc_InGamePause.btn_Bgm();
 		Assert.Equal(0f, GameObject.Find("NGUI Bgm").GetComponent<AudioSource>().volume);
 
@@ -433,7 +428,7 @@ public class StageTests : EngineTest
 		UnityHost.Reset();
 		StartGame();
 		EnterStage();
-		OpenPause();
+		mgr.sc_InGamePause.btn_Open_Game();
 		mgr.sc_InGamePause.btn_Bgm();
 		AudioSource bgm = GameObject.Find("NGUI Bgm").GetComponent<AudioSource>();
 		Assert.Equal(1f, bgm.volume);
