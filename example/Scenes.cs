@@ -232,7 +232,8 @@ public static class Scenes
 		}
 		for (int i = 0; i < 1 + _n % 3; i++)
 			Zombie<UnitZombie>("Zombie_001", root, new Vector3(i < 2 ? 10f + i * 5f : 22f, 0f, 0f));    // the third behind the door
-		Box("StageEnd", root, new Vector3(StageLength, 0.5f, 0f), new Vector3(2f, 2f, 2f), "Ignore Raycast").AddComponent<StageEnd>();
+		// stage 2 runs on past the cash box its first easy play puts at x 30.8 (MapCombineCheck's cash-box tutorial)
+		Box("StageEnd", root, new Vector3(_n == 1 ? StageLength + 3f : StageLength, 0.5f, 0f), new Vector3(2f, 2f, 2f), "Ignore Raycast").AddComponent<StageEnd>();
 		Add<UnityAdsHelper>("6_Ads", root);
 		Spawns(root, _n);
 		Triggers(root, _n);
