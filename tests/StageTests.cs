@@ -170,7 +170,7 @@ public class StageTests : EngineTest
 		Hold(KeyCode.D, 1f);
 		Assert.True(player.transform.position.x > 20.2f);
 
-		MovePlayer(30);
+		MovePlayer(33);	// the stage end, past the cash-box tutorial's box at 30.8
 		UnityHost.RunFrames(3);
 		Assert.Equal(EnumList.MENU.StageComplete, mgr.GetMode());
 		Assert.True(mgr.sc_StageComplete.gameObject.activeSelf);
