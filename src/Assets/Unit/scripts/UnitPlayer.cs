@@ -420,9 +420,10 @@ public class UnitPlayer : UnitBase
     //때릴 사람: Enemy 면 적 npc, All 이면 플레이어와 사람 npc
     UnitPlayer[] GetTargetPeople()
     {
-        if (AttackTag == EnumList.NPCTYPE.Enemy) return Manager.Instance.sc_NpcEnemyList.ToArray();
-        List<UnitPlayer> list = new List<UnitPlayer>(Manager.Instance.sc_NpcList.ToArray());
-        list.Add(Manager.Instance.sc_Player);
+        EnumList.NPCTYPE type = AttackTag == EnumList.NPCTYPE.Enemy ? EnumList.NPCTYPE.Enemy : EnumList.NPCTYPE.Human;
+        List<UnitPlayer> list = new List<UnitPlayer>();
+        for (int i = 0; i < Manager.Instance.GetNpcCount(type); i++) list.Add(Manager.Instance.GetNpc(type, i));
+        if (AttackTag == EnumList.NPCTYPE.All) list.Add(Manager.Instance.sc_Player);
         return list.ToArray();
     }
 
