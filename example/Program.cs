@@ -61,6 +61,7 @@ public static class Program
 	public static void Fight(Action<string> _log)
 	{
 		UnitPlayer player = Manager.Instance.sc_Player;
+		int attacks = 0;
 		for (int i = 0; i < 120 && Manager.Instance.GetMode() == EnumList.MENU.GamePlay; i++)
 		{
 			float x = player.Tm.position.x;
@@ -83,8 +84,9 @@ public static class Program
 			EnumList.DIR dir = zombie.Tm.position.x < x ? EnumList.DIR.Left : EnumList.DIR.Right;
 			if (player.Dir != dir)
 				Hold(dir == EnumList.DIR.Left ? KeyCode.A : KeyCode.D, 0.02f);
-			Hold(i % 3 == 2 ? KeyCode.E : KeyCode.S, 0.4f);
-			_log("   " + (i % 3 == 2 ? "hammer" : "shoot ") + " " + dir + ": player x " + player.Tm.position.x.ToString("0.0")
+			bool hammer = attacks++ % 3 == 2;
+			Hold(hammer ? KeyCode.E : KeyCode.S, 0.4f);
+			_log("   " + (hammer ? "hammer" : "shoot ") + " " + dir + ": player x " + player.Tm.position.x.ToString("0.0")
 				+ " hp " + player.CurrentHp + ", zombie x " + zombie.Tm.position.x.ToString("0.0") + " hp " + zombie.CurrentHp);
 		}
 	}

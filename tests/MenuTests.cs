@@ -164,6 +164,18 @@ public class MenuTests : EngineTest
 		UnityHost.MouseUp();
 		UnityHost.RunSeconds(1.5f);
 		Assert.Equal(Vector3.zero, M.sc_ui_MapInfo.transform.localPosition);
+		UnityHost.MouseDown(new Vector3(640f, 100f, 0f));    // a flick: the camera glides on
+		UnityHost.Frame();
+		UnityHost.MouseMove(new Vector3(600f, 100f, 0f));
+		UnityHost.Frame();
+		UnityHost.MouseUp();
+		UnityHost.RunSeconds(1.5f);
+		float x = M.sc_TouchCamera.transform.position.x;
+		UnityHost.MouseDown(new Vector3(640f, 100f, 0f));    // then a tap with no drag leaves it where it is
+		UnityHost.Frame();
+		UnityHost.MouseUp();
+		UnityHost.RunSeconds(1f);
+		Assert.Equal(x, M.sc_TouchCamera.transform.position.x, 3);
 
 		UnityHost.MouseDown(OnScreen(M.MenuRay_Camera, M.MeshCutsceneNum[0].transform));
 		UnityHost.Frame();
@@ -290,8 +302,10 @@ public class MenuTests : EngineTest
 		Saved(3, 0, 0, 30);
 		Stars(0, 7);    // 3 stars
 		Item(2, 1, 0, 0, 0, 0, 0);    // a second armour
+		Item(3, 4, 1, 0, 0, 0, 0);    // the last hammer at level 2: its bonus in percent
 		OpenUpgread();
 		Assert.Equal("3 / 3", U.Label_StarCount.text);
+		Assert.Equal(0.14f, InGameInfo.GetChr0_HammerStat(4)[2], 3);
 
 		U.btn_UpgreadType_Gun0(U.tm_UpgreadTypeBtnList[2].gameObject);    // armour
 		up_Inventory inven = U.sc_up_Inventroy;
@@ -345,5 +359,21 @@ public class MenuTests : EngineTest
 		Assert.False(U.sc_up_Reset.gameObject.activeSelf);    // reset after the ad
 		Assert.True(csKey.GetVideoTime(csKey.VIDETIMELIST.StartReset) + Manager.Instance.GetAddVideoTime() < 1f);   // the next ad waits its full time
 		Assert.Empty(UnityHost.Exceptions);
+	}
+
+	[Fact]
+	public void StarReset_CheckedThroughItsTutorialBubble_ChargesThePriceOfTheStars()
+	{
+		Saved(3, 0, 0, 40);
+		FileSaveLoad.SetTuto(EnumList.TUTOLIST.Reset, false);
+		Item(4, 0, 0, 0, 5, 0, 0);    // 10 + 20 + .. + 50 stars: the price 30
+		OpenUpgread();
+		U.btn_StarReset();
+		GameObject bubble = U.sc_up_Reset.go_TutoList[3];
+		Assert.True(bubble.activeSelf);
+		U.sc_up_Reset.btn_ShowTuto(bubble);
+		Assert.Equal("30", U.sc_up_Reset.Label_Price.text);
+		U.sc_up_Reset.btn_Reset(U.sc_up_Reset.img_Btn_Bg[1].gameObject);
+		Assert.Equal(10, Base(EnumList.BASEINFOTYPE.CashCount));
 	}
 }

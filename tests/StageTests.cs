@@ -505,6 +505,7 @@ public class StageTests : EngineTest
 		Assert.Equal(1, mgr.GetBlockNum(2, 28f));	// past the Heal wall
 		mgr.OnBlockCombine(2, 0, 1);
 		Assert.Equal(0, mgr.GetBlockNum(2, 28f));
+		Assert.Equal(new Vector2(0f, 100.2f), Assert.Single(map.FloorBlockList_2));	// one block, from the first's start to the second's end
 
 		// the wall pieces became one mesh under the combine object
 		Assert.Equal(1, combine.transform.childCount);
@@ -529,7 +530,9 @@ public class StageTests : EngineTest
 		UnityHost.RunSeconds(0.8f);
 		Assert.True(sel.Ani.IsPlaying("Idle"));
 		sel.Hide();
-		UnityHost.RunSeconds(0.6f);
+		UnityHost.RunSeconds(0.3f);
+		Assert.True(sel.gameObject.activeSelf && sel.Ani.IsPlaying("End"));    // its end plays out
+		UnityHost.RunSeconds(0.3f);
 		Assert.False(sel.gameObject.activeSelf);
 	}
 

@@ -179,6 +179,24 @@ public class UnitTests : EngineTest
 	}
 
 	[Fact]
+	public void Hammer_KnocksAZombieOffALedge_ItFallsOnAwayFromThePlayer()
+	{
+		UnitZombie zombie = null;
+		Play(new Vector3(3f, 3f, 0f), root =>
+		{
+			Box(root, "Ledge", new Vector3(1f, 1.5f, 0f), new Vector3(6f, 3f, 2f));    // x -2 to 4, its top at 3
+			zombie = Zombie(root, new Vector3(-1f, 3f, 0f));
+		});
+		player.SetArmorStat(0, new float[] { 100, 100, 0 });
+		player.SetHammerStat(0, new float[] { 1, 1, 0, 2, 5 });
+		zombie.SetUnitPos(new Vector3(3.7f, 3f, 0f));                    // by the edge, in the hammer's reach
+		Press(KeyCode.E);
+		UnityHost.RunSeconds(1f);
+		Assert.Equal(0f, zombie.transform.position.y, 2);
+		Assert.True(zombie.transform.position.x > 4f);                    // down past the edge, not drifted back under the ledge
+	}
+
+	[Fact]
 	public void Item_BombIsThrownAndHurtsTheZombiesNearIt_ThenWaitsForItsTime()
 	{
 		UnitZombie near = null, far = null;
@@ -287,6 +305,23 @@ public class UnitTests : EngineTest
 	}
 
 	[Fact]
+	public void Zombie_ASirenLuresItFromThePlayer_AnOrderedMoveStopsAtItsSpot()
+	{
+		UnitZombie zombie = null;
+		Play(new Vector3(2f, 0f, 0f), root => zombie = Zombie(root, new Vector3(5f, 0f, 0f)));
+		zombie.SetItemSiren(10f, 5f);
+		UnityHost.RunSeconds(1f);
+		Assert.True(zombie.transform.position.x > 5.3f);    // toward the siren at 10, away from the player at 2
+
+		zombie.SetItemSirenEnd();
+		float to = zombie.transform.position.x - 1.25f;                 // two and a half steps of half a unit a frame
+		zombie.SetOrderMove(zombie.transform.position, new Vector3(to, 0f, 0f), new Vector3(30f, 30f, 30f));
+		UnityHost.RunFrames(12);
+		Assert.NotEqual(EnumList.UNITACTION.OrderMove, zombie.MainState);
+		Assert.Equal(to, zombie.transform.position.x, 2);
+	}
+
+	[Fact]
 	public void Zombie_ClimbsALowStepOnItsWay()
 	{
 		UnitZombie zombie = null;
@@ -357,6 +392,9 @@ public class UnitTests : EngineTest
 		PlayStage(5);
 		player.SetUnitPos(new Vector3(21.5f, 0f, 0f));
 		UnityHost.RunFrames(2);
+		ZS_EventBoom gas = UnityEngine.Object.FindObjectOfType<ZS_EventBoom>();
+		gas.AnimationPlay = false;                                        // one set up with no animation
+		gas.sc_Ani = null;
 		UnitZombie cutter = Kind(EnumList.ZOMBIEATTACK.JumpCutter), boom = Kind(EnumList.ZOMBIEATTACK.Boom), jump = Kind(EnumList.ZOMBIEATTACK.Jump);
 		boom.SetUnitPos(new Vector3(27f, 0f, 0f));                        // two in its death box (25.5 - 28.5)
 		BoxCollider barricade = GameObject.Find("Barricade").GetComponent<BoxCollider>();

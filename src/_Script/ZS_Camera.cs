@@ -139,7 +139,7 @@ public class ZS_Camera : MonoBehaviour
             v3.x = Tm.position.x;
             if (!bStop) v3.x += _speed * Time.deltaTime;
         }
-        v3.x = Manager.Instance.GetPlayerPosX();
+        if (!bAttach && !bStop) v3.x = Manager.Instance.GetPlayerPosX();
         v3.y = GetPosY();
 
         Tm.position = v3;

@@ -88,6 +88,7 @@ public class up_Reset : MonoBehaviour
 
         int num = int.Parse(_go.name.Split('@')[1]);
         ui_btn_Check_Update(num);
+        Label_Price.text = GetPrice().ToString();
 
         _go.SetActive(false);
         ShowTuto();
@@ -176,7 +177,7 @@ public class up_Reset : MonoBehaviour
         }
                 
         // Cash
-        if (Manager.Instance.GetBaseInfo(EnumList.BASEINFOTYPE.CashCount) >= 5 && InvenBgStageAll == true)
+        if (Manager.Instance.GetBaseInfo(EnumList.BASEINFOTYPE.CashCount) >= GetPrice() && InvenBgStageAll == true)
             img_Btn_Bg[1].color = Color.white;
         else
             img_Btn_Bg[1].color = LockColor;
@@ -249,6 +250,7 @@ public class up_Reset : MonoBehaviour
         InvenBgState[_num] = !InvenBgState[_num];
         go_InvenList[_num].SetActive(false);
         go_InvenList[_num].SetActive(true);
+        ResetStarCount_Update();
         ui_InvenBg_Update();
     }
     public void btn_Reset(GameObject _go)

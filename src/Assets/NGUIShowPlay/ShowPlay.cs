@@ -43,6 +43,7 @@ public class ShowPlay : MonoBehaviour
         {
             if(ShowData.Loop)
             {
+                HideSpawnObjectPool();
                 PlayReset();
             }else{
                 ShowStop();
@@ -61,6 +62,9 @@ public class ShowPlay : MonoBehaviour
         if(!bShowPlay)
             return;
 
+        HideSpawnObjectPool();
+        if(bAnimation)
+            AnimationStop();
         ShowData = null;
         bShowPlay = false;
     }
@@ -104,12 +108,12 @@ public class ShowPlay : MonoBehaviour
         // spanw obectpool
 
         // show ui
-        ShowUiCount = ShowData.SpawnObjetPoolList.Count;
+        ShowUiCount = ShowData.ShowUiList.Count;
         bShowUi = ShowUiCount > 0 ? true : false;
 
-        for(int i = 0 ; i < SpawnObjectPoolCount ; i++)
+        for(int i = 0 ; i < ShowUiCount ; i++)
         {
-            ShowData.SpawnObjetPoolList[i].State = SHOWPLAY_STATE.Stand;
+            ShowData.ShowUiList[i].State = SHOWPLAY_STATE.Stand;
         }
         // show ui
 
@@ -167,6 +171,16 @@ public class ShowPlay : MonoBehaviour
     void OnHideSpawnObjectPool(int _idNum)
     {
         SpawnObjectPoolList[_idNum].SetActive(false);
+    }
+
+    // the spawned objects still out (a show that loops or stops before their end)
+    void HideSpawnObjectPool()
+    {
+        for(int i = 0 ; i < SpawnObjectPoolCount ; i++)
+        {
+            if(ShowData.SpawnObjetPoolList[i].State == SHOWPLAY_STATE.Start)
+                OnHideSpawnObjectPool(i);
+        }
     }
 
     void run_ShowUi_Update()

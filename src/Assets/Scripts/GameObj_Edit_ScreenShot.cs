@@ -29,7 +29,7 @@ public class Edit_ScreenShot : MonoBehaviour
 		this.ScreenShotTime += Time.deltaTime;
 		if (this.ScreenShotTime > this.ShotTime)
 		{
-			string filename = Application.persistentDataPath + "Screenshot" + DateTime.Now.Ticks + ".png";
+			string filename = Application.persistentDataPath + "/Screenshot" + DateTime.Now.Ticks + ".png";
 			ScreenCapture.CaptureScreenshot(filename, this.Size);
 			this.ScreenShotTime = 0f;
 		}

@@ -72,9 +72,14 @@ public class FileSaveLoad : MonoBehaviour
 		BinaryFormatter binaryFormatter = new BinaryFormatter();
 		binaryFormatter.Binder = new StringOnlyBinder();
 		FileStream fileStream = File.Open(_path + _name + ".dat", FileMode.Open);
-		string result = (string)binaryFormatter.Deserialize(fileStream);
-		fileStream.Close();
-		return result;
+		try
+		{
+			return (string)binaryFormatter.Deserialize(fileStream);
+		}
+		finally
+		{
+			fileStream.Close();
+		}
 	}
 
 	public static string Load_Binary(string _name)

@@ -62,7 +62,8 @@ public class IngameBgColor : MonoBehaviour
 		{
 			this.BaseMtl = component.sharedMaterial;
 		}
-		this.InstantiateMtl = new Material(this.BaseMtl);
+		if (this.InstantiateMtl == null)
+			this.InstantiateMtl = new Material(this.BaseMtl);
 		component.sharedMaterial = this.InstantiateMtl;
 		component.material = this.InstantiateMtl;
 		this.SetColor();

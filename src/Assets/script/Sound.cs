@@ -242,7 +242,7 @@ public class Sound : MonoBehaviour {
     {
         yield return new WaitForSeconds(_delay);
 
-        if(gameObject.activeSelf)
+        if(gameObject.activeSelf && bEffect)
             NGUITools.PlaySound(AudioClip[(int)_sound]);
 
     }

@@ -110,7 +110,7 @@ public class Trigger_Wall : MonoBehaviour {
         Manager.Instance.OnTimeScale(-0.3f);
         ShowTargetTime = 0;
         ShowTargetState = EnumList.EVENTSTATE.Play;
-        Manager.Instance.Ui_InGameInfoActive = true;
+        Manager.Instance.Ui_InGameInfoActive = false;
     }
 
     float SpeechTime;

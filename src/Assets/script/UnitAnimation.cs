@@ -142,7 +142,7 @@ public class UnitAnimation : MonoBehaviour {
     {
         Init();
         StopCoroutine();
-        if (!AnimationNum.ContainsKey(_name))
+        if (!(_layer == 1 ? AnimationLayerNum : AnimationNum).ContainsKey(_name))
         {
             Debug.LogError("Ani Null : " + _name);
             return;
@@ -162,7 +162,7 @@ public class UnitAnimation : MonoBehaviour {
 
         if (AnimationList.Count > StackNum)
             if (!AnimationLoop[StackNum] 
-                && _name != "0")		//loop 가 아닐때만
+                && _nextAni != "0")		//loop 가 아닐때만
             {
                 DelayPlay(_nextAni, AnimationList[StackNum].length);			//Ani 시간에 맞춰 IDLE 로 변환
             }
@@ -235,6 +235,7 @@ public class UnitAnimation : MonoBehaviour {
 
     public void Stop()
     {
+        StopCoroutine();
         sc_Ani.StopPlayback();
     }
 

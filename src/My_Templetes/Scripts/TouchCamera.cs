@@ -119,6 +119,9 @@ public class TouchCamera : MonoBehaviour
             oldTouchPositions[1] = null;
         }
 
+        if (Input.GetMouseButtonDown(0))
+            this.SetMoveSpringStartValue(Vector3.zero);
+
         if (Input.GetMouseButton(0))
         {
             if (this.bCameraMove) { return; }

@@ -27,6 +27,7 @@ public class IngameLightFx : MonoBehaviour
         if( go_SpawnLight != null )
         {
             go_SpawnLight.gameObject.SetActive( false );
+            go_SpawnLight = null;
         }
     }
 }

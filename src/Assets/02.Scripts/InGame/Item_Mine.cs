@@ -132,7 +132,7 @@ public class Item_Mine : TriggerBase
             {
                 if( Manager.Instance.ZombieList[ i ].BlockNum == BlockNum )
                 {
-                    int Power = UnityEngine.Random.Range(Damage_Min, Damage_Max);
+                    int Power = UnityEngine.Random.Range(Damage_Min, Damage_Max + 1);
                     Manager.Instance.ZombieList[i].Damage(Tm.position.x, Power, 0.3f);
                 }
             }

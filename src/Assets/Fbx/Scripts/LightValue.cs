@@ -60,7 +60,8 @@ public class LightValue : MonoBehaviour {
         {
             BaseMtl = Resources.Load("Fbx/Materials/Color_bg") as Material;
         }
-        InstantiateMtl = new Material(BaseMtl);
+        if (InstantiateMtl == null)
+            InstantiateMtl = new Material(BaseMtl);
         rd.sharedMaterial = InstantiateMtl;
         rd.material = InstantiateMtl;
         SetValue();

@@ -305,7 +305,7 @@ public class UnitNpc : UnitPlayer {
 		_posTemp.y = tm_AimPoint.position.y;
 		float _distance = Stat.GetGunDist(_gunNum, _dir);
 		if (_findEnemy && gameObject.activeSelf && Physics.Raycast(_posTemp, new Vector3(_dirInt, 0, 0), out RayHit, _distance, Info.CollType_IgnoreRay)) {
-			int _power = Random.Range(Power_Min[0], Power_Max[0]);  	
+			int _power = Random.Range(Power_Min[0], Power_Max[0] + 1);  	
 			if (RayHit.transform.CompareTag("Human")) {
 				if (RayHit.transform.GetComponent<UnitNpc>() != null) {
 					RayHit.transform.GetComponent<UnitNpc>().Damage(_power, Dir);
@@ -322,11 +322,11 @@ public class UnitNpc : UnitPlayer {
 		float _playerDist = Manager.Instance.GetPlayerPosX();			
 		if (_playerDist + StopDist > Tm.position.x) {								//	플레이어가 타겟보다 뒤에 서있을경우 (스테이지 클리어후에만)
 			bUpdate = true;
-		} else {
-			bUpdate = false;															//	npc들 멈추기
 			if (Tm.position.x + Info.ZombieHideDist < _playerDist) {						//	플레이어와 거리차이가 클경우 꺼서 좀비 처치시 화면 
 				gameObject.SetActive(false);
 			}
+		} else {
+			bUpdate = false;															//	npc들 멈추기
 		}
 	}
 	//---------------------------------------------------------------------------

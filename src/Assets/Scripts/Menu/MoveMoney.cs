@@ -44,7 +44,7 @@ public class MoveMoney : MonoBehaviour
 
     public void SetMoveStarDeathEvent(Delegate_Void _deathEvent)
     {
-        if (this.Event_Death != null)
+        if (this.Event_Death == null)
         {
             this.Event_Death = _deathEvent;
         }

@@ -429,7 +429,7 @@ public class up_ItemLvInfo : MonoBehaviour {
 				_data[2] += GetItemLvStat( _invenType,  _itemNum, _lv);
 				break;
 			case 4: // 튜토리얼
-				_data[2] += GetItemLvStat( _invenType,  _itemNum, _lv);	
+				_data[2] += GetItemLvStat( _invenType,  _itemNum, _lv)*0.01f;	
 				break;
 			}	
 			

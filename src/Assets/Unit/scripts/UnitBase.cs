@@ -381,7 +381,7 @@ public class UnitBase : MonoBehaviour
         EnumList.DIR moveDir = DamageMoveDir > 0 ? EnumList.DIR.Right : EnumList.DIR.Left;
         if (Front_Check(moveDir) != EnumList.UNITACTION.stop)
         {
-            UnitPos.x += DamageMoveDir * DamageMoveSpeed * (1f - DamageMoveTime / DamageMoveLength) * Time.deltaTime;
+            UnitPos.x += DamageMoveDir * DamageMoveSpeed * Mathf.Max(0f, 1f - DamageMoveTime / DamageMoveLength) * Time.deltaTime;
         }
 
         if (DamageMoveTime < DamageMoveLength || MainState == EnumList.UNITACTION.damageMoveFall) return;

@@ -245,19 +245,19 @@ public class UnitZombie : UnitBase
 
         if (Mathf.Abs(UnitPos.x - OrderMovePos.x) > 0.05f)
         {
-            UnitPos.x += OrderMoveDir.x * OrderMoveSpeed.x * Time.deltaTime;
+            UnitPos.x = Mathf.MoveTowards(UnitPos.x, OrderMovePos.x, Mathf.Abs(OrderMoveDir.x * OrderMoveSpeed.x) * Time.deltaTime);
             bChk[0] = false;
         }
 
         if (Mathf.Abs(UnitPos.y - OrderMovePos.y) > 0.05f)
         {
-            UnitPos.y += OrderMoveDir.y * OrderMoveSpeed.y * Time.deltaTime;
+            UnitPos.y = Mathf.MoveTowards(UnitPos.y, OrderMovePos.y, Mathf.Abs(OrderMoveDir.y * OrderMoveSpeed.y) * Time.deltaTime);
             bChk[1] = false;
         }
 
         if (Mathf.Abs(UnitPos.z - OrderMovePos.z) > 0.05f)
         {
-            UnitPos.z += OrderMoveDir.z * OrderMoveSpeed.z * Time.deltaTime;
+            UnitPos.z = Mathf.MoveTowards(UnitPos.z, OrderMovePos.z, Mathf.Abs(OrderMoveDir.z * OrderMoveSpeed.z) * Time.deltaTime);
             bChk[2] = false;
         }
 
@@ -317,6 +317,7 @@ public class UnitZombie : UnitBase
 
     void run_TargetX_Update()
     {
+        if (bItemSiren) return; //lured by a siren: its spot stays the target
         float FirstTargetX = TargetX;
         float CalTargetX = -100;
 
@@ -934,7 +935,7 @@ public class UnitZombie : UnitBase
                 }
             }
         }
-        ui_HpUpdate(); //대미지 줬으니 체력 바를 갱신한다
+        if (CurrentHp > 0) ui_HpUpdate(); //대미지 줬으니 체력 바를 갱신한다
 
         Manager.Instance.ShowIconDamage(new Vector3(Tm.position.x, Tm.position.y + (Size.y * 0.7f), Tm.position.z), _damage); //대미지 출력
 

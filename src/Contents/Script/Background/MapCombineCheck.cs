@@ -99,10 +99,10 @@ public class MapCombineCheck : MonoBehaviour
     private void AddParentTm ( GameObject _parentGo, GameObject _currentGo, int _num )
     {
         List<GameObject> _refList = new List<GameObject>();
-        for ( int i = 0; i < _parentGo.transform.childCount; i++ )
+        for ( int i = 0, _count = _parentGo.transform.childCount; i < _count; i++ )
         {
-            _refList.Add( _parentGo.transform.GetChild(i).gameObject );
-            _parentGo.transform.GetChild(i).transform.parent = null;
+            _refList.Add( _parentGo.transform.GetChild(0).gameObject );
+            _parentGo.transform.GetChild(0).transform.parent = null;
         }
 
         _parentGo.transform.position = new Vector3(8 * _num,0,0);
@@ -264,13 +264,7 @@ public class MapCombineCheck : MonoBehaviour
 
     private void GoListLineUp ( ref List<GameObject> _refList )
     {
-        for ( int i = 0; i < _refList.Count; i++ )
-        {
-            int _num = int.Parse( _refList[ i ].name.Split( '@' )[ 1 ] );
-            GameObject _go = _refList[ _num ];
-            _refList[ _num ] = _refList[ i ];
-            _refList[ i ] = _go;
-        }
+        _refList.Sort( ( _a, _b ) => int.Parse( _a.name.Split( '@' )[ 1 ] ).CompareTo( int.Parse( _b.name.Split( '@' )[ 1 ] ) ) );
         for ( int i = 0; i < _refList.Count; i++ )
         {
             _refList[ i ].transform.parent = null;
@@ -336,7 +330,8 @@ public class MapCombineCheck : MonoBehaviour
         if ( _star.Length != 3 )
             Debug.LogError ( "Star Count : " + _star.Length );
         
-        StarNumList = new int[3];
+        StarNumList = new int[_star.Length];
+        StarList = new Star[_star.Length];
         for ( int i = 0; i < _star.Length; i++ )
         {
             int _num = 0;
@@ -370,10 +365,10 @@ public class MapCombineCheck : MonoBehaviour
         FloorBlockList_2.Clear();
         FloorBlockList_3.Clear();
 
-        RayLoopEnd = 0;
         float _subPosY = 0.1f;
         for ( int i = 0; i < 4; i++ )
         {
+            RayLoopEnd = 0;
             float startPosX = 0;
             for ( int j = 0; j < 10; j++ )
             {
@@ -503,10 +498,12 @@ public class MapCombineCheck : MonoBehaviour
     }
     private void BlockCombine(List<Vector2> _list,int _blockNum0,int _blockNum1)
     {
-        for ( int i = _blockNum0; i < _list.Count - 1; i++ )
+        _list[ _blockNum0 ] = new Vector2( _list[ _blockNum0 ].x, _list[ _blockNum1 ].y );
+        for ( int i = _blockNum1; i < _list.Count - 1; i++ )
         {
             _list[ i ] = _list[ i + 1 ];
         }
+        _list.RemoveAt( _list.Count - 1 );
     }
 
     private void OnTransformChildSort(){

@@ -195,7 +195,7 @@ public class ZS_EventBoom : MonoBehaviour {
 			OnSoundPlayTime();
 			ReadTime += Time.deltaTime;
 			if(ReadTime >= CT_CollderHideTime.TimeList[0]){
-				sc_Ani.Play("boom");
+				if(AnimationPlay == true) sc_Ani.Play("boom");
 				OnShowHitFx();
 				bAniAction = true;
 				OnCollder_Hide(0);

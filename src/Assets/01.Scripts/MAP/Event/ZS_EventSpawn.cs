@@ -124,6 +124,7 @@ public class ZS_EventSpawn : ZS_Event {
 			Sound.Instance.Play(SpawnSound);
 		}
 		Vector3 tm_SpawnPosAddRandom = tm_SpawnPos.position;
+		tm_SpawnPosAddRandom += new Vector3(Random.Range(-SpawnRandomPos.x, SpawnRandomPos.x), Random.Range(-SpawnRandomPos.y, SpawnRandomPos.y), Random.Range(-SpawnRandomPos.z, SpawnRandomPos.z));
 		
 		GameObject go = PoolManager.Instance.Show_ObjectPool_Go(SpawnName, tm_SpawnPosAddRandom);
 			

@@ -42,6 +42,7 @@ public class MapSelect : MonoBehaviour
 
     public void Hide()
     {
+        t_ = 0;
         State = EnumList.MAPSELECTSTATE.End;
         Ani.Play("End");
     }

@@ -123,6 +123,7 @@ public class ui_IngameBulletCount : MonoBehaviour
         GunLoadTime = _loadTime;
         HIdeTime = _loadTime+0.1f;
         CountUpdate(_tm,_offsetY,_currentCount, _totalCount);
+        LifeTime = Mathf.Max(LifeTime, HIdeTime);
     }
 
     void run_GunLoad()

@@ -43,11 +43,13 @@ public class MapCombine : MonoBehaviour {
         go.AddComponent<MeshFilter>();
         go.AddComponent<MeshRenderer>();
         go.GetComponent<MeshRenderer>().material = Mtl;
+        m = System.Array.FindAll(m, _c => _c.mesh != null);
         go.GetComponent<MeshFilter>().mesh.CombineMeshes(m);
 
         for (i = 0; i < j; i++)
         {
-            DestroyObject(transform.GetChild(i).gameObject);
+            if (transform.GetChild(i).GetComponent<MeshFilter>() != null)
+                DestroyObject(transform.GetChild(i).gameObject);
         }
 
         go.transform.parent = this.transform;

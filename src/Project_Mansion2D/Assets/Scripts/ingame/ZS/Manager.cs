@@ -205,7 +205,7 @@ public class Manager : MonoBehaviour {
 		{
 			sc_ChrList.sc_UnitPlayerList[i].gameObject.SetActive(true);
 			sc_ChrList.sc_UnitPlayerList[i].transform.position = _posList[i].position;			
-			_posList[i].rotation = Info.GetRotationDir(EnumList.DIR.Right);
+			sc_ChrList.sc_UnitPlayerList[i].transform.rotation = Info.GetRotationDir(EnumList.DIR.Right);
 		}
 	}
 
@@ -1607,7 +1607,8 @@ public class Manager : MonoBehaviour {
 		Test_PlayTime = Test_PlayTime + Time.deltaTime;
 
 		int h = (int)(Test_PlayTime * 0.01666f); //1분
-		int s = (int)(h * 0.01666f);
+		int s = h / 60;
+		h = h % 60;
     Label_TestPlayTime.text = ((s<10)? "0"+s : s.ToString()) +":"+ ((h<10)? "0"+h : h.ToString());
 	}
 
