@@ -33,7 +33,7 @@ public class HpList : MonoBehaviour {
 		int[] spawnCnt	= new int[]{30,5,00};
 		for(int i=0;i<go_SpawnHpbar.Length;i++){
 			for(int z=0;z<spawnCnt[i];z++){
-				GameObject go = Instantiate (go_SpawnHpbar[i], this.transform.position , Quaternion.identity) as GameObject;
+				GameObject go = Instantiate (go_SpawnHpbar[i], this.transform.position , Quaternion.identity);
 				go.transform.parent = this.transform;
 				go.transform.localPosition	=  Vector3.zero;
 				go.transform.localRotation	=  Quaternion.identity;

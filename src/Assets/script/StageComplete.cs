@@ -186,7 +186,7 @@ public class StageComplete : MonoBehaviour {
 			go_Star [0].SetActive (ShowState [0]);
 			if(_state)
 			{
-				var _fx = ( GameObject ) GameObject.Instantiate (go_fx_GetStar, go_Star [0].transform.position, Quaternion.identity);
+				var _fx = GameObject.Instantiate (go_fx_GetStar, go_Star [0].transform.position, Quaternion.identity);
 				_fx.SetActive (true);
 			}
 			break;
@@ -196,7 +196,7 @@ public class StageComplete : MonoBehaviour {
 			go_Star [1].SetActive (ShowState [1]);
 			if(_state)
 			{
-				var _fx = ( GameObject ) GameObject.Instantiate (go_fx_GetStar, go_Star [1].transform.position, Quaternion.identity);
+				var _fx = GameObject.Instantiate (go_fx_GetStar, go_Star [1].transform.position, Quaternion.identity);
 				_fx.SetActive (true);
 			}
 			break;
@@ -206,7 +206,7 @@ public class StageComplete : MonoBehaviour {
 			go_Star [2].SetActive (ShowState [2]);
 			if(_state)
 			{
-				var _fx = ( GameObject ) GameObject.Instantiate (go_fx_GetStar, go_Star [2].transform.position, Quaternion.identity);
+				var _fx = GameObject.Instantiate (go_fx_GetStar, go_Star [2].transform.position, Quaternion.identity);
 				_fx.SetActive (true);
 			}
 			Manager.Instance.OnTimeScale (-0.1f);

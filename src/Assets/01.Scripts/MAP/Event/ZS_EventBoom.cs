@@ -160,7 +160,7 @@ public class ZS_EventBoom : MonoBehaviour {
 		ReadFxSpawnTime += Time.deltaTime;
 		if(ReadFxSpawnTime > ReadyFxSpawnDelay){
 			ReadFxSpawnTime = 0;
-			GameObject go_Fx = Instantiate(go_ReadFx, tm_FxPos.position, Quaternion.identity) as GameObject;
+			GameObject go_Fx = Instantiate(go_ReadFx, tm_FxPos.position, Quaternion.identity);
 			go_Fx.SetActive(true);
 
 		}
@@ -169,7 +169,7 @@ public class ZS_EventBoom : MonoBehaviour {
 		if(ShowHitFx == false){
 			return;
 		}
-		GameObject go_Fx = Instantiate(go_HitFx, tm_FxPos.position, Quaternion.identity) as GameObject;
+		GameObject go_Fx = Instantiate(go_HitFx, tm_FxPos.position, Quaternion.identity);
 		go_Fx.SetActive(true);
 	}
 

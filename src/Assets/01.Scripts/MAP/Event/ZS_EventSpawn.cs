@@ -130,7 +130,7 @@ public class ZS_EventSpawn : ZS_Event {
 			
 		if(bShowStar == true){
 			if(Manager.Instance.GetStageTmpStar(StarNum) == false){
-				GameObject go_star = (GameObject)GameObject.Instantiate(PoolManager.Instance.go_SpawnStar, transform.position, Quaternion.identity);
+				GameObject go_star = GameObject.Instantiate(PoolManager.Instance.go_SpawnStar, transform.position, Quaternion.identity);
 				go_star.GetComponent<Star>().OnFollow(StarNum, go);
 				go.GetComponent<UnitZombie>().go_Star = go_star;
 				bShowStar = false;

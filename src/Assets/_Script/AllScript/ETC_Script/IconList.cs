@@ -112,7 +112,7 @@ public class IconList : MonoBehaviour {
 		FollowText_FinishIconList.Clear();
 
 		for(int n = 0; n < 5;n ++) {
-			GameObject go = Instantiate(go_ui_FinishIcon,transform.position,Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(go_ui_FinishIcon,transform.position,Quaternion.identity);
 			go.transform.parent = transform;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localRotation = Quaternion.identity;
@@ -146,7 +146,7 @@ public class IconList : MonoBehaviour {
 		FollowText_FinishHintIconList.Clear();
 
 		for(int n = 0; n < 5;n ++) {
-			GameObject go = Instantiate(go_ui_FinishHintIcon,transform.position,Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(go_ui_FinishHintIcon,transform.position,Quaternion.identity);
 			go.transform.parent = transform;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localRotation = Quaternion.identity;
@@ -276,7 +276,7 @@ public class IconList : MonoBehaviour {
 		}
 		FollowText_MineCountList.Clear();
 		for(int n = 0; n < 5; n ++) {
-			GameObject go = Instantiate(go_ui_MineCount,transform.position,Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(go_ui_MineCount,transform.position,Quaternion.identity);
 			go.transform.parent = transform;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localRotation = Quaternion.identity;
@@ -326,7 +326,7 @@ public class IconList : MonoBehaviour {
 		FollowText_DamageList.Clear();
 
 		for(int n = 0; n < 20;n ++) {
-			GameObject go = Instantiate(go_ui_Damage,transform.position,Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(go_ui_Damage,transform.position,Quaternion.identity);
 			go.transform.parent = transform;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localRotation = Quaternion.identity;
@@ -365,7 +365,7 @@ public class IconList : MonoBehaviour {
 		FollowText_BulletList.Clear();
 		sc_MoveMoney_BulletList.Clear();
 		for(int n = 0; n < 8;n ++) {
-			GameObject go = Instantiate(go_ui_Bullet,transform.position,Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(go_ui_Bullet,transform.position,Quaternion.identity);
 			go.transform.parent = transform;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localRotation = Quaternion.identity;
@@ -397,7 +397,7 @@ public class IconList : MonoBehaviour {
 		}
 		FollowText_CashList.Clear();
 		for(int n = 0; n < 10;n ++) {
-			GameObject go = Instantiate(go_ui_Cash,transform.position,Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(go_ui_Cash,transform.position,Quaternion.identity);
 			go.transform.parent = transform;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localRotation = Quaternion.identity;
@@ -418,7 +418,7 @@ public class IconList : MonoBehaviour {
 	private void SpawnIcon_Money() {
 		FollowText_MoneyList.Clear();
 		for(int n = 0; n < 10;n ++) {
-			GameObject go = Instantiate(go_ui_Money,transform.position,Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(go_ui_Money,transform.position,Quaternion.identity);
 			go.transform.parent = transform;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localRotation = Quaternion.identity;

@@ -80,9 +80,9 @@ public class ShowFx : MonoBehaviour {
                 {
                     Fx = PoolManager.Instance.Show_ObjectPool_Go(PoolName[i],Vector3.zero);
                 }else{
-                    Fx = (GameObject)Instantiate(FxList[i].SpawnFx,FxList[i].GetSpawnPos(),Quaternion.identity);
+                    Fx = Instantiate(FxList[i].SpawnFx,FxList[i].GetSpawnPos(),Quaternion.identity);
                 }
-                GameObject p = new GameObject() as GameObject;
+                GameObject p = new GameObject();
                 Fx.SetActive(true);
                 p.transform.parent = transform;
                 p.transform.localPosition = FxList[i].GetSpawnPos();
