@@ -46,8 +46,6 @@ public class ItemAttach : MonoBehaviour {
 		}
 		
 		if( Type == TYPE.Chr ){
-			_weapon0Num = _weapon0Num;
-			_weapon1Num = _weapon1Num;
 			_weapon2Num = 0;
             
 	        GameObject go = Instantiate( Resources.Load( "Prefab/Item/item_gun"+_weapon0Num ), new Vector3(-100,0,0), Quaternion.identity) as GameObject;
