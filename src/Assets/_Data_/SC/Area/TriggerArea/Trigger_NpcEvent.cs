@@ -41,7 +41,7 @@ public class Trigger_NpcEvent : TriggerBase {
 				
 				Manager.Instance.sc_Ui_InGameInfo.ui_Img_NpcActive(true);
 
-				Vector3 _pos = tm_NpcHead.position; _pos.y = Info.GetFloorNum(tm_NpcHead.position.y) * 1.5f;
+				Vector3 _pos = tm_NpcHead.position; _pos.y = Info.GetFloorNum(tm_NpcHead.position.y) * Info.FloorHeight;
 				PoolManager.Instance.Show_ObjectPool("fx_GetChr", _pos);
 			}
 		}
