@@ -166,10 +166,10 @@ public class StageComplete : MonoBehaviour {
 
 	string GetVideoTime()
 	{
-		int ppp = (VIdeoTime + (int)Manager.Instance.GetAddVideoTime ()) / 60;	// 분
-		int sss = VIdeoTime + (int)Manager.Instance.GetAddVideoTime () - (ppp * 60);	// 초
+		int _minute = (VIdeoTime + (int)Manager.Instance.GetAddVideoTime ()) / 60;	// 분
+		int _second = VIdeoTime + (int)Manager.Instance.GetAddVideoTime () - (_minute * 60);	// 초
 
-		return (Info.AD_VideoTimeMinute_MoneyMul-1 - ppp).ToString () + " : " + (60-sss).ToString ();
+		return (Info.AD_VideoTimeMinute_MoneyMul-1 - _minute).ToString () + " : " + (60-_second).ToString ();
 	}
 
 	void ui_AdTimer()

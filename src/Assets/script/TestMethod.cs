@@ -2,19 +2,19 @@ using UnityEngine;
 
 [ExecuteInEditMode]
 public class TestMethod : MonoBehaviour {
-	HiPerfTimer GetT = new HiPerfTimer();
+	HiPerfTimer Timer = new HiPerfTimer();
 	void Start () {
 	
 	}
 
 	void OnEnable () {
-		GetT.Start ();
+		Timer.Start ();
 		int n = 0;
 		for (int i = 0; i < 100000000; i++) {
 			n--;
 		}
-		GetT.Stop ();
-		Debug.Log (GetT.Duration.ToString ());
+		Timer.Stop ();
+		Debug.Log (Timer.Duration.ToString ());
 	}
 
 }

@@ -28,14 +28,14 @@ public class MapCombine : MonoBehaviour {
 
     public void CreateCombineMesh() {
         int i = 0;
-        int j = transform.childCount;
-        CombineInstance[] m = new CombineInstance[j];
-        while (i < j) {
-            m[i] = new CombineInstance();
+        int childCount = transform.childCount;
+        CombineInstance[] combine = new CombineInstance[childCount];
+        while (i < childCount) {
+            combine[i] = new CombineInstance();
             MeshFilter mf = transform.GetChild(i).GetComponent<MeshFilter>();
             if (mf != null) {
-                m[i].mesh = mf.sharedMesh;
-                m[i].transform = transform.GetChild(i).localToWorldMatrix;
+                combine[i].mesh = mf.sharedMesh;
+                combine[i].transform = transform.GetChild(i).localToWorldMatrix;
             }
             i++;
         }
@@ -43,10 +43,10 @@ public class MapCombine : MonoBehaviour {
         go.AddComponent<MeshFilter>();
         go.AddComponent<MeshRenderer>();
         go.GetComponent<MeshRenderer>().material = Mtl;
-        m = System.Array.FindAll(m, _c => _c.mesh != null);
-        go.GetComponent<MeshFilter>().mesh.CombineMeshes(m);
+        combine = System.Array.FindAll(combine, _c => _c.mesh != null);
+        go.GetComponent<MeshFilter>().mesh.CombineMeshes(combine);
 
-        for (i = 0; i < j; i++)
+        for (i = 0; i < childCount; i++)
         {
             if (transform.GetChild(i).GetComponent<MeshFilter>() != null)
                 DestroyObject(transform.GetChild(i).gameObject);

@@ -429,8 +429,8 @@ public class MapCombineCheck : MonoBehaviour
         bool _check = false;
         for ( int i = 0; i < _loop; i++ )
         {
-            Vector3 _tm = new Vector3(_startPosX - 0.05f, _floorNum * Info.FloorHeight + ( i * _subPosY ), 0);
-            if ( Physics.Raycast( _tm, new Vector3( 1, 0, 0 ), out _hit, 100, Info.CollType_Bg ) )
+            Vector3 _rayPos = new Vector3(_startPosX - 0.05f, _floorNum * Info.FloorHeight + ( i * _subPosY ), 0);
+            if ( Physics.Raycast( _rayPos, new Vector3( 1, 0, 0 ), out _hit, 100, Info.CollType_Bg ) )
             {
                 
                 if ( _hit.point.x > _posX )

@@ -261,9 +261,9 @@ public class ui_InGameInfo : MonoBehaviour
     /// </summary>
     public void ui_StageStarFx(GameObject _go)
     {
-        GameObject temp =  Instantiate(Resources.Load("Fx/fx_ui_starEnd"), _go.transform.position, Quaternion.identity) as GameObject;
-        temp.SetActive(true);
-        temp.transform.parent = _go.transform;
+        GameObject go_Fx =  Instantiate(Resources.Load("Fx/fx_ui_starEnd"), _go.transform.position, Quaternion.identity) as GameObject;
+        go_Fx.SetActive(true);
+        go_Fx.transform.parent = _go.transform;
     }
 
     /// <summary>

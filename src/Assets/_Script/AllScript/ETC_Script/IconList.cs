@@ -160,74 +160,74 @@ public class IconList : MonoBehaviour {
 
 	// Main
 	public int ShowIcon(EnumList.BTNLIST _type, int _n, Vector3 _pos) {
-		int tmpN = 0;
+		int iconNum = 0;
 		switch(_type) {
 			case EnumList.BTNLIST.btn_Hammer:
 				if(_n == -1) { // UI망치가 SetActive일 경우
 					for(int n = 0; n < go_Icon_HammerList.Length; n++) {
 						if(!go_Icon_HammerList[n].activeSelf) {
-							tmpN = n;
+							iconNum = n;
 							break;
 						}
 					}
 				} else {
-					tmpN = _n;
+					iconNum = _n;
 				}
-				if( !go_Icon_HammerList[tmpN].activeSelf ) {
-					go_Icon_HammerList[tmpN].SetActive(true);
+				if( !go_Icon_HammerList[iconNum].activeSelf ) {
+					go_Icon_HammerList[iconNum].SetActive(true);
 				}
-				SetIconPos(go_Icon_HammerList[tmpN], _pos);
+				SetIconPos(go_Icon_HammerList[iconNum], _pos);
 				break;
 
 			case EnumList.BTNLIST.btn_Jump:
 				if(_n == -1) {
 					for(int n = 0; n < go_Icon_JumpList.Length; n++) {
 						if(!go_Icon_JumpList[n].activeSelf) {
-							tmpN = n;
+							iconNum = n;
 							break;
 						}
 					}
 				} else {
-					tmpN = _n;
+					iconNum = _n;
 				}
-				if( !go_Icon_JumpList[tmpN].activeSelf ) {
-					go_Icon_JumpList[tmpN].SetActive(true);
+				if( !go_Icon_JumpList[iconNum].activeSelf ) {
+					go_Icon_JumpList[iconNum].SetActive(true);
 				}
-				SetIconPos(go_Icon_JumpList[tmpN], _pos);
+				SetIconPos(go_Icon_JumpList[iconNum], _pos);
 				break;
 
 			case EnumList.BTNLIST.btn_Push:
 				if(_n == -1) {
 					for(int n = 0; n < go_Icon_PushList.Length; n++) {
 						if(!go_Icon_PushList[n].activeSelf) {
-							tmpN = n;
+							iconNum = n;
 							break;
 						}
 					}
 				} else {
-					tmpN = _n;
+					iconNum = _n;
 				}
-				if( !go_Icon_PushList[tmpN].activeSelf ) {
-					go_Icon_PushList[tmpN].SetActive(true);
+				if( !go_Icon_PushList[iconNum].activeSelf ) {
+					go_Icon_PushList[iconNum].SetActive(true);
 				}
-				SetIconPos(go_Icon_PushList[tmpN], _pos);
+				SetIconPos(go_Icon_PushList[iconNum], _pos);
 				break;
 
 			case EnumList.BTNLIST.TriggetItem_Key:
 				if(_n == -1) {
 					for(int n = 0; n < go_Icon_KeyList.Length; n++) {
 						if(!go_Icon_KeyList[n].activeSelf) {
-							tmpN = n;
+							iconNum = n;
 							break;
 						}
 					}
 				} else {
-					tmpN = _n;
+					iconNum = _n;
 				}
-				if( !go_Icon_KeyList[tmpN].activeSelf ) {
-					go_Icon_KeyList[tmpN].SetActive(true);
+				if( !go_Icon_KeyList[iconNum].activeSelf ) {
+					go_Icon_KeyList[iconNum].SetActive(true);
 				}
-				SetIconPos(go_Icon_KeyList[tmpN], _pos);
+				SetIconPos(go_Icon_KeyList[iconNum], _pos);
 				break;
 				
 			case EnumList.BTNLIST.btn_MoveLeft:
@@ -235,39 +235,39 @@ public class IconList : MonoBehaviour {
 				if(_n == -1) {
 					for(int n = 0; n < go_Icon_AttackList.Length; n++) {
 						if(!go_Icon_AttackList[n].activeSelf) {
-							tmpN = n;
+							iconNum = n;
 							break;
 						}
 					}
 				} else {
-					tmpN = _n;
+					iconNum = _n;
 				}
-				if( !go_Icon_AttackList[tmpN].activeSelf ) {
-					go_Icon_AttackList[tmpN].SetActive(true);
+				if( !go_Icon_AttackList[iconNum].activeSelf ) {
+					go_Icon_AttackList[iconNum].SetActive(true);
 				}
-				SetIconPos(go_Icon_AttackList[tmpN], _pos);
+				SetIconPos(go_Icon_AttackList[iconNum], _pos);
 				break;
 		}
-		return tmpN;
+		return iconNum;
 	}
 
 	public int ShowIconHammer(int _n, Vector3 _pos) {
-		int tmpN = 0;
+		int iconNum = 0;
 		if(_n == -1) { // UI망치가 SetActive일 경우
 			for(int n = 0; n < go_Icon_HammerList.Length; n++) {
 				if(!go_Icon_HammerList[n].activeSelf) {
-					tmpN = n;
+					iconNum = n;
 					break;
 				}
 			}
 		} else {
-			tmpN = _n;
+			iconNum = _n;
 		}
-		if( !go_Icon_HammerList[tmpN].activeSelf ) {
-			go_Icon_HammerList[tmpN].SetActive(true);
+		if( !go_Icon_HammerList[iconNum].activeSelf ) {
+			go_Icon_HammerList[iconNum].SetActive(true);
 		}
-		SetIconPos(go_Icon_HammerList[tmpN], _pos);
-		return tmpN;
+		SetIconPos(go_Icon_HammerList[iconNum], _pos);
+		return iconNum;
 	}
 
 	private void SpawnIcon_MineCount() {

@@ -82,13 +82,13 @@ public class ShowFx : MonoBehaviour {
                 }else{
                     Fx = Instantiate(FxList[i].SpawnFx,FxList[i].GetSpawnPos(),Quaternion.identity);
                 }
-                GameObject p = new GameObject();
+                GameObject go_SpawnPos = new GameObject();
                 Fx.SetActive(true);
-                p.transform.parent = transform;
-                p.transform.localPosition = FxList[i].GetSpawnPos();
-                p.transform.localRotation = Quaternion.identity;
-                Fx.transform.position = p.transform.position;
-                Fx.transform.rotation = p.transform.rotation;
+                go_SpawnPos.transform.parent = transform;
+                go_SpawnPos.transform.localPosition = FxList[i].GetSpawnPos();
+                go_SpawnPos.transform.localRotation = Quaternion.identity;
+                Fx.transform.position = go_SpawnPos.transform.position;
+                Fx.transform.rotation = go_SpawnPos.transform.rotation;
             }
         }
     }
