@@ -166,10 +166,10 @@ public class StageComplete : MonoBehaviour {
 
 	string GetVideoTime()
 	{
-		int ppp = (VIdeoTime + (int)Manager.Instance.GetAddVideoTime ()) / 60;	// 분
-		int sss = VIdeoTime + (int)Manager.Instance.GetAddVideoTime () - (ppp * 60);	// 초
+		int _minute = (VIdeoTime + (int)Manager.Instance.GetAddVideoTime ()) / 60;	// 분
+		int _second = VIdeoTime + (int)Manager.Instance.GetAddVideoTime () - (_minute * 60);	// 초
 
-		return (Info.AD_VideoTimeMinute_MoneyMul-1 - ppp).ToString () + " : " + (60-sss).ToString ();
+		return (Info.AD_VideoTimeMinute_MoneyMul-1 - _minute).ToString () + " : " + (60-_second).ToString ();
 	}
 
 	void ui_AdTimer()
@@ -186,7 +186,7 @@ public class StageComplete : MonoBehaviour {
 			go_Star [0].SetActive (ShowState [0]);
 			if(_state)
 			{
-				var _fx = ( GameObject ) GameObject.Instantiate (go_fx_GetStar, go_Star [0].transform.position, Quaternion.identity);
+				var _fx = GameObject.Instantiate (go_fx_GetStar, go_Star [0].transform.position, Quaternion.identity);
 				_fx.SetActive (true);
 			}
 			break;
@@ -196,7 +196,7 @@ public class StageComplete : MonoBehaviour {
 			go_Star [1].SetActive (ShowState [1]);
 			if(_state)
 			{
-				var _fx = ( GameObject ) GameObject.Instantiate (go_fx_GetStar, go_Star [1].transform.position, Quaternion.identity);
+				var _fx = GameObject.Instantiate (go_fx_GetStar, go_Star [1].transform.position, Quaternion.identity);
 				_fx.SetActive (true);
 			}
 			break;
@@ -206,7 +206,7 @@ public class StageComplete : MonoBehaviour {
 			go_Star [2].SetActive (ShowState [2]);
 			if(_state)
 			{
-				var _fx = ( GameObject ) GameObject.Instantiate (go_fx_GetStar, go_Star [2].transform.position, Quaternion.identity);
+				var _fx = GameObject.Instantiate (go_fx_GetStar, go_Star [2].transform.position, Quaternion.identity);
 				_fx.SetActive (true);
 			}
 			Manager.Instance.OnTimeScale (-0.1f);
