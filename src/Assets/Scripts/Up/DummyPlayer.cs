@@ -60,7 +60,7 @@ public class DummyPlayer : UnitPlayer {
 		}
 		else if(_type == EnumList.EQUIPWEAPON.Hammer)
 		{
-			il = false;
+			bHammering = false;
 
 			sc_up_Manager.sc_IconList.SetHammerGunLoad_Init(true);
 		}

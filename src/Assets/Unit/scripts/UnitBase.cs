@@ -30,7 +30,7 @@ public class UnitBase : MonoBehaviour
     protected int Power_Max;
     protected float AttackMoveSpeed = 3f; //점프 공격 때 앞으로 나가는 속도 (Jump 좀비는 OnEnable 에서 정한다)
     protected bool Down;
-    protected bool ho; //공격 중
+    protected bool bAttacking; //공격 중
     protected Vector3 UnitPos;
     protected RaycastHit RayHit;
 
@@ -76,7 +76,7 @@ public class UnitBase : MonoBehaviour
     {
         SetUnitPos(Tm.position);
         MainState = EnumList.UNITACTION.idle;
-        ho = false;
+        bAttacking = false;
         bClimbEnd = false;
         FallSpeed = 0;
         StunEndTime = 0;
@@ -321,14 +321,14 @@ public class UnitBase : MonoBehaviour
 
     protected bool isAttack()
     {
-        return ho;
+        return bAttacking;
     }
 
     //_delay + _time 뒤에 공격 상태를 _state 로
     protected IEnumerator IE_AttackState(bool _state, float _delay, float _time)
     {
         yield return new WaitForSeconds(_delay + _time);
-        ho = _state;
+        bAttacking = _state;
     }
 
     public bool isLife()
@@ -348,7 +348,7 @@ public class UnitBase : MonoBehaviour
         if (CurrentHp <= 0 || _stopDelay <= 0) return;
 
         OnStopCoroutine(co_Attack);
-        ho = false;
+        bAttacking = false;
         OnStopCoroutine(co_MainChange);
         StunEndTime = Time.time + _stopDelay;
         MainStateChange(EnumList.UNITACTION.stop, EnumList.ANIMATIONLIST.damage);
@@ -407,7 +407,7 @@ public class UnitBase : MonoBehaviour
     {
         OnStopCoroutine(co_MainChange);
         OnStopCoroutine(co_Attack);
-        ho = false;
+        bAttacking = false;
         bClimbEnd = false;
         CurrentHp = 0;
         MainState = EnumList.UNITACTION.death;

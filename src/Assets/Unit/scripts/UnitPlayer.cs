@@ -41,7 +41,7 @@ public class UnitPlayer : UnitBase
     protected int HammerEtcPower;
     protected int HammerDoorPower;
     protected EnumList.HAMMERTYPE HammerType = EnumList.HAMMERTYPE.None;
-    protected bool il; //망치 휘두르는 중
+    protected bool bHammering; //망치 휘두르는 중
     int HammerGunLoad;
 
     int ItemNum = -1;
@@ -78,8 +78,8 @@ public class UnitPlayer : UnitBase
         OnStopCoroutine(co_Attack);
         OnStopCoroutine(co_MainChange);
         OnStopCoroutine(co_Death);
-        ho = false;
-        il = false;
+        bAttacking = false;
+        bHammering = false;
         bBtnAttack = false;
         bGunLoad = false;
         FallSpeed = 0;
@@ -313,7 +313,7 @@ public class UnitPlayer : UnitBase
     #region Gun
     protected void SetAttackState(bool _state, int _type)
     {
-        ho = _state;
+        bAttacking = _state;
         if (_state) SetLayerWeight(_type);
     }
 
@@ -496,12 +496,12 @@ public class UnitPlayer : UnitBase
     public void OnHammer()
     {
         BtnAttackSlot = -1;
-        if (!isGround() || il) return;
+        if (!isGround() || bHammering) return;
 
-        il = true;
+        bHammering = true;
         MoveStop();
         OnStopCoroutine(co_Attack);
-        ho = true;
+        bAttacking = true;
         int num = Random.Range(0, 3);
         PlayAni(num == 0 ? EnumList.ANIMATIONLIST.hammer01 : (num == 1 ? EnumList.ANIMATIONLIST.hammer02 : EnumList.ANIMATIONLIST.hammer03));
         co_Attack = IE_AttackState(false, 0f, 0.3f);
@@ -520,7 +520,7 @@ public class UnitPlayer : UnitBase
         yield return new WaitForSeconds(0.15f);
         if (MainState != EnumList.UNITACTION.death) HammerHit();
         yield return new WaitForSeconds(Mathf.Max(HammerDelay - 0.15f, 0));
-        il = false;
+        bHammering = false;
     }
 
     //앞 HammerReach 안의 좀비, 적 npc, 부술 수 있는 것

@@ -820,7 +820,7 @@ public class UnitZombie : UnitBase
         if (MainState == EnumList.UNITACTION.stop || MainState == EnumList.UNITACTION.death) return false; //멈춘 상태라면 이건 스캔하다!
         if (isAttack()) return false; //공격 상태라면 다른 상태를 가지고 있으면 안된다!       
 
-        ho = true;
+        bAttacking = true;
 
         bAttackMove = false;
         if (co_Attack != null) StopCoroutine(co_Attack);
