@@ -127,9 +127,9 @@ public class UnitNpc : UnitPlayer {
 		if (!bNpcInit) {																					//	처음 인스턴트 생성후에만 조정가능하도록
 			bNpcInit = true;																				//	> 복사가 되어도 초기값을 그대로 유지하도록
 			
-			ItemAttach iamt = GetComponent<ItemAttach>();
-			iamt.Init(0, 2, 1, 1);
-			iamt.SetDummyGunEquip(EnumList.EQUIPWEAPON.Gun_0, 2);
+			ItemAttach _itemAttach = GetComponent<ItemAttach>();
+			_itemAttach.Init(0, 2, 1, 1);
+			_itemAttach.SetDummyGunEquip(EnumList.EQUIPWEAPON.Gun_0, 2);
 		}
 		OnStopCoroutine(co_FIreDamage);
 	
@@ -319,10 +319,10 @@ public class UnitNpc : UnitPlayer {
 	}
 	//---------------------------------------------------------------------------
 	private void run_UpdateActive_Check() {
-		float _playerDist = Manager.Instance.GetPlayerPosX();			
-		if (_playerDist + StopDist > Tm.position.x) {								//	플레이어가 타겟보다 뒤에 서있을경우 (스테이지 클리어후에만)
+		float _playerPosX = Manager.Instance.GetPlayerPosX();			
+		if (_playerPosX + StopDist > Tm.position.x) {								//	플레이어가 타겟보다 뒤에 서있을경우 (스테이지 클리어후에만)
 			bUpdate = true;
-			if (Tm.position.x + Info.ZombieHideDist < _playerDist) {						//	플레이어와 거리차이가 클경우 꺼서 좀비 처치시 화면 
+			if (Tm.position.x + Info.ZombieHideDist < _playerPosX) {						//	플레이어와 거리차이가 클경우 꺼서 좀비 처치시 화면 
 				gameObject.SetActive(false);
 			}
 		} else {

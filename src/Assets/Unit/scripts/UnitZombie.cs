@@ -274,13 +274,13 @@ public class UnitZombie : UnitBase
 
         if (bItemSiren) //이미 다른놈을 유혹하고 있다면
         {
-            float T1 = Tm.position.x - TargetX;
-            if (T1 < 0) T1 *= -1;
+            float CurrentDist = Tm.position.x - TargetX;
+            if (CurrentDist < 0) CurrentDist *= -1;
 
-            float T2 = Tm.position.x - _x;
-            if (T2 < 0) T2 *= -1;
+            float NewDist = Tm.position.x - _x;
+            if (NewDist < 0) NewDist *= -1;
 
-            if(T1 > T2) //지금 현재 타겟이 되고 있는 거리가 신규 타겟보다 크다면 변경해준다
+            if(CurrentDist > NewDist) //지금 현재 타겟이 되고 있는 거리가 신규 타겟보다 크다면 변경해준다
             {
                 bSet = true;
             }
