@@ -64,7 +64,7 @@ public class ZombiePoint : MonoBehaviour
             if (bShowStar == true)
             {
                 GameObject objStar;
-                objStar = (GameObject)Instantiate(PoolManager.Instance.go_SpawnStar, transform.position, Quaternion.identity);
+                objStar = Instantiate(PoolManager.Instance.go_SpawnStar, transform.position, Quaternion.identity);
                 objStar.GetComponent<Star>().OnFollow(StarNum, go_ChildZombie);
                 go_ChildZombie.GetComponent<UnitZombie>().go_Star = objStar;
                 bShowStar = false;

@@ -159,7 +159,7 @@ public class TouchCamera : MonoBehaviour
                         newPos.y = 0.0f;
                         this.SetPos(newPos);
 
-                        oldTouchPositions[0] = (Vector2)pos;
+                        oldTouchPositions[0] = pos;
                     }
                 }
             }

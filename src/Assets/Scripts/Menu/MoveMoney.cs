@@ -113,7 +113,7 @@ public class MoveMoney : MonoBehaviour
         }
         else
         {
-            GameObject go = Instantiate(this.go_Fx, this.Tm.position, Quaternion.identity) as GameObject;
+            GameObject go = Instantiate(this.go_Fx, this.Tm.position, Quaternion.identity);
             go.SetActive(true);
             return;
         }

@@ -64,7 +64,7 @@ public class PoolManager : MonoBehaviour {
 			PrefabList[_name] = prefab;
 		}
 
-		GameObject go = Instantiate(prefab, tm_Unit.position, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate(prefab, tm_Unit.position, Quaternion.identity);
 		go.name = _name;
 		go.SetActive(false);
 		go.transform.parent = tm_Unit;
