@@ -153,8 +153,7 @@ public class gacha_ShowItemBar : MonoBehaviour {
 		float value			= Mathf.Lerp(Exp[0],  Exp[1] , ExpTime);
 		img_Exp.fillAmount	= value ;
 
-		Vector3 pos			= Vector3.Lerp(img_Exp.transform.position, tm_fx_ExpPos.position , value);
-		go_fx_Exp.transform.position	= pos;
+		go_fx_Exp.transform.position	= Vector3.Lerp(img_Exp.transform.position, tm_fx_ExpPos.position , value);
 		if(ExpTime > 0){
 			go_fx_Exp.SetActive(true);
 		}
@@ -212,8 +211,7 @@ public class gacha_ShowItemBar : MonoBehaviour {
 			go_fx.SetActive(true);
 			
 
-			int itemLv	= Lv+1;
-			Label_StatLv[_num].text	= "LV "+(itemLv)+" : " ;
+			Label_StatLv[_num].text	= "LV "+(Lv+1)+" : " ;
 		}
 	}
 	public void InfoUpdate(int _chrNum, int _invenType, int _itemNum, int _itemLv, int _upgreadNum, int _upgreadLv){

@@ -680,9 +680,7 @@ public class Menu : MonoBehaviour
         Sound.Instance.Play(Sound.SOUNDMENU.GetMoney_0);
         ShadowMoney += Info.BonusMoney;
         Label_MoneyCount.text = ShadowMoney.ToString("#,##0");
-        bool GachaPriceCheck = Info.Gacha_1_Price <= ShadowMoney ? true : false;
-
-        SetAlramActive_Gacha(GachaPriceCheck);
+        SetAlramActive_Gacha(Info.Gacha_1_Price <= ShadowMoney);
     }
 
     void SetAlramActive_Gacha(bool _state)

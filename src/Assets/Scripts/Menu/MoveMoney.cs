@@ -134,8 +134,7 @@ public class MoveMoney : MonoBehaviour
 
     private Vector3 GetDirNormal()
     {
-        Vector3 normal = Vector3.Normalize(this.EndPos - this.Tm.position) * 0.03f;
-        return normal;
+        return Vector3.Normalize(this.EndPos - this.Tm.position) * 0.03f;
     }
 
     private void run()

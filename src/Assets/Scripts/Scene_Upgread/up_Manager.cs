@@ -336,11 +336,7 @@ public class up_Manager : MonoBehaviour {
 
 
 	void ShowInventory(int _chrNum, int _invenType) {
-		int selectItem = 0;
-		
-		selectItem = EquipNum[_invenType];
-
-		sc_up_Inventroy.Show(_chrNum, _invenType, selectItem);
+		sc_up_Inventroy.Show(_chrNum, _invenType, EquipNum[_invenType]);
 
 		sc_up_Inventroy.gameObject.SetActive(true);
 	}

@@ -73,20 +73,16 @@ public class up_Dummy : MonoBehaviour {
 		switch(_invenType)
 		{
 		case 0:
-			float[] Stat0 = InGameInfo.GetChr0_GunStat(EnumList.EQUIPWEAPON.Gun_0, _itemNum);
-			sc_DummyPlayer.SetGunStat(0, _itemNum, Stat0);
+			sc_DummyPlayer.SetGunStat(0, _itemNum, InGameInfo.GetChr0_GunStat(EnumList.EQUIPWEAPON.Gun_0, _itemNum));
 			break;
 		case 1:
-			float[] Stat1 = InGameInfo.GetChr0_GunStat(EnumList.EQUIPWEAPON.Gun_1, _itemNum);
-			sc_DummyPlayer.SetGunStat(0, _itemNum, Stat1);
+			sc_DummyPlayer.SetGunStat(0, _itemNum, InGameInfo.GetChr0_GunStat(EnumList.EQUIPWEAPON.Gun_1, _itemNum));
 			break;
 		case 2:
-			float[] Stat2 = InGameInfo.GetChr0_ArmorStat(_itemNum);
-			sc_DummyPlayer.SetArmorStat(_itemNum, Stat2);
+			sc_DummyPlayer.SetArmorStat(_itemNum, InGameInfo.GetChr0_ArmorStat(_itemNum));
 			break;
 		case 3:
-			float[] Stat3 = InGameInfo.GetChr0_HammerStat(_itemNum);
-			sc_DummyPlayer.SetHammerStat(_itemNum, Stat3);
+			sc_DummyPlayer.SetHammerStat(_itemNum, InGameInfo.GetChr0_HammerStat(_itemNum));
 			break;
 		case 4:
 			break;

@@ -113,14 +113,11 @@ public class up_Inventory : MonoBehaviour {
 
 	public void SetItemUseStar(int _chrNum, int _invenType, int _selectItem)
 	{
-		int UseStar = Manager.Instance.GetUseStarCount(_chrNum, _invenType, _selectItem);
-		ItemList[_selectItem].SetUseStarCount(UseStar);
+		ItemList[_selectItem].SetUseStarCount(Manager.Instance.GetUseStarCount(_chrNum, _invenType, _selectItem));
 	}
 
 	Vector3 GetPos(int _n)
 	{
-		Vector3 Pos = Vector3.zero;
-
-		return Pos;
+		return Vector3.zero;
 	}
 }

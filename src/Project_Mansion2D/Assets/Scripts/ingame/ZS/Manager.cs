@@ -366,8 +366,7 @@ public class Manager : MonoBehaviour {
   {
     for(int i=0; i<Info.ChrCount; ++i)
     {
-      int[] value = Info.GetStringToArray(FileSaveLoad.Load_EquipInfo (i));
-      Instance.SetItemEquipInfo (i, value);
+      Instance.SetItemEquipInfo (i, Info.GetStringToArray(FileSaveLoad.Load_EquipInfo (i)));
     }
   }
 
@@ -814,9 +813,7 @@ public class Manager : MonoBehaviour {
 
 	private void ui_IngameBtnImgUpdate()
 	{
-		int[] equipwpType = new int[2];
-		equipwpType = GetItemEquipInfo (PlayerNum);
-		sc_Ui_InGameInfo.ui_btn_AttackImg_Update (equipwpType);
+		sc_Ui_InGameInfo.ui_btn_AttackImg_Update (GetItemEquipInfo (PlayerNum));
 	}
 
 	public void ui_IngameMoneyUpdate()
@@ -1209,8 +1206,7 @@ public class Manager : MonoBehaviour {
 
 	public void SetMaxCutsceneNum(int _n)
 	{
-		int num = sc_InGameInfo.GetBaseInfo (EnumList.BASEINFOTYPE.CtNum_0);
-		if(_n > num)
+		if(_n > sc_InGameInfo.GetBaseInfo (EnumList.BASEINFOTYPE.CtNum_0))
 		{
 			sc_InGameInfo.SetBaseInfo (EnumList.BASEINFOTYPE.CtNum_0, _n);
 			sc_InGameInfo.Save_BaseInfo ();
