@@ -88,9 +88,9 @@ public class up_Manager : MonoBehaviour {
 	}	
 	
 	public void ui_EquipItemStat_Update() {
-		int[]	baseStat 	= new int[5];
-		int[] 	topStat0 	= new int[5]; // 건데이터
-		int[] 	topStat1 	= new int[5]; // 옵션데이터
+		int[]	baseStat 	= new int[Info.EquipCount];
+		int[] 	topStat0 	= new int[Info.EquipCount]; // 건데이터
+		int[] 	topStat1 	= new int[Info.EquipCount]; // 옵션데이터
 		
 		for(int i=0; i<Info.EquipCount; i++) {
 			int invenType = 0;
