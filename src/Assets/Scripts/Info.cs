@@ -346,15 +346,15 @@ public class Info : MonoBehaviour {
         return returnValue;
     }
 
-    public static bool GetBoxColl(Vector2 _box1StartPoint, Vector2 _box1EndPoint, Vector2 _box2StartPoint, Vector2 _box12EndPoint) 
+    public static bool GetBoxColl(Vector2 _box1StartPoint, Vector2 _box1EndPoint, Vector2 _box2StartPoint, Vector2 _box2EndPoint) 
     {
-        if (_box1StartPoint.x > _box12EndPoint.x)
+        if (_box1StartPoint.x > _box2EndPoint.x)
             return false;
 
         if (_box1EndPoint.x < _box2StartPoint.x)
             return false;
 
-        if (_box1StartPoint.y > _box12EndPoint.y)
+        if (_box1StartPoint.y > _box2EndPoint.y)
             return false;
 
         if (_box1EndPoint.y < _box2StartPoint.y)

@@ -22,12 +22,12 @@ public class up_Dummy : MonoBehaviour {
 	{
 		SetPlayer();
 		SetZombie();
-		int ItemN0 = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Gun_0);
-		int ItemN1 = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Gun_1);
-		int ItemN2 = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Hammer);
-		int ItemN3 = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Item);
+		int gun0 = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Gun_0);
+		int gun1 = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Gun_1);
+		int hammer = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Hammer);
+		int item = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Item);
 
-		sc_ItemAttach.Init(0, ItemN0, ItemN1, ItemN2);
+		sc_ItemAttach.Init(0, gun0, gun1, hammer);
 		sc_ItemAttach.SetWeaponEquip(EnumList.EQUIPWEAPON.Gun_1);
 	}
 

@@ -70,8 +70,8 @@ public class up_Inventory : MonoBehaviour {
 			else
 			{
 				ItemList[i].gameObject.SetActive(true);
-				int[] Info = Manager.Instance.GetInventory(_chrNum, _invenTypeSub, i);
-				if(Info[0] < 0)
+				int[] info = Manager.Instance.GetInventory(_chrNum, _invenTypeSub, i);
+				if(info[0] < 0)
 				{
 					ItemList[i].Hide(i);
 				}
@@ -98,13 +98,13 @@ public class up_Inventory : MonoBehaviour {
 					ItemList[i].Lock(UnlockNum, Unlock);
 
 					bool bSelect = _selectItem == i ? true : false;
-					ItemList[i].Show(_invenType, Info[0], i);
+					ItemList[i].Show(_invenType, info[0], i);
 					ItemList[i].Select(i, bSelect);
 					SetItemUseStar(_chrNum, _invenTypeSub, i);
 
 					if(i == _selectItem)
 					{
-						sc_up_ItemLvInfo.InfoOpen(_invenTypeSub, _selectItem, Info[0]);
+						sc_up_ItemLvInfo.InfoOpen(_invenTypeSub, _selectItem, info[0]);
 					}
 				}
 			}

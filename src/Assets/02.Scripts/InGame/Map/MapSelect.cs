@@ -4,7 +4,7 @@ public class MapSelect : MonoBehaviour
 {
     EnumList.MAPSELECTSTATE State;
     public Animation Ani;
-    float t_;
+    float StateTime;
 
     void Update()
     {
@@ -13,19 +13,19 @@ public class MapSelect : MonoBehaviour
             return;
         }
 
-        t_ += Time.deltaTime;
+        StateTime += Time.deltaTime;
 
         switch( State )
         {
             case EnumList.MAPSELECTSTATE.Start:
-                if( t_ > 0.7f )
+                if( StateTime > 0.7f )
                 {
                     State = EnumList.MAPSELECTSTATE.Idle;
                     Ani.Play( "Idle" );
                 }
                 break;
             case EnumList.MAPSELECTSTATE.End:
-                if( t_ > 0.5f )
+                if( StateTime > 0.5f )
                 {
                     this.gameObject.SetActive( false );
                 }
@@ -35,14 +35,14 @@ public class MapSelect : MonoBehaviour
 
     void OnEnable()
     {
-        t_ = 0;
+        StateTime = 0;
         State = EnumList.MAPSELECTSTATE.Start;
         Ani.Play("Start");
     }
 
     public void Hide()
     {
-        t_ = 0;
+        StateTime = 0;
         State = EnumList.MAPSELECTSTATE.End;
         Ani.Play("End");
     }

@@ -1406,11 +1406,11 @@ public class Manager : MonoBehaviour {
 
 	public Vector3 GetInGameWorldPosToUiPos(Vector3 _pos)
 	{
-		Vector3 vec = go_Camera [0].WorldToViewportPoint (_pos);
-		Vector3 vec1 = go_Camera [1].ViewportToWorldPoint (vec);
-		this.transform.position = vec1;
+		Vector3 viewportPos = go_Camera [0].WorldToViewportPoint (_pos);
+		Vector3 uiPos = go_Camera [1].ViewportToWorldPoint (viewportPos);
+		this.transform.position = uiPos;
 
-		return vec1;
+		return uiPos;
 	}
 
   public void SetEffectCameraActive(bool _state)
@@ -1602,10 +1602,10 @@ public class Manager : MonoBehaviour {
 	{
 		Test_PlayTime = Test_PlayTime + Time.deltaTime;
 
-		int h = (int)(Test_PlayTime * 0.01666f); //1분
-		int s = h / 60;
-		h = h % 60;
-    Label_TestPlayTime.text = ((s<10)? "0"+s : s.ToString()) +":"+ ((h<10)? "0"+h : h.ToString());
+		int min = (int)(Test_PlayTime * 0.01666f); //1분
+		int hour = min / 60;
+		min = min % 60;
+    Label_TestPlayTime.text = ((hour<10)? "0"+hour : hour.ToString()) +":"+ ((min<10)? "0"+min : min.ToString());
 	}
 
   public Transform[] tm_PosList;
