@@ -47,7 +47,7 @@ public class Menu_MeshStageNum : MonoBehaviour
         this.Num = int.Parse(this.gameObject.name.Split('@')[1]);
         this.Tm = this.transform;
 
-        this.Tm_Camera = _gameCamera.transform.transform.parent;
+        this.Tm_Camera = _gameCamera.transform.parent;
 
         if (this.go_StageNum == null)
         {
