@@ -53,8 +53,8 @@ public class gacha_ShowItemBar : MonoBehaviour {
 	public void Init(int _chrNum, int _invenType, int _itemNum){
 		this.gameObject.SetActive(true);
 		img_ItemColor.color = Info.GetItemColor(_itemNum);
-		int[] inven = Manager.Instance.GetInventory(_chrNum, _invenType, _itemNum); 
-		bool bNew = inven[0] < 0 ? true : false;
+		int[] inventory = Manager.Instance.GetInventory(_chrNum, _invenType, _itemNum); 
+		bool bNew = inventory[0] < 0 ? true : false;
 
 		ChrNum		=	_chrNum;
 		InvenType	=	_invenType;
@@ -63,7 +63,6 @@ public class gacha_ShowItemBar : MonoBehaviour {
 		img_ItemType.spriteName	= Info.GetItemTypeImgName((EnumList.EQUIPWEAPON)_invenType);
 		img_Item.spriteName	= Info.GetItemImgName((EnumList.EQUIPWEAPON)_invenType , _itemNum);
 
-		int[] inventory	= Manager.Instance.GetInventory(_chrNum, _invenType, _itemNum); 
 		if(bNew){
 			Lv			= 0;
 			csKey.SetInt("ALRAM_UPGREAD", 1);
