@@ -113,7 +113,7 @@ public class MoveMoney : MonoBehaviour
         }
         else
         {
-            GameObject go = Instantiate(this.go_Fx, this.Tm.position, Quaternion.identity) as GameObject;
+            GameObject go = Instantiate(this.go_Fx, this.Tm.position, Quaternion.identity);
             go.SetActive(true);
             return;
         }
@@ -134,8 +134,7 @@ public class MoveMoney : MonoBehaviour
 
     private Vector3 GetDirNormal()
     {
-        Vector3 normal = Vector3.Normalize(this.EndPos - this.Tm.position) * 0.03f;
-        return normal;
+        return Vector3.Normalize(this.EndPos - this.Tm.position) * 0.03f;
     }
 
     private void run()

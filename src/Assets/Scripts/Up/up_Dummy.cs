@@ -22,12 +22,12 @@ public class up_Dummy : MonoBehaviour {
 	{
 		SetPlayer();
 		SetZombie();
-		int ItemN0 = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Gun_0);
-		int ItemN1 = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Gun_1);
-		int ItemN2 = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Hammer);
-		int ItemN3 = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Item);
+		int gun0 = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Gun_0);
+		int gun1 = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Gun_1);
+		int hammer = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Hammer);
+		int item = Manager.Instance.sc_InGameInfo.GetItemEquipInfo(0, EnumList.EQUIPWEAPON.Item);
 
-		sc_ItemAttach.Init(0, ItemN0, ItemN1, ItemN2);
+		sc_ItemAttach.Init(0, gun0, gun1, hammer);
 		sc_ItemAttach.SetWeaponEquip(EnumList.EQUIPWEAPON.Gun_1);
 	}
 
@@ -73,20 +73,16 @@ public class up_Dummy : MonoBehaviour {
 		switch(_invenType)
 		{
 		case 0:
-			float[] Stat0 = InGameInfo.GetChr0_GunStat(EnumList.EQUIPWEAPON.Gun_0, _itemNum);
-			sc_DummyPlayer.SetGunStat(0, _itemNum, Stat0);
+			sc_DummyPlayer.SetGunStat(0, _itemNum, InGameInfo.GetChr0_GunStat(EnumList.EQUIPWEAPON.Gun_0, _itemNum));
 			break;
 		case 1:
-			float[] Stat1 = InGameInfo.GetChr0_GunStat(EnumList.EQUIPWEAPON.Gun_1, _itemNum);
-			sc_DummyPlayer.SetGunStat(0, _itemNum, Stat1);
+			sc_DummyPlayer.SetGunStat(0, _itemNum, InGameInfo.GetChr0_GunStat(EnumList.EQUIPWEAPON.Gun_1, _itemNum));
 			break;
 		case 2:
-			float[] Stat2 = InGameInfo.GetChr0_ArmorStat(_itemNum);
-			sc_DummyPlayer.SetArmorStat(_itemNum, Stat2);
+			sc_DummyPlayer.SetArmorStat(_itemNum, InGameInfo.GetChr0_ArmorStat(_itemNum));
 			break;
 		case 3:
-			float[] Stat3 = InGameInfo.GetChr0_HammerStat(_itemNum);
-			sc_DummyPlayer.SetHammerStat(_itemNum, Stat3);
+			sc_DummyPlayer.SetHammerStat(_itemNum, InGameInfo.GetChr0_HammerStat(_itemNum));
 			break;
 		case 4:
 			break;

@@ -366,8 +366,7 @@ public class Manager : MonoBehaviour {
   {
     for(int i=0; i<Info.ChrCount; ++i)
     {
-      int[] value = Info.GetStringToArray(FileSaveLoad.Load_EquipInfo (i));
-      Instance.SetItemEquipInfo (i, value);
+      Instance.SetItemEquipInfo (i, Info.GetStringToArray(FileSaveLoad.Load_EquipInfo (i)));
     }
   }
 
@@ -814,9 +813,7 @@ public class Manager : MonoBehaviour {
 
 	private void ui_IngameBtnImgUpdate()
 	{
-		int[] equipwpType = new int[2];
-		equipwpType = GetItemEquipInfo (PlayerNum);
-		sc_Ui_InGameInfo.ui_btn_AttackImg_Update (equipwpType);
+		sc_Ui_InGameInfo.ui_btn_AttackImg_Update (GetItemEquipInfo (PlayerNum));
 	}
 
 	public void ui_IngameMoneyUpdate()
@@ -1209,8 +1206,7 @@ public class Manager : MonoBehaviour {
 
 	public void SetMaxCutsceneNum(int _n)
 	{
-		int num = sc_InGameInfo.GetBaseInfo (EnumList.BASEINFOTYPE.CtNum_0);
-		if(_n > num)
+		if(_n > sc_InGameInfo.GetBaseInfo (EnumList.BASEINFOTYPE.CtNum_0))
 		{
 			sc_InGameInfo.SetBaseInfo (EnumList.BASEINFOTYPE.CtNum_0, _n);
 			sc_InGameInfo.Save_BaseInfo ();
@@ -1410,11 +1406,11 @@ public class Manager : MonoBehaviour {
 
 	public Vector3 GetInGameWorldPosToUiPos(Vector3 _pos)
 	{
-		Vector3 vec = go_Camera [0].WorldToViewportPoint (_pos);
-		Vector3 vec1 = go_Camera [1].ViewportToWorldPoint (vec);
-		this.transform.position = vec1;
+		Vector3 viewportPos = go_Camera [0].WorldToViewportPoint (_pos);
+		Vector3 uiPos = go_Camera [1].ViewportToWorldPoint (viewportPos);
+		this.transform.position = uiPos;
 
-		return vec1;
+		return uiPos;
 	}
 
   public void SetEffectCameraActive(bool _state)
@@ -1606,10 +1602,10 @@ public class Manager : MonoBehaviour {
 	{
 		Test_PlayTime = Test_PlayTime + Time.deltaTime;
 
-		int h = (int)(Test_PlayTime * 0.01666f); //1분
-		int s = h / 60;
-		h = h % 60;
-    Label_TestPlayTime.text = ((s<10)? "0"+s : s.ToString()) +":"+ ((h<10)? "0"+h : h.ToString());
+		int min = (int)(Test_PlayTime * 0.01666f); //1분
+		int hour = min / 60;
+		min = min % 60;
+    Label_TestPlayTime.text = ((hour<10)? "0"+hour : hour.ToString()) +":"+ ((min<10)? "0"+min : min.ToString());
 	}
 
   public Transform[] tm_PosList;

@@ -88,9 +88,9 @@ public class up_Manager : MonoBehaviour {
 	}	
 	
 	public void ui_EquipItemStat_Update() {
-		int[]	baseStat 	= new int[5];
-		int[] 	topStat0 	= new int[5]; // 건데이터
-		int[] 	topStat1 	= new int[5]; // 옵션데이터
+		int[]	baseStat 	= new int[Info.EquipCount];
+		int[] 	topStat0 	= new int[Info.EquipCount]; // 건데이터
+		int[] 	topStat1 	= new int[Info.EquipCount]; // 옵션데이터
 		
 		for(int i=0; i<Info.EquipCount; i++) {
 			int invenType = 0;
@@ -336,11 +336,7 @@ public class up_Manager : MonoBehaviour {
 
 
 	void ShowInventory(int _chrNum, int _invenType) {
-		int selectItem = 0;
-		
-		selectItem = EquipNum[_invenType];
-
-		sc_up_Inventroy.Show(_chrNum, _invenType, selectItem);
+		sc_up_Inventroy.Show(_chrNum, _invenType, EquipNum[_invenType]);
 
 		sc_up_Inventroy.gameObject.SetActive(true);
 	}

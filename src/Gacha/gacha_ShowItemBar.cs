@@ -53,8 +53,8 @@ public class gacha_ShowItemBar : MonoBehaviour {
 	public void Init(int _chrNum, int _invenType, int _itemNum){
 		this.gameObject.SetActive(true);
 		img_ItemColor.color = Info.GetItemColor(_itemNum);
-		int[] inven = Manager.Instance.GetInventory(_chrNum, _invenType, _itemNum); 
-		bool bNew = inven[0] < 0 ? true : false;
+		int[] inventory = Manager.Instance.GetInventory(_chrNum, _invenType, _itemNum); 
+		bool bNew = inventory[0] < 0 ? true : false;
 
 		ChrNum		=	_chrNum;
 		InvenType	=	_invenType;
@@ -63,7 +63,6 @@ public class gacha_ShowItemBar : MonoBehaviour {
 		img_ItemType.spriteName	= Info.GetItemTypeImgName((EnumList.EQUIPWEAPON)_invenType);
 		img_Item.spriteName	= Info.GetItemImgName((EnumList.EQUIPWEAPON)_invenType , _itemNum);
 
-		int[] inventory	= Manager.Instance.GetInventory(_chrNum, _invenType, _itemNum); 
 		if(bNew){
 			Lv			= 0;
 			csKey.SetInt("ALRAM_UPGREAD", 1);
@@ -153,8 +152,7 @@ public class gacha_ShowItemBar : MonoBehaviour {
 		float value			= Mathf.Lerp(Exp[0],  Exp[1] , ExpTime);
 		img_Exp.fillAmount	= value ;
 
-		Vector3 pos			= Vector3.Lerp(img_Exp.transform.position, tm_fx_ExpPos.position , value);
-		go_fx_Exp.transform.position	= pos;
+		go_fx_Exp.transform.position	= Vector3.Lerp(img_Exp.transform.position, tm_fx_ExpPos.position , value);
 		if(ExpTime > 0){
 			go_fx_Exp.SetActive(true);
 		}
@@ -212,8 +210,7 @@ public class gacha_ShowItemBar : MonoBehaviour {
 			go_fx.SetActive(true);
 			
 
-			int itemLv	= Lv+1;
-			Label_StatLv[_num].text	= "LV "+(itemLv)+" : " ;
+			Label_StatLv[_num].text	= "LV "+(Lv+1)+" : " ;
 		}
 	}
 	public void InfoUpdate(int _chrNum, int _invenType, int _itemNum, int _itemLv, int _upgreadNum, int _upgreadLv){
