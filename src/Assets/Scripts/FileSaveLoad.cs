@@ -36,12 +36,7 @@ public class FileSaveLoad : MonoBehaviour
 
 	public static bool GetFileExists(string _name)
 	{
-		return File.Exists(string.Concat(new object[]
-		{
-			FileSaveLoad.SavePath,
-			_name,
-			".dat"
-		}));
+		return File.Exists(FileSaveLoad.SavePath + _name + ".dat");
 	}
 
 	public static void DelAllFile()
@@ -132,41 +127,17 @@ public class FileSaveLoad : MonoBehaviour
 
 	public static bool GetFileExists_Inventory(int _chrNum, int _type, int _num)
 	{
-		return FileSaveLoad.GetFileExists(string.Concat(new object[]
-		{
-			"ChrItemInfo_",
-			_chrNum,
-			"_",
-			_type,
-			"_",
-			_num
-		}));
+		return FileSaveLoad.GetFileExists("ChrItemInfo_" + _chrNum + "_" + _type + "_" + _num);
 	}
 
 	public static string Load_Inventory(int _chrNum, int _type, int _num)
 	{
-		return csKey.decrypt(FileSaveLoad.Load_Binary(string.Concat(new object[]
-		{
-			"ChrItemInfo_",
-			_chrNum,
-			"_",
-			_type,
-			"_",
-			_num
-		})));
+		return csKey.decrypt(FileSaveLoad.Load_Binary("ChrItemInfo_" + _chrNum + "_" + _type + "_" + _num));
 	}
 
 	public static void Save_Inventory(int _chrNum, int _type, int _num, string _saveData)
 	{
-		FileSaveLoad.Save_Binary(string.Concat(new object[]
-		{
-			"ChrItemInfo_",
-			_chrNum,
-			"_",
-			_type,
-			"_",
-			_num
-		}), csKey.encrypt(_saveData));
+		FileSaveLoad.Save_Binary("ChrItemInfo_" + _chrNum + "_" + _type + "_" + _num, csKey.encrypt(_saveData));
 	}
 
 	public static bool GetFileExists_ChrBaseInfo()
@@ -203,10 +174,7 @@ public class FileSaveLoad : MonoBehaviour
 	{
 		int tutoIndex = (int)_type;
 		int fileIndex = (tutoIndex >= 10) ? 1 : 0;
-		string[] values = FileSaveLoad.Load_TutoInfo(fileIndex).Split(new char[]
-		{
-			'/'
-		});
+		string[] values = FileSaveLoad.Load_TutoInfo(fileIndex).Split('/');
 		return int.Parse(values[tutoIndex - fileIndex * 10]) != 0;
 	}
 
@@ -214,10 +182,7 @@ public class FileSaveLoad : MonoBehaviour
 	{
 		int tutoIndex = (int)_type;
 		int fileIndex = (tutoIndex >= 10) ? 1 : 0;
-		string[] values = FileSaveLoad.Load_TutoInfo(fileIndex).Split(new char[]
-		{
-			'/'
-		});
+		string[] values = FileSaveLoad.Load_TutoInfo(fileIndex).Split('/');
 		string saveText = string.Empty;
 		if (_state)
 		{
