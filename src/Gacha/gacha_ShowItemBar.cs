@@ -54,7 +54,7 @@ public class gacha_ShowItemBar : MonoBehaviour {
 		this.gameObject.SetActive(true);
 		img_ItemColor.color = Info.GetItemColor(_itemNum);
 		int[] inventory = Manager.Instance.GetInventory(_chrNum, _invenType, _itemNum); 
-		bool bNew = inventory[0] < 0 ? true : false;
+		bool bNew = inventory[0] < 0;
 
 		ChrNum		=	_chrNum;
 		InvenType	=	_invenType;
@@ -114,7 +114,7 @@ public class gacha_ShowItemBar : MonoBehaviour {
 			bLvUp	= false;
 		}else{
 			bExp			= true;
-			bLvUp			= lvExp <= _exp ? true : false;
+			bLvUp			= lvExp <= _exp;
 		}
 
         float percent = 1f / (lvExp + 1);

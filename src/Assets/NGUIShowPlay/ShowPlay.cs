@@ -88,7 +88,7 @@ public class ShowPlay : MonoBehaviour
 
         // animation
         AnimationPlayListCount = ShowData.AnimationList.Count;
-        bAnimation = AnimationPlayListCount > 0 ? true : false;
+        bAnimation = AnimationPlayListCount > 0;
 
         // animation reset
         for(int i = 0 ; i < AnimationPlayListCount ; i++)
@@ -99,7 +99,7 @@ public class ShowPlay : MonoBehaviour
 
         // spanw obectpool
         SpawnObjectPoolCount = ShowData.SpawnObjetPoolList.Count;
-        bSpawnObject = SpawnObjectPoolCount > 0 ? true : false;
+        bSpawnObject = SpawnObjectPoolCount > 0;
 
         for(int i = 0 ; i < SpawnObjectPoolCount ; i++)
         {
@@ -109,7 +109,7 @@ public class ShowPlay : MonoBehaviour
 
         // show ui
         ShowUiCount = ShowData.ShowUiList.Count;
-        bShowUi = ShowUiCount > 0 ? true : false;
+        bShowUi = ShowUiCount > 0;
 
         for(int i = 0 ; i < ShowUiCount ; i++)
         {
@@ -119,7 +119,7 @@ public class ShowPlay : MonoBehaviour
 
         // eventkey
         EventKeyCount = ShowData.EventKey.Count;
-        bEventKey = EventKeyCount > 0 ? true : false;
+        bEventKey = EventKeyCount > 0;
 
         for(int i = 0 ; i < EventKeyCount ; i++)
         {
@@ -128,7 +128,7 @@ public class ShowPlay : MonoBehaviour
         // eventkey
         // sound
         SoundCount = ShowData.Sound.Count;
-        bSound = SoundCount > 0 ? true : false;
+        bSound = SoundCount > 0;
 
         for(int i = 0 ; i < SoundCount ; i++)
         {

@@ -138,11 +138,11 @@ public class FollowText : MonoBehaviour
 	{
 		if (this.gameCamera == null)
 		{
-			this.gameCamera = ((!(this.gameCamera == null)) ? this.gameCamera : Manager.Instance.go_Camera[0]);
+			this.gameCamera = Manager.Instance.go_Camera[0];
 		}
 		if (this.uiCamera == null)
 		{
-			this.uiCamera = ((!(this.uiCamera == null)) ? this.uiCamera : Manager.Instance.go_Camera[1]);
+			this.uiCamera = Manager.Instance.go_Camera[1];
 		}
 	}
 

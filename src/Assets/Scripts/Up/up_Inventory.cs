@@ -97,7 +97,7 @@ public class up_Inventory : MonoBehaviour {
 					}
 					ItemList[i].Lock(UnlockNum, Unlock);
 
-					bool bSelect = _selectItem == i ? true : false;
+					bool bSelect = _selectItem == i;
 					ItemList[i].Show(_invenType, info[0], i);
 					ItemList[i].Select(i, bSelect);
 					SetItemUseStar(_chrNum, _invenTypeSub, i);

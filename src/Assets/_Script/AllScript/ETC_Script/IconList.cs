@@ -40,10 +40,10 @@ public class IconList : MonoBehaviour {
 	private List<FollowText> FollowText_MineCountList = new List<FollowText>();
 	public void Init() {
 		if(gameCamera == null) {
-			gameCamera = (gameCamera == null) ? Manager.Instance.go_Camera[0] : gameCamera;
+			gameCamera = Manager.Instance.go_Camera[0];
 		}
 		if(uiCamera == null) {
-			uiCamera = (uiCamera == null) ? Manager.Instance.go_Camera[1] : uiCamera;
+			uiCamera = Manager.Instance.go_Camera[1];
 		}
 
 		SpawnIcon_Money();
