@@ -105,7 +105,6 @@ public class TouchCamera : MonoBehaviour
     public void StopCameraMove()
     {
         if (!this.bCameraMove) { return; }
-        this.transform.position = this.transform.position;
         this.bCameraMove = false;
     } 
 
