@@ -115,13 +115,13 @@ public class ZS_EventBoom : MonoBehaviour {
 	}
 
 	void Area_Update(){
-		float jx = transform.position.x + CollCheckBox.center.x;
-		float jy = transform.position.y + CollCheckBox.center.y;
+		float x = transform.position.x + CollCheckBox.center.x;
+		float y = transform.position.y + CollCheckBox.center.y;
 
 		Vector2 half = new Vector2(CollCheckBox.size.x * 0.5f, CollCheckBox.size.y * 0.5f);
 
-		StartAreaPos = new Vector2(jx - half.x, jy - half.y);
-		EndAreaPos = new Vector2(jx + half.x, jy + half.y);
+		StartAreaPos = new Vector2(x - half.x, y - half.y);
+		EndAreaPos = new Vector2(x + half.x, y + half.y);
 	}
 
 	void OnDisable(){
